@@ -1,0 +1,7 @@
+/// <summary>
+/// Whether a sub-item is a single clip or another audio item.
+/// </summary>
+public enum AudioSubItemType
+{
+	Clip, Item
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour yet.
+/// </summary>
+public class LoadingScreen : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+
+    void Update()
+    {
+    }
+}

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Drives the snake, ladder and broom cinematics for the current player. It also passes animator
@@ -60,11 +59,13 @@ public class AnimationController : MonoBehaviour
     private void OnEnable()
     {
         PlayerControl.ladderAtThisPos += LadderAtPosition;
+        PlayerControl.snakeAtThisPos += SnakeAtPosition;
     }
 
     private void OnDisable()
     {
         PlayerControl.ladderAtThisPos -= LadderAtPosition;
+        PlayerControl.snakeAtThisPos -= SnakeAtPosition;
     }
 
     public void ChangePlayerAnimatorState(PlayerAnimator.AnimatorState state)
@@ -325,7 +326,7 @@ public class AnimationController : MonoBehaviour
         LadderDown();
 
         SoundManager.soundInstance.PlayFuturisticBoom(ladder.transform);
-        while (!LadderParticleControl.Instance.isOpen)
+        while (!LadderAnimationControl.Instance.isOpen)
         {
             yield return 0;
         }
@@ -383,7 +384,7 @@ public class AnimationController : MonoBehaviour
 
         // The ladder stays active until its particles report closed, then 1.5 s more, and the turn
         // passes 3 s after that.
-        while (LadderParticleControl.Instance.isOpen)
+        while (LadderAnimationControl.Instance.isOpen)
         {
             yield return 0;
         }

@@ -18,7 +18,8 @@ public class CameraScenematic : MonoBehaviour {
 		AfterBroom,
 		HelicopterLadder,
 		MeteorShower,
-		None
+		None,
+		Tracking
 	}
 
     public static CameraScenematic instance;

@@ -449,7 +449,7 @@ public class CharacterControl : MonoBehaviour {
             yield return 0;
         }
         AnimationController.instance.LadderUp();
-        while (LadderParticleControl.Instance.isOpen)
+        while (LadderAnimationControl.Instance.isOpen)
         {
             yield return 0;
         }

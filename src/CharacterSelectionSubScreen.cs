@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PathologicalGames;
 
 /// <summary>
 /// Carousel of characters. Only one child is selected at a time, and only that one has its swipe

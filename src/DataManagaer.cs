@@ -1,5 +1,4 @@
 using UnityEngine;
-using SampleNamespace;
 
 /// <summary>
 /// Holds player choices and settings in PlayerPrefs. Nothing here calls PlayerPrefs.Save, so the

@@ -122,7 +122,7 @@ public class DefaultLadder : BaseLadder, ILadder
 		SoundManager.soundInstance.PlayFuturisticBoom (ladder.transform);
 		// Blocks until the particle controller reports the beam fully open; if isOpen never
 		// becomes true the climb never starts.
-		while (!LadderParticleControl.Instance.isOpen) {
+		while (!LadderAnimationControl.Instance.isOpen) {
 			yield return 0;
 		}
 		SetLadderCamState ();
@@ -179,7 +179,7 @@ public class DefaultLadder : BaseLadder, ILadder
 			yield return 0;
 		}
 
-		while (LadderParticleControl.Instance.isOpen) {
+		while (LadderAnimationControl.Instance.isOpen) {
 			yield return 0;
 		}
 		SoundManager.soundInstance.StopBeginOfEnd ();

@@ -283,8 +283,8 @@ public class GameManager : MonoBehaviour {
 				GameObject go = Instantiate (Boy, this.Boy.transform.position + new Vector3 (-i * 3.0f, 0.0f, 0.0f), this.Boy.transform.rotation) as GameObject;
 				
 				go.SetActive (true);		
-				go.name = "Abc";
-				go.GetComponent<PlayerControl> ().SetPlayerInfo (i,"Abc");
+				go.name = UIManager2.instance.gamePlayPanel.totalPlayers [i].playerName.text.ToString ();
+				go.GetComponent<PlayerControl> ().SetPlayerInfo (i, go.name);
 				
 				go.tag = "Player";
 				

@@ -54,8 +54,8 @@ public class IndividualDice : MonoBehaviour
         if ( currentDiceNumber == 1 )
         {
             UIManager2.instance.MoveAnObject(
-                transform: transform,
-                targetPos : UIManager2.instance.diceSelectionPanel.positions[currentDiceNumber],
+                objectToMove: transform,
+                targetPosition : UIManager2.instance.diceSelectionPanel.positions[currentDiceNumber],
                 targetScale : Vector3.one * 3
             );
             UIManager2.instance.diceSelectionPanel.currentDice = transform;
@@ -65,8 +65,8 @@ public class IndividualDice : MonoBehaviour
         else
         {
             UIManager2.instance.MoveAnObject(
-                transform: transform,
-                targetPos : UIManager2.instance.diceSelectionPanel.positions[currentDiceNumber],
+                objectToMove: transform,
+                targetPosition : UIManager2.instance.diceSelectionPanel.positions[currentDiceNumber],
                 targetScale : Vector3.one
             );
         }

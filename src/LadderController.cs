@@ -20,6 +20,11 @@ public class LadderController : MonoBehaviour
 		PlayerControl.ladderAtThisPos += LadderAtPosition;
 	}
 
+	void OnDestroy ()
+	{
+		PlayerControl.ladderAtThisPos -= LadderAtPosition;
+	}
+
 	public void SetLadderBehaviour<T> ()
 	{
 		if (ladder != null)

@@ -110,7 +110,7 @@ public class UIController : MonoBehaviour {
 
 	public void CloseTowerSelectionView(){
 		// The orbiter is disabled first so it cannot move the camera during the return glide.
-		cameraTransform.GetComponent<CameraMapOrbiter> ().enabled = false;
+		cameraTransform.GetComponent<ShowcaseCamera> ().enabled = false;
 		stairsSelectionAnimationHelper.AnimateOut ();
 		currentTower = TowerSelectionSubScreen.instance.GetCurrentTower ();
 		MainScreenPanel.instance.CloseStairsSelectionSubScreen (0.3f);
@@ -250,6 +250,6 @@ public class UIController : MonoBehaviour {
 
 	IEnumerator StartRotatingAroundStairsAfter(float time){
 		yield return new WaitForSeconds (time);
-		cameraTransform.GetComponent<CameraMapOrbiter> ().enabled = true; 
+		cameraTransform.GetComponent<ShowcaseCamera> ().enabled = true; 
 	}
 }

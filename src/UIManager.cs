@@ -1,5 +1,4 @@
 using UnityEngine;
-using Facebook.MiniJSON;
 using UnityEngine.UI;
 
 public class UIManager : MonoBehaviour 

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using NaughtyAttributes;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

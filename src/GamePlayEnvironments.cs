@@ -1,0 +1,7 @@
+/// <summary>
+/// Themed environments the board can be played in.
+/// </summary>
+public enum GamePlayEnvironments
+{
+	Dark
+}

@@ -1,0 +1,2 @@
+// Stand-in for the FrostEffect camera image effect.
+public class FrostEffect : UnityEngine.MonoBehaviour { }

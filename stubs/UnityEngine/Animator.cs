@@ -1,0 +1,33 @@
+// Stand-in for Unity: Animator parameters, and the stand-in-only clip-event table that plays the clips' events.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		[NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		List<(string parameter, float delay, string message)> clipEvents = new List<(string, float, string)>();
+
+		public void AddClipEvent(string parameter, float delay, string message) => clipEvents.Add((parameter, delay, message));
+
+		public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+
+		public void SetBool(string name, bool value)
+		{
+			bools[name] = value;
+			if (value) Fire(name);
+		}
+
+		public void SetTrigger(string name) => Fire(name);
+
+		internal override void EngineEnable() => Fire(null);
+
+		void Fire(string parameter)
+		{
+			foreach (var e in clipEvents)
+				if (e.parameter == parameter)
+					Engine.Schedule(e.delay, this, () => Engine.SendMessage(gameObject, e.message, null));
+		}
+	}
+}

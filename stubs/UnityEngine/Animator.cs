@@ -23,11 +23,12 @@ namespace UnityEngine
 
 		internal override void EngineEnable() => Fire(null);
 
+		// A clip plays only while its object is active, so an event due on an inactive object is dropped.
 		void Fire(string parameter)
 		{
 			foreach (var e in clipEvents)
 				if (e.parameter == parameter)
-					Engine.Schedule(e.delay, this, () => Engine.SendMessage(gameObject, e.message, null));
+					Engine.Schedule(e.delay, this, () => { if (gameObject.Live) Engine.SendMessage(gameObject, e.message, null); });
 		}
 	}
 }

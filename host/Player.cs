@@ -1,0 +1,145 @@
+// Acts as the players: goes through the menu with the game's own handlers, swipes the dice, reports what the game shows.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+    public class Player
+    {
+        readonly Action<string> output;
+        public int Frames, Turns, Snakes, Ladders;
+        public string Winner, GamesPlayed;
+
+        PlayerControl mover;
+        string turnLine, moveLine;
+
+        public Player(Action<string> output)
+        {
+            this.output = output;
+        }
+
+        /// <summary>Menu: number of players, the names typed in, start, load the game scene; returns when the board is set.</summary>
+        public void StartGame(int players, IList<string> names)
+        {
+            Engine.Step();
+            MainUIManager main = MainUIManager.instance;
+            main.mainScreen.GetComponent<MainScreenUIManager>().SetTotalPlayers(players);
+            main.OpenPlayerEditingScreen();
+            Expect(Engine.RunUntil(() => main.playerEditingScreen.activeInHierarchy, 300), "the name screen did not open");
+            PlayerNameScreen screen = main.playerEditingScreen.GetComponent<PlayerNameScreen>();
+            for (int i = 0; i < players && i < names.Count; i++)
+                screen.playerNameInputField[i].text = names[i];
+            screen.OnGameStart();
+            main.LoadGamePlay();
+            Expect(Engine.RunUntil(() => GameManager.Instance != null && GameManager.Instance.Players.Count > 0
+                && UIManager2.instance.gamePlayPanel.gameObject.activeSelf, 1000), "the game scene did not start");
+        }
+
+        /// <summary>Plays until the game-over panel shows; false if it did not within maxFrames.</summary>
+        public bool PlayToEnd(int maxFrames)
+        {
+            PlayerControl.snakeAtThisPos += OnSnake;
+            PlayerControl.ladderAtThisPos += OnLadder;
+            GameManager.configureBoard += OnTurnDone;
+            try
+            {
+                GameObject gameOver = MainUIManager.instance.gameOverPanel;
+                while (!gameOver.activeSelf)
+                {
+                    if (Frames >= maxFrames)
+                        return false;
+                    if (HumanMayThrow())
+                        Swipe();
+                    else
+                        Step();
+                }
+                GameOverScreen screen = gameOver.GetComponent<GameOverScreen>();
+                Winner = screen.winnerPlayerName.text;
+                GamesPlayed = screen.totalGamesPlayed.text;
+                output($"Game over after {Turns} turns: {Winner} wins. Games played: {GamesPlayed}");
+                return true;
+            }
+            finally
+            {
+                PlayerControl.snakeAtThisPos -= OnSnake;
+                PlayerControl.ladderAtThisPos -= OnLadder;
+                GameManager.configureBoard -= OnTurnDone;
+            }
+        }
+
+        /// <summary>What the game is waiting on, for the error when no game over comes.</summary>
+        public static string State()
+        {
+            GameManager gm = GameManager.Instance;
+            return $"frame {Engine.FrameCount}: turn of player {gm.turnCounter}, state {gm.gameState}, dice throwable {DiceSwipeControl.Instance.isDiceThrowable}, "
+                + $"camera {CameraScenematic.instance.cameraMode}, time scale {Time.timeScale}"
+                + string.Concat(gm.Players.ConvertAll(p => $"; {p.name} on {p.GetComponent<PlayerControl>().currentStairPosition} at {p.transform.position}"));
+        }
+
+        static bool HumanMayThrow()
+        {
+            GameManager gm = GameManager.Instance;
+            bool botsTurn = UIManager.Instance.isOnePlayerAI && gm.turnCounter == 1;
+            return DiceSwipeControl.Instance.isDiceThrowable && gm.gameState == GameStatus.DiceMode && !gm.isFinished && !botsTurn;
+        }
+
+        // A swipe up: press, drag, release over three frames.
+        void Swipe()
+        {
+            Input.SetMousePosition(new Vector3(300, 100, 0));
+            Input.SetMouseButton(0, true);
+            Step();
+            Input.SetMousePosition(new Vector3(320, 600, 0));
+            Step();
+            Input.SetMouseButton(0, false);
+            Step();
+        }
+
+        void Step()
+        {
+            bool shown = UIManager2.instance.scoreEffectPanel.gameObject.activeSelf;
+            Engine.Step();
+            Frames++;
+            if (!shown && UIManager2.instance.scoreEffectPanel.gameObject.activeSelf)
+                OnRoll();
+        }
+
+        void OnRoll()
+        {
+            GameManager gm = GameManager.Instance;
+            mover = gm.Players[gm.turnCounter].GetComponent<PlayerControl>();
+            string name = UIManager2.instance.gamePlayPanel.totalPlayers[gm.turnCounter].playerName.text;
+            string roll = UIManager2.instance.scoreEffectPanel.diceCountText.text;
+            Turns++;
+            turnLine = $"Turn {Turns,3}: {name} rolls {roll}: square {mover.currentStairPosition}";
+            moveLine = null;
+        }
+
+        void OnSnake()
+        {
+            Snakes++;
+            moveLine = $" -> {mover.currentStairPosition}, snake down to {mover.snlTargetPosition}";
+        }
+
+        void OnLadder()
+        {
+            Ladders++;
+            moveLine = $" -> {mover.currentStairPosition}, ladder up to {mover.snlTargetPosition}";
+        }
+
+        void OnTurnDone(PlayerControl next)
+        {
+            if (turnLine == null)
+                return;
+            output(turnLine + (moveLine == null ? $" -> {mover.currentStairPosition}" : moveLine + $", now on {mover.currentStairPosition}"));
+            turnLine = null;
+        }
+
+        static void Expect(bool ok, string what)
+        {
+            if (!ok)
+                throw new InvalidOperationException(what);
+        }
+    }
+}

@@ -1,0 +1,68 @@
+// Start of the game on .NET: dotnet run --project host -- --players N --names A B ... [--max-frames F] [--log]
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+    static class Program
+    {
+        const string Usage = "usage: --players N (1-4, 1 plays the BOT) --names A B ... [--max-frames F] [--log]";
+
+        static int Main(string[] args)
+        {
+            int players = 2, maxFrames = 200000;
+            bool log = false;
+            List<string> names = new List<string>();
+            for (int i = 0; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--players" when i + 1 < args.Length && int.TryParse(args[i + 1], out players):
+                        i++;
+                        break;
+                    case "--max-frames" when i + 1 < args.Length && int.TryParse(args[i + 1], out maxFrames):
+                        i++;
+                        break;
+                    case "--names":
+                        while (i + 1 < args.Length && !args[i + 1].StartsWith("--"))
+                            names.Add(args[++i]);
+                        break;
+                    case "--log":
+                        log = true;
+                        break;
+                    default:
+                        Console.Error.WriteLine(Usage);
+                        return 2;
+                }
+            }
+            if (players < 1 || players > 4)
+            {
+                Console.Error.WriteLine(Usage);
+                return 2;
+            }
+
+            Debug.LogToConsole = log;
+            SceneSetup.Register();
+            Player player = new Player(Console.WriteLine);
+            player.StartGame(players, names);
+            Console.WriteLine(players == 1 ? $"{Name(0)} plays against the BOT" : "Players: " + string.Join(", ", Names(players)));
+            bool done = player.PlayToEnd(maxFrames);
+            PlayerPrefs.Save();
+            if (!done)
+            {
+                Console.Error.WriteLine($"error: no game over within {maxFrames} frames ({Player.State()})");
+                return 1;
+            }
+            return 0;
+        }
+
+        static string Name(int i) => UIManager2.instance.gamePlayPanel.totalPlayers[i].playerName.text;
+
+        static IEnumerable<string> Names(int n)
+        {
+            for (int i = 0; i < n; i++)
+                yield return Name(i);
+        }
+    }
+}

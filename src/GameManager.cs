@@ -230,7 +230,8 @@ public class GameManager : MonoBehaviour {
 			Players.Add(go);
 			go.transform.parent = characterPlacement;
 		}
-		SetDataForPlayers();
+		SetDefaultDataForPlayer ();
+		SetUpForGamePlay ();
 		
 	}
 

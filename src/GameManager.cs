@@ -132,8 +132,8 @@ public class GameManager : MonoBehaviour {
 	        SwtichCameraToDiceMode();
 	    }
 
-		// In multiplayer, the next turn is also requested over Photon.
-		if (UIManager.Instance.isMultiplayerSelected)
+		// In a Photon game, the next turn is also requested over Photon.
+		if (UIManager.Instance.isMultiplayerSelected && PhotonManager.Instance != null)
 			PhotonManager.Instance.GetNextTurn();
 
 

@@ -18,6 +18,7 @@ static class GameFixture
         AudioController.Played.Clear();
         AudioController.CurrentMusic = null;
         AnalyticsManager.Hits.Clear();
+        com.shephertz.app42.gaming.multiplayer.client.WarpClient.Reset();
         Debug.LogToConsole = false;
         UnityEngine.Random.InitState(7);
         SceneSetup.Register();

@@ -174,6 +174,8 @@ namespace AssemblyCSharp
         public void onLeaveRoomDone(RoomEvent eventObj)
         {
             this.Log("onLeaveRoomDone : " + eventObj.getResult());
+            if (Network.Instance.isPrivateRoomJoinRequst)
+                WarpClient.GetInstance().SubscribeRoom(Network.privateRoomID);
         }
 
         public void onGetLiveRoomInfoDone(LiveRoomInfoEvent eventObj)

@@ -1,5 +1,10 @@
-// Stand-in for the AppWarp (App42 multiplayer) client: WarpClient, its event types and listener interfaces.
+// Stand-in for the AppWarp (App42 multiplayer) client: WarpClient, its event types and listener interfaces, and a plain
+// in-process game server that every WarpClient of the process shares. A request changes the server at once; its answers
+// are queued per client and delivered by that client's Update, only those queued before it.
+// Stand-in-only levers: new WarpClient() opens another user's client, Reset clears the server for a new boot.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.shephertz.app42.gaming.multiplayer.client.events;
 using com.shephertz.app42.gaming.multiplayer.client.listener;
 
@@ -7,7 +12,25 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 {
     public class WarpClient
     {
+        const byte Success = 0, NotFound = 2, BadRequest = 4;
+
+        class Room
+        {
+            public RoomData data;
+            public int maxUsers;
+            public Dictionary<string, object> properties;
+            public readonly List<WarpClient> joined = new List<WarpClient>(), subscribers = new List<WarpClient>();
+            public string turn;   // the user whose turn it is; null while no game runs
+        }
+
         static WarpClient instance;
+        static readonly List<WarpClient> online = new List<WarpClient>();
+        static readonly List<Room> rooms = new List<Room>();
+        static int lastRoomId;
+
+        readonly List<Action> answers = new List<Action>();
+        string user, customData;
+        Room room;
         internal readonly List<ChatRequestListener> chatListeners = new List<ChatRequestListener>();
         internal readonly List<ConnectionRequestListener> connectionListeners = new List<ConnectionRequestListener>();
         internal readonly List<LobbyRequestListener> lobbyListeners = new List<LobbyRequestListener>();
@@ -19,6 +42,14 @@ namespace com.shephertz.app42.gaming.multiplayer.client
         public static void initialize(string apiKey, string secretKey) { }
         public static WarpClient GetInstance() => instance ??= new WarpClient();
 
+        public static void Reset()
+        {
+            instance = null;
+            online.Clear();
+            rooms.Clear();
+            lastRoomId = 0;
+        }
+
         public void AddChatRequestListener(ChatRequestListener l) => chatListeners.Add(l);
         public void AddConnectionRequestListener(ConnectionRequestListener l) => connectionListeners.Add(l);
         public void AddLobbyRequestListener(LobbyRequestListener l) => lobbyListeners.Add(l);
@@ -27,25 +58,207 @@ namespace com.shephertz.app42.gaming.multiplayer.client
         public void AddTurnBasedRoomRequestListener(TurnBasedRoomListener l) => turnListeners.Add(l);
         public void AddZoneRequestListener(ZoneRequestListener l) => zoneListeners.Add(l);
 
-        public void Update() { }
-        public void Connect(string userName) { }
-        public void Disconnect() { }
-        public void CreateTurnRoom(string name, string owner, int maxUsers, Dictionary<string, object> tableProperties, int time) { }
-        public void GetLiveRoomInfo(string roomId) { }
-        public void GetLiveUserInfo(string username) { }
-        public void GetOnlineUsers() { }
-        public void GetRoomWithProperties(Dictionary<string, object> properties) { }
-        public void JoinRoom(string roomId) { }
-        public void LeaveRoom(string roomId) { }
-        public void SendChat(string msg) { }
-        public void SetCustomUserData(string userName, string customData) { }
-        public void SubscribeLobby() { }
-        public void SubscribeRoom(string roomId) { }
-        public void UpdateRoomProperties(string roomID, Dictionary<string, object> tableProperties, List<string> removeArray) { }
-        public void sendMove(string moveData) { }
-        public void sendPrivateChat(string username, string message) { }
-        public void startGame() { }
-        public void stopGame() { }
+        public void Update()
+        {
+            Action[] due = answers.ToArray();
+            answers.Clear();
+            foreach (Action answer in due)
+                answer();
+        }
+
+        public void Connect(string userName)
+        {
+            bool taken = online.Exists(c => c.user == userName);
+            if (!taken)
+            {
+                user = userName;
+                online.Add(this);
+            }
+            Answer(connectionListeners, l => l.onConnectDone(new ConnectEvent(taken ? BadRequest : Success)));
+        }
+
+        public void Disconnect()
+        {
+            Leave();
+            online.Remove(this);
+            Answer(connectionListeners, l => l.onDisconnectDone(new ConnectEvent(Success)));
+        }
+
+        public void CreateTurnRoom(string name, string owner, int maxUsers, Dictionary<string, object> tableProperties, int time)
+        {
+            Room r = new Room { data = new RoomData((++lastRoomId).ToString(), name), maxUsers = maxUsers,
+                properties = new Dictionary<string, object>(tableProperties ?? new Dictionary<string, object>()) };
+            rooms.Add(r);
+            Answer(zoneListeners, l => l.onCreateRoomDone(new RoomEvent(Success, r.data)));
+        }
+
+        public void GetLiveRoomInfo(string roomId)
+        {
+            Room r = Find(roomId);
+            string[] users = r == null ? new string[0] : r.joined.Select(c => c.user).ToArray();
+            Answer(roomListeners, l => l.onGetLiveRoomInfoDone(new LiveRoomInfoEvent(r == null ? NotFound : Success, users)));
+        }
+
+        public void GetLiveUserInfo(string username)
+        {
+            string data = online.Find(c => c.user == username)?.customData;
+            Answer(zoneListeners, l => l.onGetLiveUserInfoDone(new LiveUserInfoEvent(data)));
+        }
+
+        public void GetOnlineUsers()
+        {
+            string[] users = online.Select(c => c.user).ToArray();
+            Answer(zoneListeners, l => l.onGetOnlineUsersDone(new AllUsersEvent(users)));
+        }
+
+        public void GetRoomWithProperties(Dictionary<string, object> properties)
+        {
+            RoomData[] found = rooms.Where(r => properties.All(p => r.properties.TryGetValue(p.Key, out object v) && Equals(v, p.Value)))
+                .Select(r => r.data).ToArray();
+            Answer(zoneListeners, l => l.onGetMatchedRoomsDone(new MatchedRoomsEvent(found)));
+        }
+
+        public void JoinRoom(string roomId)
+        {
+            Room r = Find(roomId);
+            byte result = r == null ? NotFound : r.joined.Count >= r.maxUsers || r.joined.Contains(this) ? BadRequest : Success;
+            if (result == Success)
+            {
+                Leave();
+                room = r;
+                r.joined.Add(this);
+            }
+            Answer(roomListeners, l => l.onJoinRoomDone(new RoomEvent(result, Data(roomId))));
+            string joiner = user;
+            if (result == Success)
+                Notify(r, l => l.onUserJoinedRoom(r.data, joiner));
+        }
+
+        public void LeaveRoom(string roomId)
+        {
+            bool inRoom = room != null && room.data.getId() == roomId;
+            Answer(roomListeners, l => l.onLeaveRoomDone(new RoomEvent(inRoom ? Success : BadRequest, Data(roomId))));
+            if (inRoom)
+                Leave();
+        }
+
+        public void SendChat(string msg)
+        {
+            Room r = room;
+            Answer(chatListeners, l => l.onSendChatDone(r == null ? BadRequest : Success));
+            if (r != null)
+                Notify(r, l => l.onChatReceived(new ChatEvent(msg)));
+        }
+
+        public void SetCustomUserData(string userName, string customData)
+        {
+            WarpClient c = online.Find(o => o.user == userName);
+            if (c != null)
+                c.customData = customData;
+            Answer(zoneListeners, l => l.onSetCustomUserDataDone(new LiveUserInfoEvent(customData)));
+        }
+
+        public void SubscribeLobby() => Answer(lobbyListeners, l => l.onSubscribeLobbyDone(new LobbyEvent(Success)));
+
+        public void SubscribeRoom(string roomId)
+        {
+            Room r = Find(roomId);
+            if (r != null && !r.subscribers.Contains(this))
+                r.subscribers.Add(this);
+            Answer(roomListeners, l => l.onSubscribeRoomDone(new RoomEvent(r == null ? NotFound : Success, Data(roomId))));
+        }
+
+        public void UpdateRoomProperties(string roomID, Dictionary<string, object> tableProperties, List<string> removeArray)
+        {
+            Room r = Find(roomID);
+            if (r != null)
+            {
+                foreach (KeyValuePair<string, object> p in tableProperties ?? new Dictionary<string, object>())
+                    r.properties[p.Key] = p.Value;
+                foreach (string key in removeArray ?? new List<string>())
+                    r.properties.Remove(key);
+            }
+            string[] users = r == null ? new string[0] : r.joined.Select(c => c.user).ToArray();
+            Answer(roomListeners, l => l.onUpdatePropertyDone(new LiveRoomInfoEvent(r == null ? NotFound : Success, users)));
+            string sender = user;
+            if (r != null)
+                Notify(r, l => l.onUserChangeRoomProperty(r.data, sender, tableProperties, new Dictionary<string, string>()));
+        }
+
+        /// <summary>Only the user whose turn it is may move; the turn then passes to the next user in join order.</summary>
+        public void sendMove(string moveData)
+        {
+            Room r = room;
+            bool mine = r != null && r.turn == user;
+            Answer(turnListeners, l => l.onSendMoveDone(mine ? Success : BadRequest));
+            if (!mine)
+                return;
+            string sender = user, next = r.joined[(r.joined.IndexOf(this) + 1) % r.joined.Count].user;
+            r.turn = next;
+            Notify(r, l => l.onMoveCompleted(new MoveEvent(sender, moveData, next)));
+        }
+
+        public void sendPrivateChat(string username, string message)
+        {
+            WarpClient to = online.Find(c => c.user == username);
+            Answer(chatListeners, l => l.onSendPrivateChatDone(to == null ? NotFound : Success));
+            string sender = user;
+            to?.Answer(to.notifyListeners, l => l.onPrivateChatReceived(sender, message));
+        }
+
+        /// <summary>The starter takes the first turn.</summary>
+        public void startGame()
+        {
+            Room r = room;
+            bool ok = r != null && r.turn == null;
+            Answer(turnListeners, l => l.onStartGameDone(ok ? Success : BadRequest));
+            string sender = user;
+            if (!ok)
+                return;
+            r.turn = sender;
+            Notify(r, l => l.onGameStarted(sender, r.data.getId(), sender));
+        }
+
+        public void stopGame()
+        {
+            Room r = room;
+            bool ok = r != null && r.turn != null;
+            Answer(turnListeners, l => l.onStopGameDone(ok ? Success : BadRequest));
+            string sender = user;
+            if (!ok)
+                return;
+            r.turn = null;
+            Notify(r, l => l.onGameStopped(sender, r.data.getId()));
+        }
+
+        static Room Find(string roomId) => rooms.Find(r => r.data.getId() == roomId);
+
+        static RoomData Data(string roomId) => Find(roomId)?.data ?? new RoomData(roomId, "");
+
+        // Queues a call to every listener of one kind, for this client's next Update.
+        void Answer<T>(List<T> listeners, Action<T> call) => answers.Add(() =>
+        {
+            foreach (T l in listeners.ToArray())
+                call(l);
+        });
+
+        static void Notify(Room r, Action<NotifyListener> call)
+        {
+            foreach (WarpClient c in r.subscribers)
+                c.Answer(c.notifyListeners, call);
+        }
+
+        // The user leaves its room, if any; the room's subscribers hear of it (leaving does not unsubscribe).
+        void Leave()
+        {
+            Room r = room;
+            if (r == null)
+                return;
+            room = null;
+            r.joined.Remove(this);
+            string leaver = user;
+            Notify(r, l => l.onUserLeftRoom(r.data, leaver));
+        }
     }
 }
 

@@ -41,7 +41,9 @@ namespace Host
             AudioController audio = Add<AudioController>(Go("AudioController", root.transform));
             foreach (string c in new[] { "Music", "SFX", "Snake", "Ladder", "Door", "Character", "Dice" })
                 audio.AddCategory(c);
-            Add<SoundManager>(Go("SoundManager", root.transform));
+            SoundManager sound = Add<SoundManager>(Go("SoundManager", root.transform));
+            sound.cameraAudioObject = Add<AudioObject>(Go("CameraAudioObject", sound.transform));
+            Add<AudioSource>(sound.cameraAudioObject.gameObject);
             Add<DataManagaer>(Go("DataManagaer", root.transform));
             Add<AchievementsManager>(Go("AchievementsManager", root.transform)).defaultJSONValues =
                 new TextAsset(File.ReadAllText(Path.Combine(DataDir, "achievements.json")));
@@ -191,6 +193,8 @@ namespace Host
             root.SetActive(true);
             // The snake wakes with the scene (its control is read before it is first shown), then hides until a snake bites.
             ac.snake.SetActive(false);
+            snakeAnim.AddClipEvent(null, 0.2f, "SnakeHiss");
+            snakeAnim.AddClipEvent(null, 0.35f, "SnakeWoose");
             snakeAnim.AddClipEvent(null, 0.5f, "DragBoy");
         }
 
@@ -217,6 +221,7 @@ namespace Host
             Go("DoorFrame", door.transform);
             Animator doorAnim = Add<Animator>(door);
             doorAnim.AddClipEvent("IsOpen", 0.5f, "OnDoorOpen");
+            doorAnim.AddClipEvent("!IsOpen", 0.3f, "DoorCameraShake");
             sc.doorAnimator = doorAnim;
             sc.thisDoorAnimation = Add<DorrAnimationController>(door);
             Go("LadderSymbol", s.transform);
@@ -261,6 +266,11 @@ namespace Host
             GameObject model = Go("Model", p.transform);
             Animator anim = Add<Animator>(model);
             anim.AddClipEvent("IsFallDown", 0.5f, "OnFallDown");
+            anim.AddClipEvent("IsFallDown", 0.1f, "Scream");
+            anim.AddClipEvent("isWalking", 0.2f, "leftFoot");
+            anim.AddClipEvent("isWalking", 0.45f, "rightFoot");
+            anim.AddClipEvent("Climb", 0.5f, "OnClimb");
+            anim.AddClipEvent("DisMount", 0.5f, "OnDismount");
             PlayerControl pc = Add<PlayerControl>(p);
             pc.walkSpeed = 5f;
             pc.thisAnimator = anim;

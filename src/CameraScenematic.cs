@@ -78,6 +78,7 @@ public class CameraScenematic : MonoBehaviour {
 	void Start () {
         // Start runs after the Awake calls, and this needs GameManager.Instance and the stairs.
         InitializeDistance();
+        StartCoroutine("ThunderBoltEffects", Random.Range (0.2f, 1f));
     }
 
     void OnEnable()

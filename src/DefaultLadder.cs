@@ -125,6 +125,7 @@ public class DefaultLadder : BaseLadder, ILadder
 		while (!LadderAnimationControl.Instance.isOpen) {
 			yield return 0;
 		}
+		GameManager.Instance.currentPlayer.thisAnimator.SetTrigger ("Climb");
 		SetLadderCamState ();
 		PlayLadderInSounds ();
 
@@ -172,6 +173,7 @@ public class DefaultLadder : BaseLadder, ILadder
 		SoundManager.soundInstance.StopTelepotyLoop ();
 		SoundManager.soundInstance.StopLadderSpark ();
 		LadderUp ();
+		GameManager.Instance.currentPlayer.thisAnimator.SetTrigger ("DisMount");
 
 		// The ladder must stop only after the player has stopped climbing and the beam has closed,
 		// in that order, so effects are not cut off early.

@@ -9,14 +9,17 @@ namespace UnityEngine
 		[NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		List<(string parameter, float delay, string message)> clipEvents = new List<(string, float, string)>();
 
+		// parameter: the trigger, or the bool set true, that plays the clip; "!" + a bool: the clip its clearing plays; null: the default clip.
 		public void AddClipEvent(string parameter, float delay, string message) => clipEvents.Add((parameter, delay, message));
 
 		public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
 
 		public void SetBool(string name, bool value)
 		{
+			bool was = GetBool(name);
 			bools[name] = value;
 			if (value) Fire(name);
+			else if (was) Fire("!" + name);
 		}
 
 		public void SetTrigger(string name) => Fire(name);

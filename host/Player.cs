@@ -36,6 +36,49 @@ namespace Host
                 && UIManager2.instance.gamePlayPanel.gameObject.activeSelf, 1000), "the game scene did not start");
         }
 
+        /// <summary>The chosen menu's way to a game (see SceneSetup.Register): "3d", "ugui" or "ngui".</summary>
+        public void StartGame(string menu, int players, IList<string> names)
+        {
+            if (menu == "ugui")
+                StartUgui(players, names);
+            else if (menu == "ngui")
+                StartNgui(players, names);
+            else
+                StartGame(players, names);
+        }
+
+        /// <summary>uGUI menu: Play, local multiplayer, the number of players, the loading bar, the names typed in, OK.</summary>
+        public void StartUgui(int players, IList<string> names)
+        {
+            Engine.Step();
+            UIManager2 ui = UIManager2.instance;
+            ui.homePanel.OnPlay();
+            ui.modeSelectionPanel.OnMultiPlayer();
+            ui.modeSelectionPanel.OnPlayerSelect(players);
+            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 1000), "the name panel did not open");
+            for (int i = 0; i < players && i < names.Count; i++)
+                ui.userNamePanel.playerName[i].text = names[i];
+            ui.userNamePanel.OnOk();
+            Expect(Engine.RunUntil(() => ui.gamePlayPanel.gameObject.activeSelf, 1000), "the game did not start");
+        }
+
+        /// <summary>NGUI menu (over the game scene): Play, the number of players, the names typed in, OK.</summary>
+        public void StartNgui(int players, IList<string> names)
+        {
+            Engine.Step();
+            UIManager ui = UIManager.Instance;
+            ui.mainView.OnPlay();
+            Expect(Engine.RunUntil(() => ui.gameSelection.gameObject.activeInHierarchy, 300), "the game selection did not open");
+            GameSelectionView selection = ui.gameSelection;
+            Action[] choices = { selection.SinglePlayerSelection, selection.MultiPlayerTwo, selection.MultiPlayerThree, selection.MultiPlayerFour };
+            choices[players - 1]();
+            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 300), "the name panel did not open");
+            for (int i = 0; i < players && i < names.Count; i++)
+                ui.userNamePanel.playerName[i].value = names[i];
+            ui.userNamePanel.OnClickOk();
+            Expect(Engine.RunUntil(() => GameManager.Instance.Players.Count > 0 && DiceSwipeControl.Instance.isDiceThrowable, 300), "the game did not start");
+        }
+
         /// <summary>Plays until the game-over panel shows; false if it did not within maxFrames.</summary>
         public bool PlayToEnd(int maxFrames)
         {

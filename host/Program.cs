@@ -1,4 +1,4 @@
-// Start of the game on .NET: dotnet run --project host -- --players N --names A B ... [--max-frames F] [--log]
+// Start of the game on .NET: dotnet run --project host -- [--menu 3d|ugui|ngui] --players N --names A B ... [--max-frames F] [--log]
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,12 +7,13 @@ namespace Host
 {
     static class Program
     {
-        const string Usage = "usage: --players N (1-4, 1 plays the BOT) --names A B ... [--max-frames F] [--log]";
+        const string Usage = "usage: [--menu 3d|ugui|ngui] --players N (1-4, 1 plays the BOT) --names A B ... [--max-frames F] [--log]";
 
         static int Main(string[] args)
         {
             int players = 2, maxFrames = 200000;
             bool log = false;
+            string menu = "3d";
             List<string> names = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
@@ -27,6 +28,9 @@ namespace Host
                     case "--names":
                         while (i + 1 < args.Length && !args[i + 1].StartsWith("--"))
                             names.Add(args[++i]);
+                        break;
+                    case "--menu" when i + 1 < args.Length && (args[i + 1] == "3d" || args[i + 1] == "ugui" || args[i + 1] == "ngui"):
+                        menu = args[++i];
                         break;
                     case "--log":
                         log = true;
@@ -43,9 +47,9 @@ namespace Host
             }
 
             Debug.LogToConsole = log;
-            SceneSetup.Register();
+            SceneSetup.Register(menu);
             Player player = new Player(Console.WriteLine);
-            player.StartGame(players, names);
+            player.StartGame(menu, players, names);
             Console.WriteLine(players == 1 ? $"{Name(0)} plays against the BOT" : "Players: " + string.Join(", ", Names(players)));
             bool done = player.PlayToEnd(maxFrames);
             PlayerPrefs.Save();

@@ -21,14 +21,29 @@ namespace Host
 
         static Transform holder;
 
-        /// <summary>Registers scenes 0 (menu), 1 (game), 2 (reset) and the resources, then loads scene 0.</summary>
-        public static void Register()
+        /// <summary>
+        /// Registers scenes 0 (menu), 1 (game), 2 (reset) and the resources, then loads scene 0 and shows the chosen
+        /// menu: "3d" (MainUIManager), "ugui" (UIManager2's home panel) or "ngui" (UIManager's main view, shown over
+        /// the game scene, which the NGUI menu's handlers use while it shows).
+        /// </summary>
+        public static void Register(string menu = "3d")
         {
             Engine.RegisterScene(0, BuildMenu);
             Engine.RegisterScene(1, BuildGame);
             Engine.RegisterScene(2, BuildReset);
             Resources.Register("LaddersSetup/DefaultLadderSetup", LadderSetupPrefab());
             Engine.LoadScene(0);
+            if (menu == "3d")
+                return;
+            MainUIManager.instance.mainScreen.SetActive(false);
+            if (menu == "ugui")
+            {
+                UIManager2.instance.homePanel.gameObject.SetActive(true);
+                return;
+            }
+            Engine.Step(); // the menu marks itself kept across loads in its Start
+            Application.LoadLevel(1);
+            UIManager.Instance.mainView.gameObject.SetActive(true);
         }
 
         // ---------- scene 0: menu, UI, managers (kept across loads by DoNotDestroy) ----------
@@ -105,9 +120,48 @@ namespace Host
             main.gameOverPanel = Ui("GameOverPanel", canvas.transform, typeof(GameOverScreen), false);
             main.loadingScreen = Ui("LoadingScreen", canvas.transform, null, false);
             main.gameplayScreen = Ui("GameplayScreen", canvas.transform, null, false);
+            MenuPanels(canvas.transform, ui, ui2);
 
             FillAll();
             root.SetActive(true);
+        }
+
+        // The uGUI menu (UIManager2) and the NGUI menu (UIManager): the panels their handlers open and the fields they read.
+        static void MenuPanels(Transform canvas, UIManager ui, UIManager2 ui2)
+        {
+            ui2.gamePlayPanel.localMultiPlayer = ui2.gamePlayPanel.totalMultiPlayers[0].transform.parent.gameObject;
+            ui2.gamePlayPanel.networkMultiPlayer = ui2.gamePlayPanel.totalNetworkMultiPlayers[0].transform.parent.gameObject;
+            ui2.homePanel = Add<HomePanelView>(Ui("HomePanel", canvas, null, false));
+            ui2.modeSelectionPanel = Add<ModeSelectionView>(Ui("ModeSelectionPanel", canvas, null, false));
+            ui2.settingPanel = Add<SettingPanelView>(Ui("SettingPanel", canvas, null, false));
+            UserNameView names = Add<UserNameView>(Ui("UserNamePanel", canvas, null, false));
+            for (int i = 0; i < PlayerManager.MAX_PLAYERS; i++)
+            {
+                names.playerLabel.Add(Ui("NameLabel" + (i + 1), names.transform));
+                names.playerName.Add(Add<InputField>(Ui("NameInput" + (i + 1), names.playerLabel[i].transform)));
+            }
+            ui2.userNamePanel = names;
+            LoadingProgressBarView bar = Add<LoadingProgressBarView>(Ui("ProgressPanel", ui2.popUpPanel.transform, null, false));
+            bar.loadingDots = new[] { Ui("Dot1", bar.transform), Ui("Dot2", bar.transform), Ui("Dot3", bar.transform) };
+            bar.sliderForLevelLoad = Add<Slider>(Ui("LoadingSlider", bar.transform));
+            ui2.popUpPanel.panelProgress = bar;
+
+            ui.gameSelection = Add<GameSelectionView>(Go("GameSelection", canvas, false));
+            ui.popUps = Add<PopUp>(Go("PopUps", canvas));
+            UserName userName = Add<UserName>(Go("UserName", canvas, false));
+            for (int i = 0; i < PlayerManager.MAX_PLAYERS; i++)
+            {
+                userName.playerLabel.Add(Add<UILabel>(Go("NameLabel" + (i + 1), userName.transform)));
+                userName.playerName.Add(Add<UIInput>(Go("NameInput" + (i + 1), userName.transform)));
+            }
+            ui.userNamePanel = userName;
+            ui.settings = Add<SettingsView>(Go("Settings", canvas, false));
+            foreach (string name in new[] { "Toggle - Shake", "Toggle - Swipe" })
+            {
+                UIToggle toggle = Add<UIToggle>(Go(name, ui.settings.transform));
+                toggle.group = 1;
+                toggle.onChange.Add(ui.settings.OnToggleDiceControll);
+            }
         }
 
         static IndividualPLayer[] PlayerPanels(string kind, Transform parent)

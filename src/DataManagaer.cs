@@ -101,4 +101,17 @@ public class DataManagaer : Singleton<DataManagaer>
             Time.timeScale = 1 + value;
         }
     }
+
+    // Swipe or shake to throw the dice; the game takes it when it starts.
+    public bool shake
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("SNL_SHAKE", 0) == 1;
+        }
+        set
+        {
+            PlayerPrefs.SetInt("SNL_SHAKE", value ? 1 : 0);
+        }
+    }
 }

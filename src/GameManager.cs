@@ -67,6 +67,7 @@ public class GameManager : MonoBehaviour {
 
 		SoundManager.soundInstance.PlayGamePlayMusic ();
         gameStart = true;
+		shake = Singleton<DataManagaer>.Instance.shake;
 		// The screen never dims during play, and the game keeps ticking while the app is in the
 		// background.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;

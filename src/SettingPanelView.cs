@@ -37,6 +37,7 @@ public class SettingPanelView : MonoBehaviour {
 
     public void OnChangeFxValue()
     {
+        Singleton<DataManagaer>.Instance.fxSpeed = fxSlider.value;
     }
 
     private void initializeSettings()
@@ -48,6 +49,7 @@ public class SettingPanelView : MonoBehaviour {
         // write these same values straight back.
         musicSlider.value = Singleton<DataManagaer>.Instance.musicVolume;
         soundSlider.value = Singleton<DataManagaer>.Instance.sfxVolume;
+        fxSlider.value = Singleton<DataManagaer>.Instance.fxSpeed;
 
 
     }

@@ -30,11 +30,11 @@ public class SettingsView : Singleton<SettingsView>
 		// ignored.
 		if (UIToggle.current.name == "Toggle - Shake" && UIToggle.current.value && UIToggle.current.group == 1)
 		{
-			GameManager.Instance.shake = true;
+			Singleton<DataManagaer>.Instance.shake = true;
 		}
 		else if (UIToggle.current.name == "Toggle - Swipe" && UIToggle.current.value && UIToggle.current.group == 1)
 		{
-			GameManager.Instance.shake = false;
+			Singleton<DataManagaer>.Instance.shake = false;
 		}
 	}
 

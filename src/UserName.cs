@@ -99,6 +99,7 @@ public class UserName : UnityEngine.MonoBehaviour
 	{
 		this.names = new System.Collections.Generic.List<string>();
 		this.names.Clear();
+		UIManager2.instance.gamePlayPanel.SetPlayersAccordingToMode(false);
 		for (int i = 0; i < UIManager.Instance.playerCount; i++)
 		{
 			if (this.playerName[i].value != string.Empty)
@@ -113,6 +114,13 @@ public class UserName : UnityEngine.MonoBehaviour
 				this.names.Add("Player" + (i + 1));
 				UIManager.Instance.inGameView.playerTag[i].text = "Player" + (i + 1);
 			}
+			UIManager2.instance.gamePlayPanel.totalPlayers[i].playerName.text = this.names[i];
+		}
+		// A single local player gets the BOT in seat 1, as UserNameView does.
+		if (UIManager.Instance.playerCount == 1)
+		{
+			this.names.Add("BOT");
+			UIManager2.instance.gamePlayPanel.totalPlayers[1].playerName.text = "BOT";
 		}
 	}
 

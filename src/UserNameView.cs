@@ -49,6 +49,7 @@ public class UserNameView : MonoBehaviour
         // are created between the two waits.
         yield return new WaitForSeconds(Random.Range(2, 5));
         CreatePlayer();
+        GameManager.Instance.gameState = GameStatus.DiceMode;
         yield return new WaitForSeconds(Random.Range(0.5f, 1.5f));
         UIManager2.instance.popUpPanel.panelLoader.gameObject.SetActive(false);
         UIManager2.instance.gamePlayPanel.gameObject.SetActive(true);

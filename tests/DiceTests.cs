@@ -29,9 +29,7 @@ public class DiceTests
         gm.shake = true;
         Swipe();
         Assert.Equal(1, Throws);
-        Input.SetAxis("Mouse X", 3f);
-        Engine.Step();
-        Input.SetAxis("Mouse X", 0f);
+        Shake();
         Assert.Equal(2, Throws);
     }
 

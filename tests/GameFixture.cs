@@ -7,8 +7,8 @@ using Xunit;
 // Starts the game the way the host does: a fresh engine and PlayerPrefs file, the host's scenes, the 3D menu's handlers.
 static class GameFixture
 {
-    /// <summary>Fresh engine and an empty prefs file (storedPrefs runs on it first), seeded Random, then the host's scenes with the menu loaded.</summary>
-    public static void Boot(Action storedPrefs = null)
+    /// <summary>Fresh engine and an empty prefs file (storedPrefs runs on it first), seeded Random, then the host's scenes with the menu (3d, ugui, ngui) loaded.</summary>
+    public static void Boot(Action storedPrefs = null, string menu = "3d")
     {
         Engine.Reset();
         string prefs = Path.Combine(Path.GetTempPath(), "snl-tests-" + Environment.ProcessId + ".json");
@@ -20,7 +20,7 @@ static class GameFixture
         AnalyticsManager.Hits.Clear();
         Debug.LogToConsole = false;
         UnityEngine.Random.InitState(7);
-        SceneSetup.Register();
+        SceneSetup.Register(menu);
     }
 
     /// <summary>Boot, then a local game (1 player plays the BOT) on board pattern 0.</summary>
@@ -82,6 +82,14 @@ static class GameFixture
         Engine.Step();
         Input.SetMouseButton(0, false);
         Engine.Step();
+    }
+
+    /// <summary>A fast move on the Mouse X axis for one frame: a shake, as DiceSwipeControl reads one.</summary>
+    public static void Shake()
+    {
+        Input.SetAxis("Mouse X", 3f);
+        Engine.Step();
+        Input.SetAxis("Mouse X", 0f);
     }
 
     public static int Throws => AudioController.Played.FindAll(id => id == "Swipe").Count;

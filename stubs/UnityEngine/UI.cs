@@ -25,7 +25,10 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		public float value { get; set; }
+		public float minValue, maxValue = 1f;
+		float current;
+		// As Unity's slider, the value stays within minValue..maxValue.
+		public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
 	}
 
 	public class Scrollbar : Selectable

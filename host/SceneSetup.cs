@@ -105,9 +105,33 @@ namespace Host
             main.gameOverPanel = Ui("GameOverPanel", canvas.transform, typeof(GameOverScreen), false);
             main.loadingScreen = Ui("LoadingScreen", canvas.transform, null, false);
             main.gameplayScreen = Ui("GameplayScreen", canvas.transform, null, false);
+            AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), root.transform.FindChild("AchievementsManager").GetComponent<AchievementsManager>());
 
             FillAll();
             root.SetActive(true);
+        }
+
+        // The upgrades panel the 3D menu opens (MainScreenUIManager.OpenUpgradesPanel) holds the 15 achievement items: name and
+        // description texts, a claim button and five stars, which the item shows as it opens.
+        static void AchievementsPanel(MainScreenUIManager menu, AchievementsManager manager)
+        {
+            GameObject panel = Ui("UpgradesPanel", menu.transform, null, false);
+            menu.upgradeSelectionPanel = panel.GetComponent<RectTransform>();
+            for (int id = 0; id < 15; id++)
+            {
+                AchievementItem item = Add<AchievementItem>(Ui("Achievement" + id, panel.transform));
+                item.acID = id;
+                item.achievementManager = manager;
+                item.achievementName = Add<Text>(Ui("Name", item.transform));
+                item.achievementDescription = Add<Text>(Ui("Description", item.transform));
+                item.claimButton = Ui("ClaimButton", item.transform, typeof(Button), false);
+                item.stars = new Image[5];
+                for (int s = 0; s < 5; s++)
+                {
+                    item.stars[s] = Add<Image>(Ui("Star" + (s + 1), item.transform));
+                    item.stars[s].enabled = false;
+                }
+            }
         }
 
         static IndividualPLayer[] PlayerPanels(string kind, Transform parent)

@@ -84,6 +84,48 @@ public class AchievementsManager : MonoBehaviour
         LoadData();
     }
 
+    void OnEnable()
+    {
+        GameManager.gameFinish += OnGameFinish;
+        PlayerControl.ladderAtThisPos += OnLadder;
+        PlayerControl.snakeAtThisPos += OnSnake;
+    }
+
+    void OnDisable()
+    {
+        GameManager.gameFinish -= OnGameFinish;
+        PlayerControl.ladderAtThisPos -= OnLadder;
+        PlayerControl.snakeAtThisPos -= OnSnake;
+    }
+
+    void OnLadder()
+    {
+        climbLadder++;
+        climbLadderSameGame++;
+    }
+
+    void OnSnake()
+    {
+        snakeBusted++;
+        snakeBustedSameGame++;
+    }
+
+    /// <summary>
+    /// Counts the game, and the win unless the BOT (player 1 of a BOT game) won, then saves. The
+    /// same-game counters start the next game at zero, as they are saved.
+    /// </summary>
+    void OnGameFinish(PlayerControl winner)
+    {
+        adventuresPlayed++;
+        if (!(UIManager.Instance.isOnePlayerAI && winner.playerId == 1))
+        {
+            adventuresWon++;
+        }
+        SaveAchievementData();
+        _climbLadderSameGame = 0;
+        _snakeBustedSameGame = 0;
+    }
+
     void Update()
     {
         OnKeyPressCheck();

@@ -325,6 +325,9 @@ public class GameManager : MonoBehaviour {
 	public void SetDiceCount(int diceCount)
 	{
 		currentDiceCount = diceCount;
+		AchievementsManager.instance.rollADice++;
+		if (diceCount == 6)
+			AchievementsManager.instance.diceValueSix++;
 		UIManager2.instance.scoreEffectPanel.ActivateThePanel (diceCount);
 	    StartCoroutine(WaitForSomeTimeToMove());
 	}

@@ -21,14 +21,29 @@ namespace Host
 
         static Transform holder;
 
-        /// <summary>Registers scenes 0 (menu), 1 (game), 2 (reset) and the resources, then loads scene 0.</summary>
-        public static void Register()
+        /// <summary>
+        /// Registers scenes 0 (menu), 1 (game), 2 (reset) and the resources, then loads scene 0 and shows the chosen
+        /// menu: "3d" (MainUIManager), "ugui" (UIManager2's home panel) or "ngui" (UIManager's main view, shown over
+        /// the game scene, which the NGUI menu's handlers use while it shows).
+        /// </summary>
+        public static void Register(string menu = "3d")
         {
             Engine.RegisterScene(0, BuildMenu);
             Engine.RegisterScene(1, BuildGame);
             Engine.RegisterScene(2, BuildReset);
             Resources.Register("LaddersSetup/DefaultLadderSetup", LadderSetupPrefab());
             Engine.LoadScene(0);
+            if (menu == "3d")
+                return;
+            MainUIManager.instance.mainScreen.SetActive(false);
+            if (menu == "ugui")
+            {
+                UIManager2.instance.homePanel.gameObject.SetActive(true);
+                return;
+            }
+            Engine.Step(); // the menu marks itself kept across loads in its Start
+            Application.LoadLevel(1);
+            UIManager.Instance.mainView.gameObject.SetActive(true);
         }
 
         // ---------- scene 0: menu, UI, managers (kept across loads by DoNotDestroy) ----------
@@ -41,7 +56,9 @@ namespace Host
             AudioController audio = Add<AudioController>(Go("AudioController", root.transform));
             foreach (string c in new[] { "Music", "SFX", "Snake", "Ladder", "Door", "Character", "Dice" })
                 audio.AddCategory(c);
-            Add<SoundManager>(Go("SoundManager", root.transform));
+            SoundManager sound = Add<SoundManager>(Go("SoundManager", root.transform));
+            sound.cameraAudioObject = Add<AudioObject>(Go("CameraAudioObject", sound.transform));
+            Add<AudioSource>(sound.cameraAudioObject.gameObject);
             Add<DataManagaer>(Go("DataManagaer", root.transform));
             Add<AchievementsManager>(Go("AchievementsManager", root.transform)).defaultJSONValues =
                 new TextAsset(File.ReadAllText(Path.Combine(DataDir, "achievements.json")));
@@ -105,9 +122,72 @@ namespace Host
             main.gameOverPanel = Ui("GameOverPanel", canvas.transform, typeof(GameOverScreen), false);
             main.loadingScreen = Ui("LoadingScreen", canvas.transform, null, false);
             main.gameplayScreen = Ui("GameplayScreen", canvas.transform, null, false);
+            MenuPanels(canvas.transform, ui, ui2);
+            AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), root.transform.FindChild("AchievementsManager").GetComponent<AchievementsManager>());
 
             FillAll();
             root.SetActive(true);
+        }
+
+        // The uGUI menu (UIManager2) and the NGUI menu (UIManager): the panels their handlers open and the fields they read.
+        static void MenuPanels(Transform canvas, UIManager ui, UIManager2 ui2)
+        {
+            ui2.gamePlayPanel.localMultiPlayer = ui2.gamePlayPanel.totalMultiPlayers[0].transform.parent.gameObject;
+            ui2.gamePlayPanel.networkMultiPlayer = ui2.gamePlayPanel.totalNetworkMultiPlayers[0].transform.parent.gameObject;
+            ui2.homePanel = Add<HomePanelView>(Ui("HomePanel", canvas, null, false));
+            ui2.modeSelectionPanel = Add<ModeSelectionView>(Ui("ModeSelectionPanel", canvas, null, false));
+            ui2.settingPanel = Add<SettingPanelView>(Ui("SettingPanel", canvas, null, false));
+            UserNameView names = Add<UserNameView>(Ui("UserNamePanel", canvas, null, false));
+            for (int i = 0; i < PlayerManager.MAX_PLAYERS; i++)
+            {
+                names.playerLabel.Add(Ui("NameLabel" + (i + 1), names.transform));
+                names.playerName.Add(Add<InputField>(Ui("NameInput" + (i + 1), names.playerLabel[i].transform)));
+            }
+            ui2.userNamePanel = names;
+            LoadingProgressBarView bar = Add<LoadingProgressBarView>(Ui("ProgressPanel", ui2.popUpPanel.transform, null, false));
+            bar.loadingDots = new[] { Ui("Dot1", bar.transform), Ui("Dot2", bar.transform), Ui("Dot3", bar.transform) };
+            bar.sliderForLevelLoad = Add<Slider>(Ui("LoadingSlider", bar.transform));
+            ui2.popUpPanel.panelProgress = bar;
+
+            ui.gameSelection = Add<GameSelectionView>(Go("GameSelection", canvas, false));
+            ui.popUps = Add<PopUp>(Go("PopUps", canvas));
+            UserName userName = Add<UserName>(Go("UserName", canvas, false));
+            for (int i = 0; i < PlayerManager.MAX_PLAYERS; i++)
+            {
+                userName.playerLabel.Add(Add<UILabel>(Go("NameLabel" + (i + 1), userName.transform)));
+                userName.playerName.Add(Add<UIInput>(Go("NameInput" + (i + 1), userName.transform)));
+            }
+            ui.userNamePanel = userName;
+            ui.settings = Add<SettingsView>(Go("Settings", canvas, false));
+            foreach (string name in new[] { "Toggle - Shake", "Toggle - Swipe" })
+            {
+                UIToggle toggle = Add<UIToggle>(Go(name, ui.settings.transform));
+                toggle.group = 1;
+                toggle.onChange.Add(ui.settings.OnToggleDiceControll);
+            }
+        }
+
+        // The upgrades panel the 3D menu opens (MainScreenUIManager.OpenUpgradesPanel) holds the 15 achievement items: name and
+        // description texts, a claim button and five stars, which the item shows as it opens.
+        static void AchievementsPanel(MainScreenUIManager menu, AchievementsManager manager)
+        {
+            GameObject panel = Ui("UpgradesPanel", menu.transform, null, false);
+            menu.upgradeSelectionPanel = panel.GetComponent<RectTransform>();
+            for (int id = 0; id < 15; id++)
+            {
+                AchievementItem item = Add<AchievementItem>(Ui("Achievement" + id, panel.transform));
+                item.acID = id;
+                item.achievementManager = manager;
+                item.achievementName = Add<Text>(Ui("Name", item.transform));
+                item.achievementDescription = Add<Text>(Ui("Description", item.transform));
+                item.claimButton = Ui("ClaimButton", item.transform, typeof(Button), false);
+                item.stars = new Image[5];
+                for (int s = 0; s < 5; s++)
+                {
+                    item.stars[s] = Add<Image>(Ui("Star" + (s + 1), item.transform));
+                    item.stars[s].enabled = false;
+                }
+            }
         }
 
         static IndividualPLayer[] PlayerPanels(string kind, Transform parent)
@@ -191,6 +271,8 @@ namespace Host
             root.SetActive(true);
             // The snake wakes with the scene (its control is read before it is first shown), then hides until a snake bites.
             ac.snake.SetActive(false);
+            snakeAnim.AddClipEvent(null, 0.2f, "SnakeHiss");
+            snakeAnim.AddClipEvent(null, 0.35f, "SnakeWoose");
             snakeAnim.AddClipEvent(null, 0.5f, "DragBoy");
         }
 
@@ -217,6 +299,7 @@ namespace Host
             Go("DoorFrame", door.transform);
             Animator doorAnim = Add<Animator>(door);
             doorAnim.AddClipEvent("IsOpen", 0.5f, "OnDoorOpen");
+            doorAnim.AddClipEvent("!IsOpen", 0.3f, "DoorCameraShake");
             sc.doorAnimator = doorAnim;
             sc.thisDoorAnimation = Add<DorrAnimationController>(door);
             Go("LadderSymbol", s.transform);
@@ -261,6 +344,11 @@ namespace Host
             GameObject model = Go("Model", p.transform);
             Animator anim = Add<Animator>(model);
             anim.AddClipEvent("IsFallDown", 0.5f, "OnFallDown");
+            anim.AddClipEvent("IsFallDown", 0.1f, "Scream");
+            anim.AddClipEvent("isWalking", 0.2f, "leftFoot");
+            anim.AddClipEvent("isWalking", 0.45f, "rightFoot");
+            anim.AddClipEvent("Climb", 0.5f, "OnClimb");
+            anim.AddClipEvent("DisMount", 0.5f, "OnDismount");
             PlayerControl pc = Add<PlayerControl>(p);
             pc.walkSpeed = 5f;
             pc.thisAnimator = anim;

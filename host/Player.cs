@@ -79,6 +79,36 @@ namespace Host
             Expect(Engine.RunUntil(() => GameManager.Instance.Players.Count > 0 && DiceSwipeControl.Instance.isDiceThrowable, 300), "the game did not start");
         }
 
+        /// <summary>
+        /// AppWarp through the NGUI menu: Play, online for N players, the client's name (the first) typed in, OK. The other names
+        /// are scripted users on the same server; with invite, the second invites the client to its private room and the client
+        /// accepts. Returns when the network players are made.
+        /// </summary>
+        public WarpUsers StartAppWarp(int players, IList<string> names, bool invite)
+        {
+            Engine.Step();
+            UIManager ui = UIManager.Instance;
+            ui.mainView.OnPlay();
+            Expect(Engine.RunUntil(() => ui.gameSelection.gameObject.activeInHierarchy, 300), "the game selection did not open");
+            GameSelectionView selection = ui.gameSelection;
+            Action[] choices = { selection.NWMultiPlayerTwo, selection.NWMultiPlayerThree, selection.NWMultiPlayerFour };
+            choices[players - 2]();
+            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 300), "the name panel did not open");
+            List<string> all = new List<string>(names);
+            for (int i = all.Count; i < players; i++)
+                all.Add("Player" + (i + 1));
+            ui.userNamePanel.playerName[0].value = all[0];
+            WarpUsers users = WarpUsers.Open(all.GetRange(1, players - 1), players, invite);
+            ui.userNamePanel.OnClickOk();
+            if (invite)
+            {
+                Expect(Engine.RunUntil(() => ui.popUps.popup_AcceptRequst.activeSelf, 1000), "no invitation came");
+                ui.popUps.OnAccept();
+            }
+            Expect(Engine.RunUntil(() => GameManager.Instance.Players.Count == players, 1000), "the online game did not start");
+            return users;
+        }
+
         /// <summary>Plays until the game-over panel shows; false if it did not within maxFrames.</summary>
         public bool PlayToEnd(int maxFrames)
         {
@@ -124,7 +154,7 @@ namespace Host
         {
             GameManager gm = GameManager.Instance;
             bool botsTurn = UIManager.Instance.isOnePlayerAI && gm.turnCounter == 1;
-            return DiceSwipeControl.Instance.isDiceThrowable && gm.gameState == GameStatus.DiceMode && !gm.isFinished && !botsTurn;
+            return DiceSwipeControl.Instance.isDiceThrowable && gm.gameState == GameStatus.DiceMode && !gm.isWalking && !gm.isFinished && !botsTurn;
         }
 
         // A swipe up: press, drag, release over three frames.
@@ -152,7 +182,7 @@ namespace Host
         {
             GameManager gm = GameManager.Instance;
             mover = gm.Players[gm.turnCounter].GetComponent<PlayerControl>();
-            string name = UIManager2.instance.gamePlayPanel.totalPlayers[gm.turnCounter].playerName.text;
+            string name = mover.name;
             string roll = UIManager2.instance.scoreEffectPanel.diceCountText.text;
             Turns++;
             turnLine = $"Turn {Turns,3}: {name} rolls {roll}: square {mover.currentStairPosition}";

@@ -1,4 +1,4 @@
-// Start of the game on .NET: dotnet run --project host -- [--menu 3d|ugui|ngui] --players N --names A B ... [--max-frames F] [--log]
+// Start of the game on .NET: dotnet run --project host -- [--menu 3d|ugui|ngui | --online appwarp [--invite]] --players N --names A B ... [--max-frames F] [--log]
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,12 +7,13 @@ namespace Host
 {
     static class Program
     {
-        const string Usage = "usage: [--menu 3d|ugui|ngui] --players N (1-4, 1 plays the BOT) --names A B ... [--max-frames F] [--log]";
+        const string Usage = "usage: [--menu 3d|ugui|ngui | --online appwarp [--invite] (2-4 players)] --players N (1-4, 1 plays the BOT) --names A B ... [--max-frames F] [--log]";
 
         static int Main(string[] args)
         {
             int players = 2, maxFrames = 200000;
-            bool log = false;
+            bool log = false, invite = false;
+            string online = null;
             string menu = "3d";
             List<string> names = new List<string>();
             for (int i = 0; i < args.Length; i++)
@@ -32,6 +33,12 @@ namespace Host
                     case "--menu" when i + 1 < args.Length && (args[i + 1] == "3d" || args[i + 1] == "ugui" || args[i + 1] == "ngui"):
                         menu = args[++i];
                         break;
+                    case "--online" when i + 1 < args.Length && args[i + 1] == "appwarp":
+                        online = args[++i];
+                        break;
+                    case "--invite":
+                        invite = true;
+                        break;
                     case "--log":
                         log = true;
                         break;
@@ -40,17 +47,22 @@ namespace Host
                         return 2;
                 }
             }
-            if (players < 1 || players > 4)
+            if (players < 1 || players > 4 || (online != null && players < 2))
             {
                 Console.Error.WriteLine(Usage);
                 return 2;
             }
 
             Debug.LogToConsole = log;
-            SceneSetup.Register(menu);
             Player player = new Player(Console.WriteLine);
-            player.StartGame(menu, players, names);
-            Console.WriteLine(players == 1 ? $"{Name(0)} plays against the BOT" : "Players: " + string.Join(", ", Names(players)));
+            if (online != null)
+                StartAppWarp(player, players, names, invite);
+            else
+            {
+                SceneSetup.Register(menu);
+                player.StartGame(menu, players, names);
+                Console.WriteLine(players == 1 ? $"{Name(0)} plays against the BOT" : "Players: " + string.Join(", ", Names(players)));
+            }
             bool done = player.PlayToEnd(maxFrames);
             PlayerPrefs.Save();
             if (!done)
@@ -59,6 +71,14 @@ namespace Host
                 return 1;
             }
             return 0;
+        }
+
+        // --online appwarp: the game's client (the first name) goes through the NGUI menu, over the game scene; the players in turn order.
+        static void StartAppWarp(Player player, int players, List<string> names, bool invite)
+        {
+            SceneSetup.Register("ngui");
+            player.StartAppWarp(players, names, invite);
+            Console.WriteLine($"AppWarp room {Network.roomId}" + (invite ? " (invited)" : "") + ": " + string.Join(", ", GameManager.Instance.Players.ConvertAll(p => p.name)));
         }
 
         static string Name(int i) => UIManager2.instance.gamePlayPanel.totalPlayers[i].playerName.text;

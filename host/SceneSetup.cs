@@ -11,7 +11,7 @@ namespace Host
 {
     public static class SceneSetup
     {
-        public const int Stairs = 100;
+        public const int Stairs = 100, Outfits = 3;
         public const float StairRise = 1.526f, StairTurn = 10.59f;
         // Standing spots of players 0..3 and the middle, as distances from the tower's axis.
         static readonly float[] SpotRadius = { 10f, 8.5f, 7f, 5.5f };
@@ -123,10 +123,35 @@ namespace Host
             main.loadingScreen = Ui("LoadingScreen", canvas.transform, null, false);
             main.gameplayScreen = Ui("GameplayScreen", canvas.transform, null, false);
             MenuPanels(canvas.transform, ui, ui2);
+            AppWarpPanels(canvas.transform, ui, pm);
             AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), root.transform.FindChild("AchievementsManager").GetComponent<AchievementsManager>());
 
             FillAll();
             root.SetActive(true);
+            ui.characterSelectionPanel.gameObject.SetActive(false); // it wakes with the scene (its characters are read before it shows)
+        }
+
+        // AppWarp (job J19): the client, the NGUI panels its callbacks open, and the character selection whose characters
+        // (with their outfits) the network players take.
+        static void AppWarpPanels(Transform canvas, UIManager ui, PlayerManager pm)
+        {
+            Add<Network>(Go("Network", canvas.parent));
+            ui.multiPlayerOptions = Add<MultiPlayerOptions>(Go("MultiPlayerOptions", canvas, false));
+            ui.nwPanel = Add<NetworkPanel>(Go("NetworkPanel", canvas, false));
+            CharacterSelection selection = Add<CharacterSelection>(Go("CharacterSelection", canvas));
+            selection.characterParent = Go("Characters", selection.transform).transform;
+            for (int i = 0; i < pm.inGameCharacters.Count; i++)
+            {
+                CharacterConfig character = Add<CharacterConfig>(Go("Character" + (i + 1), selection.characterParent));
+                character.nameCharacter = character.name;
+                character.thisCharacter = pm.inGameCharacters[i];
+                for (int o = 0; o < Outfits; o++)
+                    character.clothes.Add(Go("Outfit" + (o + 1), character.transform));
+            }
+            selection.characterSelectionPrefab = Engine.CreatePrefab("CharacterLabel");
+            Add<UILabel>(selection.characterSelectionPrefab);
+            selection.characterSelectionPanelParent = Go("CharacterGrid", selection.transform).transform;
+            ui.characterSelectionPanel = selection;
         }
 
         // The uGUI menu (UIManager2) and the NGUI menu (UIManager): the panels their handlers open and the fields they read.
@@ -353,6 +378,8 @@ namespace Host
             pc.walkSpeed = 5f;
             pc.thisAnimator = anim;
             pc.climbController = Add<ClimbAnimationControl>(model);
+            for (int o = 0; o < Outfits; o++)
+                pc.clothesRef.Add(Go(p.name + " Outfit" + (o + 1), p.transform, false));
             Add<StairFloor>(p);
         }
 

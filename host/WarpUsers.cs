@@ -13,16 +13,17 @@ namespace Host
         public readonly List<WarpUser> users = new List<WarpUser>();
 
         /// <summary>
-        /// Connects the users once the game's client waits in its room. With invite, the first of them makes a private
-        /// room and invites the game's client and the others there; else they all find the game's client's room.
+        /// The users of seats 1, 2, ... (the game's client has seat 0) take the character of their seat and an outfit; they
+        /// connect once the game's client waits in its room. With invite, the first of them makes a private room and invites
+        /// the game's client and the others there; else they all find the game's client's room.
         /// </summary>
-        public static WarpUsers Open(IList<string> names, IList<int> characters, IList<int> cloths, int players, bool invite)
+        public static WarpUsers Open(IList<string> names, int players, bool invite)
         {
             GameObject go = new GameObject("WarpUsers");
             DontDestroyOnLoad(go);
             WarpUsers warp = (WarpUsers)go.AddComponent(typeof(WarpUsers));
-            for (int i = 0; i < names.Count; i++)
-                warp.users.Add(new WarpUser(names[i], names[i] + " " + characters[i] + " " + cloths[i], players, invite, i == 0));
+            for (int seat = 1; seat <= names.Count; seat++)
+                warp.users.Add(new WarpUser(names[seat - 1], names[seat - 1] + " " + seat + " " + seat % SceneSetup.Outfits, players, invite, seat == 1));
             return warp;
         }
 
@@ -46,9 +47,10 @@ namespace Host
         readonly int players;
         readonly bool invite, inviter;
         List<WarpUser> others;
-        string roomId, turn;
         string[] joined = new string[0];
         public bool Connected;
+        // The room it joined, whose turn the server says it is, and the board pattern: the first chat it received, as the game takes it.
+        public string roomId, turn, pattern;
 
         public WarpUser(string name, string customData, int players, bool invite, bool inviter)
         {
@@ -130,6 +132,8 @@ namespace Host
 
         public void onMoveCompleted(MoveEvent e) => turn = e.getNextTurn();
 
+        public void onChatReceived(ChatEvent e) => pattern ??= e.getMessage();
+
         public void onDisconnectDone(ConnectEvent e) { }
         public void onInitUDPDone(byte r) { }
         public void onDeleteRoomDone(RoomEvent e) { }
@@ -143,7 +147,6 @@ namespace Host
         public void onUnSubscribeRoomDone(RoomEvent e) { }
         public void onUnlockPropertiesDone(byte r) { }
         public void onUpdatePropertyDone(LiveRoomInfoEvent e) { }
-        public void onChatReceived(ChatEvent e) { }
         public void onGameStopped(string sender, string roomId) { }
         public void onPrivateUpdateReceived(string sender, byte[] update, bool fromUdp) { }
         public void onRoomCreated(RoomData d) { }

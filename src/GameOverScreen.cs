@@ -14,7 +14,7 @@ public class GameOverScreen : MonoBehaviour
     {
         int gamesPlayed = GetGamesPlayed() + 1;
         // The winner is taken as the player at the current turn index.
-        winnerPlayerName.text = UIManager2.instance.gamePlayPanel.totalPlayers[GameManager.Instance.turnCounter].playerName.text;
+        winnerPlayerName.text = GameManager.Instance.Players[GameManager.Instance.turnCounter].name;
         totalGamesPlayed.text = gamesPlayed.ToString();
         SetGamesPlayed(gamesPlayed);
     }

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    public static class SceneSetup
+    public static partial class SceneSetup
     {
         public const int Stairs = 100;
         public const float StairRise = 1.526f, StairTurn = 10.59f;
@@ -105,6 +105,7 @@ namespace Host
             main.gameOverPanel = Ui("GameOverPanel", canvas.transform, typeof(GameOverScreen), false);
             main.loadingScreen = Ui("LoadingScreen", canvas.transform, null, false);
             main.gameplayScreen = Ui("GameplayScreen", canvas.transform, null, false);
+            BuildChoices(root, canvas, main, ui2);
 
             FillAll();
             root.SetActive(true);
@@ -258,13 +259,14 @@ namespace Host
             // Before stair 1 on the start line; players stand 3 apart towards the axis (GameManager.CreatePlayers).
             p.transform.position = new Vector3(16f, 0, 0);
             Add<CharacterController>(p);
-            GameObject model = Go("Model", p.transform);
+            GameObject model = Go(p.name + "Model", p.transform);
             Animator anim = Add<Animator>(model);
             anim.AddClipEvent("IsFallDown", 0.5f, "OnFallDown");
             PlayerControl pc = Add<PlayerControl>(p);
             pc.walkSpeed = 5f;
             pc.thisAnimator = anim;
             pc.climbController = Add<ClimbAnimationControl>(model);
+            PieceOutfits(pc.clothesRef, p.transform);
             Add<StairFloor>(p);
         }
 

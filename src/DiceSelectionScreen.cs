@@ -117,11 +117,12 @@ public class DiceSelectionScreen : MonoBehaviour, IScreenTransition
 
    
     /// <summary>
-    /// Reads the middle slot only; it must contain a dice with DiceConfig.
+    /// Reads the middle slot only; it must contain a dice with DiceConfig. That die becomes the current die.
     /// </summary>
     void SetCurrentSelectedDice()
     {
         diceName.text = DicePoints[1].GetChild(0).GetComponent<DiceConfig>().diceNAme;
+        Singleton<DataManagaer>.Instance.currentDice = DicePoints[1].GetChild(0).GetComponent<DiceConfig>().diceID;
     }
     void DestroyChild(Transform t)
     {

@@ -27,13 +27,14 @@ public class DiceSelectionView : MonoBehaviour
 
     public void OnRightArrow()
     {
-        // Wraps around both ways over totalNumberOfDices. Only the label row moves, and the choice
-        // is not saved.
+        // Wraps around both ways over totalNumberOfDices. Only the label row moves; the die it shows
+        // is saved as the current die.
         currentDiceNumber++;
         if (currentDiceNumber == totalNumberOfDices)
         {
             currentDiceNumber = 0;
         }
+        DataManagaer.Instance.currentDice = currentDiceNumber;
         UIManager2.instance.MoveAnObject(diceLabelParent, new Vector3(averageXPositionForMove * currentDiceNumber, 0, 0), Vector3.one, 0.5f);
     }
 
@@ -44,6 +45,7 @@ public class DiceSelectionView : MonoBehaviour
         {
             currentDiceNumber = totalNumberOfDices - 1;
         }
+        DataManagaer.Instance.currentDice = currentDiceNumber;
         UIManager2.instance.MoveAnObject(diceLabelParent, new Vector3(averageXPositionForMove * currentDiceNumber, 0, 0), Vector3.one, 0.5f);
     }
 

@@ -223,6 +223,7 @@ public class GameManager : MonoBehaviour {
 			go.SetActive (true);		
 			
 			go.GetComponent<PlayerControl> ().SetPlayerInfo (i, UIManager2.instance.gamePlayPanel.totalPlayers [i].playerName.text.ToString ());
+			go.GetComponent<PlayerControl> ().SetupCloth ();
 			go.name = UIManager2.instance.gamePlayPanel.totalPlayers [i].playerName.text.ToString ();
 
 			go.tag = "Player";
@@ -286,6 +287,7 @@ public class GameManager : MonoBehaviour {
 				go.SetActive (true);		
 				go.name = UIManager2.instance.gamePlayPanel.totalPlayers [i].playerName.text.ToString ();
 				go.GetComponent<PlayerControl> ().SetPlayerInfo (i, go.name);
+				go.GetComponent<PlayerControl> ().SetupCloth ();
 				
 				go.tag = "Player";
 				

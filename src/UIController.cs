@@ -67,6 +67,7 @@ public class UIController : MonoBehaviour {
 		// The selection is read before the others are deactivated, because DeActivateCharacters
 		// keeps only the object that matches currentCharacter.
 		currentCharacter = CharacterSelectionSubScreen.instance.GetCurrentCharacter ();
+		PlayerManager.instance.playerCharacters[PlayerManager.instance.currentPlayer] = currentCharacter.GetComponent<UICharacterConfig>().characterID;
 		MainScreenPanel.instance.CloseCharacterSelectionSubScreenInSeconds (0.3f);
 
 		DeActivateCharacters ();
@@ -88,6 +89,7 @@ public class UIController : MonoBehaviour {
 	public void CloseDiceSelectionView(){
 		diceSelectionAnimationHelper.AnimateOut ();
 		currentDice = DiceSelectionSubScreen.instance.GetCurrentDice ();
+		Singleton<DataManagaer>.Instance.currentDice = currentDice.GetComponent<DiceConfig>().diceID;
 		MainScreenPanel.instance.CloseDiceSelectionSubScreenInSeconds (0.3f);
 
 		DeActivateDice ();

@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using static GameFixture;
+
+// Choices made in the menus with the handlers their buttons call, seen in the game that starts after them.
+public class ChoiceTests
+{
+    static readonly string[] DicePrefabs = { "RegularDice", "OctagonalDice", "TriangularDice" };
+    static readonly int[] Faces = { 6, 8, 4 };
+
+    [Fact]
+    public void TheCharacterChosenForAPlayerInThe3DMenuIsThatPlayersPiece()
+    {
+        Boot();
+        Engine.Step();
+        MainUIManager main = MainUIManager.instance;
+        CharacterSelectionScreen screen = main.characterSelectionScreen.GetComponent<CharacterSelectionScreen>();
+        PlayerManager.instance.SetCurrentPlayer(1);
+        main.OpenCharacterSelectionScreen();
+        Assert.True(Engine.RunUntil(() => main.characterSelectionScreen.activeSelf, 100));
+        Assert.Equal("Character1", screen.characterName.text);
+        screen.OnCharacterRightButtonPressed();
+        Assert.True(Engine.RunUntil(() => screen.characterButtons[0].enabled, 100));
+        screen.OnCharacterRightButtonPressed();
+        Assert.True(Engine.RunUntil(() => screen.characterButtons[0].enabled, 100));
+        screen.OnPetLeftButtonPressed();
+        Assert.True(Engine.RunUntil(() => screen.petButtons[0].enabled, 100));
+        Assert.Equal("Character7", screen.characterName.text);
+        Assert.Equal("Pet4", screen.petName.text);
+
+        // Back to the name screen, names, start.
+        Play(2, "Ann", "Bob");
+
+        Assert.Equal(6, PlayerManager.instance.playerCharacters[1]);
+        Assert.Equal("Character7Model", Piece(1).thisAnimator.name);
+        Assert.Equal("Character" + (PlayerManager.instance.playerCharacters[0] + 1) + "Model", Piece(0).thisAnimator.name);
+    }
+
+    [Fact]
+    public void TheOutfitChosenInTheShopIsWornByThePlayersPieceAndNotByTheBot()
+    {
+        Boot();
+        Engine.Step();
+        UIManager2.instance.shopPanel.OnSelectPlayer();
+        Engine.Step();
+        CharacterClothChange cloth = UIManager2.instance.characterSelectionPanel.transform.GetChild(0).GetComponent<CharacterClothChange>();
+        cloth.OnRightArrow();
+        cloth.OnRightArrow();
+        cloth.OnRightArrow();
+        cloth.OnLeftArrow();
+        Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(cloth.characterClothes, c => c.activeSelf));
+        UIManager2.instance.characterSelectionPanel.OnBack();
+
+        Play(1, "Ann");
+
+        Assert.Equal(new[] { false, false, true }, Piece(0).clothesRef.ConvertAll(c => c.activeSelf));
+        Assert.DoesNotContain(Piece(1).clothesRef, c => c.activeSelf);
+    }
+
+    [Theory]
+    [InlineData("3d", 1)]
+    [InlineData("ugui", 2)]
+    public void TheDieChosenInEachMenuIsTheDieOfTheNextGame(string menu, int die)
+    {
+        Boot();
+        Engine.Step();
+        if (menu == "3d")
+        {
+            MainUIManager main = MainUIManager.instance;
+            main.OpenDiceSelectionScreen();
+            Assert.True(Engine.RunUntil(() => main.diceSelectionScreen.activeSelf, 100));
+            main.diceSelectionScreen.GetComponent<DiceSelectionScreen>().OnDiceLeftButtonPressed();
+            main.OpenMainScreen();
+        }
+        else
+        {
+            UIManager2.instance.shopPanel.OnSelectDice();
+            DiceSelectionView view = UIManager2.instance.diceSelectionPanel;
+            Engine.Step();
+            view.OnLeftArrow();
+            for (int i = 0; i < view.transform.childCount; i++)
+                view.transform.GetChild(i).GetComponent<IndividualDice>()?.OnLeftArrow();
+            Engine.Step(20);
+            Assert.Equal(Vector3.one * 3, view.currentDice.localScale);
+            Assert.Equal(view.positions[1], view.currentDice.localPosition);
+            view.OnBack();
+        }
+
+        GameManager gm = Play(2, "Ann", "Bob");
+
+        Assert.NotNull(GameObject.Find(DicePrefabs[die] + "(Clone)"));
+        Assert.All(Rolls(gm, 4), r => Assert.InRange(r, 1, Faces[die]));
+    }
+
+    [Fact]
+    public void The3DCarouselsGlideTheCameraOrbitTheTowerAndHandTheirChoicesToTheGame()
+    {
+        Boot();
+        Engine.Step();
+        UIController ui = UIController.instance;
+        Transform camera = ui.transform;
+
+        ui.OpenCharacterSelectionView();
+        Engine.Step(12);
+        Assert.True(Vector3.Distance(ui.characterSelectionPoint.position, camera.position) < 0.01f);
+        CharacterSelectionSubScreen.instance.OnRightButtonPressed();
+        CharacterSelectionSubScreen.instance.OnRightButtonPressed();
+        Engine.Step(12);
+        Assert.True(Vector3.Distance(new Vector3(-8, 0, 0), ui.characterListParent.localPosition) < 0.01f);
+        ui.CloseCharacterSelectionScreen();
+        Engine.Step(12);
+        Assert.True(Vector3.Distance(ui.initialCameraPoint.position, camera.position) < 0.01f);
+        Assert.False(MainScreenPanel.instance.characterSelectionSubScreen.activeSelf);
+        for (int i = 0; i < ui.characterListParent.childCount; i++)
+            Assert.Equal(i == 2, ui.characterListParent.GetChild(i).gameObject.activeSelf);
+
+        ui.OpenDiceSelectionView();
+        DiceSelectionSubScreen.instance.OnRightButtonPressed();
+        Engine.Step(12);
+        ui.CloseDiceSelectionView();
+
+        ui.OpenTowerSelectionView();
+        Engine.Step(12);
+        ShowcaseCamera orbit = camera.GetComponent<ShowcaseCamera>();
+        Assert.True(orbit.enabled);
+        Vector3 before = camera.forward;
+        Input.SetTouches(new Touch(new Vector2(100, 100), Vector2.zero, TouchPhase.Began));
+        Engine.Step();
+        Input.SetTouches(new Touch(new Vector2(300, 100), new Vector2(200, 0), TouchPhase.Moved));
+        Engine.Step(5);
+        Input.SetTouches();
+        Assert.True(Vector3.Distance(before, camera.forward) > 0.02f, "the camera did not orbit");
+        TowerSelectionSubScreen.instance.OnRightButtonPressed();
+        ui.CloseTowerSelectionView();
+        Assert.False(orbit.enabled);
+        Assert.Same(ui.towerListParent.GetChild(1), ui.currentTower);
+
+        Play(1, "Ann");
+
+        Assert.Equal("Character3Model", Piece(0).thisAnimator.name);
+        Assert.NotNull(GameObject.Find("OctagonalDice(Clone)"));
+    }
+
+    [Fact]
+    public void TheShopPanelsOpenAndClose()
+    {
+        Boot();
+        Engine.Step();
+        MainScreenUIManager menu = MainUIManager.instance.mainScreen.GetComponent<MainScreenUIManager>();
+        Vector2 buttons = menu.mainScreenButtonPanel.anchoredPosition;
+        menu.OpenUpgradesPanel();
+        Engine.Step(12);
+        Assert.True(menu.upgradeSelectionPanel.gameObject.activeSelf);
+        Assert.Equal(buttons + new Vector2(1000, 0), menu.mainScreenButtonPanel.anchoredPosition);
+        menu.CloseUpgradePanel();
+        Engine.Step(12);
+        Assert.False(menu.upgradeSelectionPanel.gameObject.activeSelf);
+        Assert.Equal(buttons, menu.mainScreenButtonPanel.anchoredPosition);
+
+        UIManager2 ui2 = UIManager2.instance;
+        UpgradesView shop = ui2.shopPanel;
+        shop.gameObject.SetActive(true);
+        shop.OnShop();
+        Assert.True(ui2.inAppPanel.gameObject.activeSelf);
+        ui2.inAppPanel.OnPurchaseCandies(100);
+        ui2.inAppPanel.OnBack();
+        Assert.False(ui2.inAppPanel.gameObject.activeSelf);
+        shop.OnSelectEnvironment();
+        Engine.Step();
+        ui2.towerSelectionPanel.OnRightArrow();
+        Engine.Step(20);
+        Assert.Equal(new Vector3(-300, 0, 0), ui2.towerSelectionPanel.towerParent.localPosition);
+        ui2.towerSelectionPanel.OnBack();
+        shop.OnBack();
+        Engine.Step(20);
+        Assert.False(shop.gameObject.activeSelf);
+    }
+
+    // Swipes the given number of throws, each played out until the next player may throw; returns the rolls.
+    static List<int> Rolls(GameManager gm, int throws)
+    {
+        List<int> rolls = new List<int>();
+        for (int t = 0; t < throws; t++)
+        {
+            int turn = gm.turnCounter;
+            Swipe();
+            Assert.True(Engine.RunUntil(() => UIManager2.instance.scoreEffectPanel.gameObject.activeSelf, 200));
+            rolls.Add(DiceSwipeControl.Instance.diceCount);
+            Assert.True(Engine.RunUntil(() => gm.turnCounter != turn && DiceSwipeControl.Instance.isDiceThrowable, 5000));
+        }
+        return rolls;
+    }
+}

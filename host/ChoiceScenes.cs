@@ -1,4 +1,4 @@
-// The engine's part of the menu's choices: the 3D menu's character, dice and upgrades screens, the themed 3D carousels,
+// The engine's part of the menu's choices: the 3D menu's character and dice screens, the themed 3D carousels,
 // the uGUI shop with its outfit, dice and tower panels, and the pieces' outfits. Blank placeholders stand in for the art.
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,8 +15,6 @@ namespace Host
         {
             main.characterSelectionScreen = CharacterScreen(canvas.transform);
             main.diceSelectionScreen = DiceScreen(canvas.transform);
-            main.mainScreen.GetComponent<MainScreenUIManager>().upgradeSelectionPanel =
-                Ui("UpgradesPanel", main.mainScreen.transform, null, false).GetComponent<RectTransform>();
             ShopPanels(canvas.transform, ui2);
             Showcase(root.transform);
         }

@@ -11,15 +11,24 @@ namespace Host
         // In DataManagaer.currentDice order.
         static readonly string[] DiceNames = { "Regular", "Octagonal", "Triangular" };
 
-        static void BuildChoices(GameObject root, GameObject canvas, MainUIManager main, UIManager2 ui2)
+        static void BuildChoices(GameObject root, GameObject canvas, MainUIManager main, PlayerManager pm, UIManager ui, UIManager2 ui2)
         {
             main.characterSelectionScreen = CharacterScreen(canvas.transform);
             main.diceSelectionScreen = DiceScreen(canvas.transform);
             ShopPanels(canvas.transform, ui2);
             Showcase(root.transform);
+            ui.characterSelectionPanel = NguiCharacters(canvas.transform, pm);
+            ui.diceSelectionPanel.diceParent = Go("Dice", ui.diceSelectionPanel.transform).transform;
+            for (int k = 0; k < DiceNames.Length; k++)
+            {
+                RandomRotation die = Add<RandomRotation>(Go(DiceNames[k] + " die", ui.diceSelectionPanel.diceParent));
+                die.typeOfDice = new[] { DiceType.regularDice, DiceType.Octagonal, DiceType.TriangularDice }[k];
+                die.randomTimeInterval = 2;
+                Add<Rigidbody>(die.gameObject);
+            }
         }
 
-        // Placeholder outfits of a piece, all off until the piece wears one.
+        // Placeholder outfits of a piece (or of a character shown in a menu), all off until it wears one.
         static void PieceOutfits(System.Collections.Generic.List<GameObject> clothes, Transform piece)
         {
             for (int i = 0; i < Outfits; i++)
@@ -125,6 +134,43 @@ namespace Host
                     dice.currentDiceRigidbody = body;
                 }
             }
+        }
+
+        // ---------- NGUI: the character panel, its 3D characters in their outfits and the label grids on spring panels ----------
+        // The panel wakes with the scene (its list of characters is read when an online game creates its players).
+        static CharacterSelection NguiCharacters(Transform canvas, PlayerManager pm)
+        {
+            CharacterSelection panel = Add<CharacterSelection>(Go("CharacterSelection", canvas));
+            panel.characterParent = Go("Characters", panel.transform).transform;
+            for (int i = 0; i < pm.inGameCharacters.Count; i++)
+            {
+                CharacterConfig c = Add<CharacterConfig>(Go("NguiCharacter" + (i + 1), panel.characterParent));
+                c.nameCharacter = "Character" + (i + 1);
+                c.thisCharacter = pm.inGameCharacters[i];
+                c.characterIndex = i;
+                PieceOutfits(c.clothes, c.transform);
+            }
+            panel.characterSelectionPrefab = LabelPrefab("CharacterLabel");
+            panel.clothSelectionPrefab = LabelPrefab("ClothLabel");
+            panel.characterSelectionPanelParent = LabelGrid("CharacterGrid", panel.transform);
+            panel.clothSelectionPanelParent = LabelGrid("ClothGrid", panel.transform);
+            return panel;
+        }
+
+        static GameObject LabelPrefab(string name)
+        {
+            GameObject p = Engine.CreatePrefab(name);
+            Add<UILabel>(p);
+            return p;
+        }
+
+        static Transform LabelGrid(string name, Transform parent)
+        {
+            GameObject scroll = Go(name + "Scroll", parent);
+            Add<SpringPanel>(scroll);
+            GameObject grid = Go(name, scroll.transform);
+            Add<UIGrid>(grid);
+            return grid.transform;
         }
 
         // ---------- the themed 3D menu: a camera gliding between its points, and MainScreenPanel's carousels ----------

@@ -122,7 +122,7 @@ namespace Host
             main.gameplayScreen = Ui("GameplayScreen", canvas.transform, null, false);
             MenuPanels(canvas.transform, ui, ui2);
             AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), root.transform.FindChild("AchievementsManager").GetComponent<AchievementsManager>());
-            BuildChoices(root, canvas, main, ui2);
+            BuildChoices(root, canvas, main, pm, ui, ui2);
 
             FillAll();
             root.SetActive(true);

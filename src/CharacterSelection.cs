@@ -21,6 +21,11 @@ public class CharacterSelection : MonoBehaviour
     internal int currentSelectedCloth = 0;
 
 
+    void Awake()
+    {
+        InitAllCharacters();
+    }
+
     void Start()
     {
         characterSelectionSpringPanel = characterSelectionPanelParent.parent.GetComponent<SpringPanel>();

@@ -37,22 +37,40 @@ public class ChoiceTests
         Assert.Equal("Character" + (PlayerManager.instance.playerCharacters[0] + 1) + "Model", Piece(0).thisAnimator.name);
     }
 
-    [Fact]
-    public void TheOutfitChosenInTheShopIsWornByThePlayersPieceAndNotByTheBot()
+    [Theory]
+    [InlineData("ugui")]
+    [InlineData("ngui")]
+    public void TheOutfitChosenInAMenuIsWornByThePlayersPieceAndNotByTheBot(string menu)
     {
-        Boot();
+        Boot(menu: menu);
         Engine.Step();
-        UIManager2.instance.shopPanel.OnSelectPlayer();
-        Engine.Step();
-        CharacterClothChange cloth = UIManager2.instance.characterSelectionPanel.transform.GetChild(0).GetComponent<CharacterClothChange>();
-        cloth.OnRightArrow();
-        cloth.OnRightArrow();
-        cloth.OnRightArrow();
-        cloth.OnLeftArrow();
-        Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(cloth.characterClothes, c => c.activeSelf));
-        UIManager2.instance.characterSelectionPanel.OnBack();
+        if (menu == "ugui")
+        {
+            UIManager2.instance.homePanel.OnUpgrades();
+            UIManager2.instance.shopPanel.OnSelectPlayer();
+            Engine.Step();
+            CharacterClothChange cloth = UIManager2.instance.characterSelectionPanel.transform.GetChild(0).GetComponent<CharacterClothChange>();
+            cloth.OnRightArrow();
+            cloth.OnRightArrow();
+            cloth.OnRightArrow();
+            cloth.OnLeftArrow();
+            Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(cloth.characterClothes, c => c.activeSelf));
+            UIManager2.instance.characterSelectionPanel.OnBack();
+            UIManager2.instance.shopPanel.OnBack();
+        }
+        else
+        {
+            // The panel shows its characters sliding in; the outfit arrows dress the one in front.
+            CharacterSelection panel = UIManager.Instance.characterSelectionPanel;
+            Engine.Step(30);
+            panel.ClothSlideLeft();
+            Assert.Equal(new[] { false, false, true }, panel.uiCharacters[0].GetComponent<CharacterConfig>().clothes.ConvertAll(c => c.activeSelf));
+            panel.OnSelectionDone();
+            Assert.True(Engine.RunUntil(() => !UIManager.Instance.alphaView.gameObject.activeSelf, 200));
+            Assert.False(panel.gameObject.activeSelf);
+        }
 
-        Play(1, "Ann");
+        Play(menu, 1, "Ann");
 
         Assert.Equal(new[] { false, false, true }, Piece(0).clothesRef.ConvertAll(c => c.activeSelf));
         Assert.DoesNotContain(Piece(1).clothesRef, c => c.activeSelf);
@@ -61,9 +79,10 @@ public class ChoiceTests
     [Theory]
     [InlineData("3d", 1)]
     [InlineData("ugui", 2)]
+    [InlineData("ngui", 1)]
     public void TheDieChosenInEachMenuIsTheDieOfTheNextGame(string menu, int die)
     {
-        Boot();
+        Boot(menu: menu);
         Engine.Step();
         if (menu == "3d")
         {
@@ -73,8 +92,20 @@ public class ChoiceTests
             main.diceSelectionScreen.GetComponent<DiceSelectionScreen>().OnDiceLeftButtonPressed();
             main.OpenMainScreen();
         }
+        else if (menu == "ngui")
+        {
+            // Over the game scene; the dice slide in, one slide right brings the next die to the front.
+            DiceSelection panel = UIManager.Instance.diceSelectionPanel;
+            panel.gameObject.SetActive(true);
+            Engine.Step(30);
+            panel.SlideRight();
+            Assert.True(Engine.RunUntil(() => !panel.isPanelRunning, 100));
+            panel.SelectDice();
+            Assert.True(Engine.RunUntil(() => !UIManager.Instance.alphaView.gameObject.activeSelf, 200));
+        }
         else
         {
+            UIManager2.instance.homePanel.OnUpgrades();
             UIManager2.instance.shopPanel.OnSelectDice();
             DiceSelectionView view = UIManager2.instance.diceSelectionPanel;
             Engine.Step();
@@ -85,9 +116,10 @@ public class ChoiceTests
             Assert.Equal(Vector3.one * 3, view.currentDice.localScale);
             Assert.Equal(view.positions[1], view.currentDice.localPosition);
             view.OnBack();
+            UIManager2.instance.shopPanel.OnBack();
         }
 
-        GameManager gm = Play(2, "Ann", "Bob");
+        GameManager gm = Play(menu, 2, "Ann", "Bob");
 
         Assert.NotNull(GameObject.Find(DicePrefabs[die] + "(Clone)"));
         Assert.All(Rolls(gm, 4), r => Assert.InRange(r, 1, Faces[die]));
@@ -160,7 +192,10 @@ public class ChoiceTests
 
         UIManager2 ui2 = UIManager2.instance;
         UpgradesView shop = ui2.shopPanel;
-        shop.gameObject.SetActive(true);
+        ui2.homePanel.OnUpgrades();
+        Engine.Step(20);
+        Assert.True(shop.gameObject.activeSelf);
+        Assert.Equal(Vector3.one, shop.transform.localScale);
         shop.OnShop();
         Assert.True(ui2.inAppPanel.gameObject.activeSelf);
         ui2.inAppPanel.OnPurchaseCandies(100);

@@ -31,9 +31,12 @@ static class GameFixture
     }
 
     /// <summary>Number of players, names, start, load (Host.Player.StartGame); then board pattern 0, as an online game picks one.</summary>
-    public static GameManager Play(int players, params string[] names)
+    public static GameManager Play(int players, params string[] names) => Play("3d", players, names);
+
+    /// <summary>Play, through the given menu's handlers (3d, ugui, ngui).</summary>
+    public static GameManager Play(string menu, int players, params string[] names)
     {
-        new Player(_ => { }).StartGame(players, names);
+        new Player(_ => { }).StartGame(menu, players, names);
         SandLGenration.Instance.parttenNo = 0;
         SandLGenration.Instance.SetRandomPattren();
         Engine.Step();

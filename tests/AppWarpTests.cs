@@ -8,7 +8,8 @@ public class AppWarpTests
 {
     static List<string> Names() => GameManager.Instance.Players.ConvertAll(p => p.name);
 
-    static string Outfit(int player) => GameFixture.Piece(player).clothesRef.Find(c => c.activeSelf).name;
+    // The piece's character (its model) and the outfit it wears.
+    static string Looks(int player) => GameFixture.Piece(player).thisAnimator.name + " " + GameFixture.Piece(player).clothesRef.Find(c => c.activeSelf).name;
 
     static bool TurnShown(int turn) => GameManager.Instance.turnCounter == turn && GameManager.Instance.gameState == GameStatus.DiceMode && !GameManager.Instance.isWalking;
 
@@ -21,8 +22,8 @@ public class AppWarpTests
         Assert.Equal(Network.roomId, bob.roomId);
         Assert.Equal(SandLGenration.Instance.parttenNo.ToString(), bob.pattern);
         Assert.Equal(new[] { "Ann", "Bob" }, Names());
-        Assert.Equal("Character1 Outfit1", Outfit(0));
-        Assert.Equal("Character2 Outfit2", Outfit(1));
+        Assert.Equal("Character1Model Outfit1", Looks(0));
+        Assert.Equal("Character2Model Outfit2", Looks(1));
 
         // Ann's throw goes to the server: its echo moves her piece, and the server gives Bob the turn.
         GameFixture.Swipe();

@@ -13,8 +13,8 @@ public class GameOverScreen : MonoBehaviour
     void OnEnable()
     {
         int gamesPlayed = GetGamesPlayed() + 1;
-        // The winner is taken as the player at the current turn index.
-        winnerPlayerName.text = UIManager2.instance.gamePlayPanel.totalPlayers[GameManager.Instance.turnCounter].playerName.text;
+        // The winner is the player who moved last.
+        winnerPlayerName.text = GameManager.Instance.currentPlayer.name;
         totalGamesPlayed.text = gamesPlayed.ToString();
         SetGamesPlayed(gamesPlayed);
     }

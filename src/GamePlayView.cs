@@ -87,13 +87,13 @@ public class GamePlayView : MonoBehaviour
     }
 
     /// <summary>
-    /// currentTurn indexes totalPlayers directly, and a negative value clears the text.
+    /// currentTurn is mapped to its panel slot, and a negative value clears the text.
     /// </summary>
     public void SetInformationText(int currentTurn)
     {
         if (currentTurn >= 0)
         {
-            informationText.text = totalPlayers[currentTurn].playerName.text + "'s Turn";
+            informationText.text = totalPlayers[GetCurrentPlayerId(currentTurn)].playerName.text + "'s Turn";
         }
         else
         {

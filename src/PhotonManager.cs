@@ -133,6 +133,8 @@ public class PhotonManager : MonoBehaviour {
     public void ConnectToServer()
     {
         GameInstance = new LoadBalancingClient(ExitGames.Client.Photon.ConnectionProtocol.Udp);
+        GameInstance.OnStateChangeAction += OnStateChanged;
+        GameInstance.OnEventAction += OnEvent;
 
         GameInstance.AppId = AppId;
         GameInstance.AppVersion = "1.0";
@@ -203,6 +205,8 @@ public class PhotonManager : MonoBehaviour {
         else
         {
             isMyTurn = false;
+            // The waiting player predicts the coming roll, once the turn has passed to the roller.
+            Invoke("OpenPrediction", 0f);
         }
     }
 
@@ -253,6 +257,7 @@ public class PhotonManager : MonoBehaviour {
                 {
                     playerIDs.Add(GameInstance.LocalPlayer.GetNextFor(i).ID);
                     UIManager2.instance.userNamePanel.names.Add(GameInstance.LocalPlayer.GetNextFor(i).Name);
+                    UIManager2.instance.gamePlayPanel.totalPlayers[i].playerName.text = GameInstance.LocalPlayer.GetNextFor(i).Name;
                 }
 
                 if (GameInstance.LocalPlayer.ID == playerIDs[0])
@@ -261,11 +266,11 @@ public class PhotonManager : MonoBehaviour {
                     DiceSwipeControl.Instance.isDiceThrowable = true;
                 }
 
-                // The panel opens first, then the board pattern is set from the room name, then
-                // the players are created.
-                OnGameStarted();
+                // The board pattern is set from the room name and the players are created before
+                // the panel opens, as the panel reads the current player when it opens.
                 SetBoardPattern();
                 GameManager.Instance.CreatePlayers(UIManager.Instance.playerCount);
+                OnGameStarted();
             }
         }
     }
@@ -277,10 +282,20 @@ public class PhotonManager : MonoBehaviour {
         StartCoroutine(CheckForGameStarted());
     }
 
+    // The client's answers arrive on Service(): in the lobby a room is created or joined.
+    void OnStateChanged(ClientState state)
+    {
+        if (state == ClientState.JoinedLobby)
+            CreateRoom();
+        else if (state == ClientState.Joined)
+            OnRoomJoined();
+    }
+
     void OnGameStarted()
     {
         UIManager2.instance.popUpPanel.panelLoader.gameObject.SetActive(false);
         UIManager2.instance.gamePlayPanel.gameObject.SetActive(true);
+        GameManager.Instance.gameState = GameStatus.DiceMode;
         if (isMyTurn)
         {
             DiceSwipeControl.Instance.isDiceThrowable = true;
@@ -307,6 +322,17 @@ public class PhotonManager : MonoBehaviour {
 
         GameInstance.OpRaiseEvent(opCode, dictionary, reliable, ropts);
     }
+
+    // Every client, the sender too, moves the player whose turn it is by the roll that came.
+    void OnEvent(EventData photonEvent)
+    {
+        if (photonEvent.Code != 177)
+            return;
+        int data = (int)((ExitGames.Client.Photon.Hashtable)photonEvent.CustomData)["data"];
+        DiceSwipeControl.Instance.diceCount = data;
+        GameManager.Instance.SetDiceCount(data);
+        HandlePrediction(data);
+    }
     
     #endregion
 
@@ -319,18 +345,25 @@ public class PhotonManager : MonoBehaviour {
 
     IEnumerator ManagePrediction(int diceCount)
     {
-        // Only the waiting player stores the incoming roll and hides its prediction panel. The
-        // roller does nothing here.
+        // Only the waiting player stores the incoming roll, hides its prediction panel and, when
+        // it answered, shows the result. The roller does nothing here.
         if (!isMyTurn)
         {
             PredictionManager.Instance.lastGeneratedDiceNumber = diceCount;
             UIManager2.instance.predictionPanel.gameObject.SetActive(false);
             yield return new WaitForSeconds(2.0f);
+            if (PredictionManager.Instance.isAnswerGiven)
+                UIManager2.instance.predictionResultPanel.gameObject.SetActive(true);
         }
         yield return 0;
     }
     #endregion
 
+
+    void OpenPrediction()
+    {
+        UIManager2.instance.predictionPanel.gameObject.SetActive(!GameManager.Instance.isFinished);
+    }
 
     void JoinRandomRoom()
     {

@@ -67,6 +67,7 @@ public class GameManager : MonoBehaviour {
 
 		SoundManager.soundInstance.PlayGamePlayMusic ();
         gameStart = true;
+		shake = Singleton<DataManagaer>.Instance.shake;
 		// The screen never dims during play, and the game keeps ticking while the app is in the
 		// background.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -325,6 +326,9 @@ public class GameManager : MonoBehaviour {
 	public void SetDiceCount(int diceCount)
 	{
 		currentDiceCount = diceCount;
+		AchievementsManager.instance.rollADice++;
+		if (diceCount == 6)
+			AchievementsManager.instance.diceValueSix++;
 		UIManager2.instance.scoreEffectPanel.ActivateThePanel (diceCount);
 	    StartCoroutine(WaitForSomeTimeToMove());
 	}

@@ -62,6 +62,26 @@ namespace Host
             Expect(Engine.RunUntil(() => ui.gamePlayPanel.gameObject.activeSelf, 1000), "the game did not start");
         }
 
+        /// <summary>
+        /// Online over Photon: the other names join the server first as the host's scripted users; then the uGUI menu's Play,
+        /// online, the number of players, the loading bar, the first name typed in, OK (which starts the PhotonManager).
+        /// Returns when the room is full and the game has started.
+        /// </summary>
+        public void StartPhoton(int players, IList<string> names)
+        {
+            Engine.Step();
+            for (int i = 1; i < players; i++)
+                PhotonUser.Join(i < names.Count ? names[i] : "Player" + (i + 1), players);
+            UIManager2 ui = UIManager2.instance;
+            ui.homePanel.OnPlay();
+            ui.modeSelectionPanel.OnNetworkMultiPlayer();
+            ui.modeSelectionPanel.OnNetworkPlayerSelect(players);
+            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 1000), "the name panel did not open");
+            ui.userNamePanel.playerName[0].text = names.Count > 0 ? names[0] : "";
+            ui.userNamePanel.OnOk();
+            Expect(Engine.RunUntil(() => ui.gamePlayPanel.gameObject.activeSelf, 2000), "the online game did not start");
+        }
+
         /// <summary>NGUI menu (over the game scene): Play, the number of players, the names typed in, OK.</summary>
         public void StartNgui(int players, IList<string> names)
         {
@@ -142,17 +162,47 @@ namespace Host
         void Step()
         {
             bool shown = UIManager2.instance.scoreEffectPanel.gameObject.activeSelf;
+            bool result = UIManager2.instance.predictionResultPanel.gameObject.activeSelf;
             Engine.Step();
             Frames++;
             if (!shown && UIManager2.instance.scoreEffectPanel.gameObject.activeSelf)
                 OnRoll();
+            if (UIManager2.instance.predictionPanel.gameObject.activeSelf && !PredictionManager.Instance.isAnswerGiven)
+                Predict();
+            if (!result && UIManager2.instance.predictionResultPanel.gameObject.activeSelf)
+                output($"           the prediction for the roll of {PredictionManager.Instance.lastGeneratedDiceNumber} is "
+                    + (UIManager2.instance.predictionResultPanel.predictionResultText.text.Contains("Correct") ? "right" : "wrong"));
+        }
+
+        // While another player is to roll: picks an answer, yes or no, or as many numbers as the question allows, as clicks would.
+        void Predict()
+        {
+            PredictionView panel = UIManager2.instance.predictionPanel;
+            string question = panel.questionText.text, answer;
+            if (panel.questionCatagory == PredictionManager.QUESTION_CATEGORY.YES_NO)
+            {
+                bool yes = UnityEngine.Random.Range(0, 2) == 0;
+                answer = yes ? "yes" : "no";
+                if (yes)
+                    panel.OnYesButton();
+                else
+                    panel.OnNoButton();
+            }
+            else
+            {
+                int first = UnityEngine.Random.Range(0, panel.totalNumbers.Length);
+                for (int i = 0; i < panel.maxSelectionCounter; i++)
+                    panel.totalNumbers[(first + i) % panel.totalNumbers.Length].OnClick();
+                answer = string.Join(", ", panel.GetSelectNumbers());
+            }
+            output($"           {PhotonManager.Instance.GameInstance.PlayerName} predicts \"{question.TrimEnd(' ', ':')}\": {answer}");
         }
 
         void OnRoll()
         {
             GameManager gm = GameManager.Instance;
             mover = gm.Players[gm.turnCounter].GetComponent<PlayerControl>();
-            string name = UIManager2.instance.gamePlayPanel.totalPlayers[gm.turnCounter].playerName.text;
+            string name = mover.name;
             string roll = UIManager2.instance.scoreEffectPanel.diceCountText.text;
             Turns++;
             turnLine = $"Turn {Turns,3}: {name} rolls {roll}: square {mover.currentStairPosition}";

@@ -1,4 +1,4 @@
-// Start of the game on .NET: dotnet run --project host -- [--menu 3d|ugui|ngui] --players N --names A B ... [--max-frames F] [--log]
+// Start of the game on .NET: dotnet run --project host -- [--menu 3d|ugui|ngui | --online photon] --players N --names A B ... [--max-frames F] [--log]
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,13 +7,13 @@ namespace Host
 {
     static class Program
     {
-        const string Usage = "usage: [--menu 3d|ugui|ngui] --players N (1-4, 1 plays the BOT) --names A B ... [--max-frames F] [--log]";
+        const string Usage = "usage: [--menu 3d|ugui|ngui | --online photon] --players N (1-4, 1 plays the BOT; online 2-4) --names A B ... [--max-frames F] [--log]";
 
         static int Main(string[] args)
         {
             int players = 2, maxFrames = 200000;
             bool log = false;
-            string menu = "3d";
+            string menu = "3d", online = null;
             List<string> names = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
@@ -32,6 +32,9 @@ namespace Host
                     case "--menu" when i + 1 < args.Length && (args[i + 1] == "3d" || args[i + 1] == "ugui" || args[i + 1] == "ngui"):
                         menu = args[++i];
                         break;
+                    case "--online" when i + 1 < args.Length && args[i + 1] == "photon":
+                        online = args[++i];
+                        break;
                     case "--log":
                         log = true;
                         break;
@@ -40,17 +43,22 @@ namespace Host
                         return 2;
                 }
             }
-            if (players < 1 || players > 4)
+            if (players < (online == null ? 1 : 2) || players > 4)
             {
                 Console.Error.WriteLine(Usage);
                 return 2;
             }
 
             Debug.LogToConsole = log;
-            SceneSetup.Register(menu);
             Player player = new Player(Console.WriteLine);
-            player.StartGame(menu, players, names);
-            Console.WriteLine(players == 1 ? $"{Name(0)} plays against the BOT" : "Players: " + string.Join(", ", Names(players)));
+            if (online != null)
+                StartPhoton(player, players, names);
+            else
+            {
+                SceneSetup.Register(menu);
+                player.StartGame(menu, players, names);
+                Console.WriteLine(players == 1 ? $"{Name(0)} plays against the BOT" : "Players: " + string.Join(", ", Names(players)));
+            }
             bool done = player.PlayToEnd(maxFrames);
             PlayerPrefs.Save();
             if (!done)
@@ -59,6 +67,15 @@ namespace Host
                 return 1;
             }
             return 0;
+        }
+
+        // The game's client is the first name, through the uGUI menu; the other names are the host's scripted users.
+        static void StartPhoton(Player player, int players, List<string> names)
+        {
+            SceneSetup.Register("ugui");
+            player.StartPhoton(players, names);
+            Console.WriteLine($"Photon room {PhotonManager.Instance.GameInstance.CurrentRoom.Name}, players in turn order: "
+                + string.Join(", ", GameManager.Instance.Players.ConvertAll(p => p.name)));
         }
 
         static string Name(int i) => UIManager2.instance.gamePlayPanel.totalPlayers[i].playerName.text;

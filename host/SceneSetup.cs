@@ -123,6 +123,7 @@ namespace Host
             main.loadingScreen = Ui("LoadingScreen", canvas.transform, null, false);
             main.gameplayScreen = Ui("GameplayScreen", canvas.transform, null, false);
             MenuPanels(canvas.transform, ui, ui2);
+            PhotonParts(ui2);
             AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), root.transform.FindChild("AchievementsManager").GetComponent<AchievementsManager>());
 
             FillAll();
@@ -164,6 +165,23 @@ namespace Host
                 UIToggle toggle = Add<UIToggle>(Go(name, ui.settings.transform));
                 toggle.group = 1;
                 toggle.onChange.Add(ui.settings.OnToggleDiceControll);
+            }
+        }
+
+        // Online play over Photon: the prefab UserNameView.OnOk instantiates (its PhotonManager not in debug mode) and the
+        // prediction panel's six number buttons.
+        static void PhotonParts(UIManager2 ui2)
+        {
+            ui2.photonManagerPrefab = Engine.CreatePrefab("PhotonManager");
+            Add<PhotonManager>(ui2.photonManagerPrefab).isDebugMode = false;
+            PredictionView prediction = ui2.predictionPanel;
+            prediction.numberButtons = Ui("NumberButtons", prediction.transform);
+            prediction.totalNumbers = new PredictionNumberselection[6];
+            for (int i = 0; i < prediction.totalNumbers.Length; i++)
+            {
+                prediction.totalNumbers[i] = Add<PredictionNumberselection>(Ui("Number" + (i + 1), prediction.numberButtons.transform));
+                prediction.totalNumbers[i].numbers = Add<Text>(Ui("Text", prediction.totalNumbers[i].transform));
+                prediction.totalNumbers[i].numbers.text = (i + 1).ToString();
             }
         }
 

@@ -346,24 +346,26 @@ public class PhotonManager : MonoBehaviour {
     IEnumerator ManagePrediction(int diceCount)
     {
         // Only the waiting player stores the incoming roll, hides its prediction panel and, when
-        // it answered, shows the result. The roller does nothing here.
+        // it answered, shows the result while the roll's turn lasts (TurnOver closes it). The
+        // roller does nothing here.
         if (!isMyTurn)
         {
+            int turn = turnCounter;
             PredictionManager.Instance.lastGeneratedDiceNumber = diceCount;
             UIManager2.instance.predictionPanel.gameObject.SetActive(false);
             yield return new WaitForSeconds(2.0f);
-            if (PredictionManager.Instance.isAnswerGiven)
+            if (PredictionManager.Instance.isAnswerGiven && turn == turnCounter)
                 UIManager2.instance.predictionResultPanel.gameObject.SetActive(true);
         }
         yield return 0;
     }
-    #endregion
-
 
     void OpenPrediction()
     {
         UIManager2.instance.predictionPanel.gameObject.SetActive(!GameManager.Instance.isFinished);
     }
+    #endregion
+
 
     void JoinRandomRoom()
     {

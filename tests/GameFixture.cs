@@ -20,6 +20,7 @@ static class GameFixture
         AnalyticsManager.Hits.Clear();
         Debug.LogToConsole = false;
         UnityEngine.Random.InitState(7);
+        ExitGames.Client.Photon.LoadBalancing.LoadBalancingServer.Reset();
         SceneSetup.Register(menu);
     }
 

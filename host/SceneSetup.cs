@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    public static class SceneSetup
+    public static partial class SceneSetup
     {
         public const int Stairs = 100;
         public const float StairRise = 1.526f, StairTurn = 10.59f;
@@ -125,6 +125,7 @@ namespace Host
             MenuPanels(canvas.transform, ui, ui2);
             PhotonParts(ui2);
             AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), root.transform.FindChild("AchievementsManager").GetComponent<AchievementsManager>());
+            BuildChoices(root, canvas, main, pm, ui, ui2);
 
             FillAll();
             root.SetActive(true);
@@ -359,7 +360,7 @@ namespace Host
             // Before stair 1 on the start line; players stand 3 apart towards the axis (GameManager.CreatePlayers).
             p.transform.position = new Vector3(16f, 0, 0);
             Add<CharacterController>(p);
-            GameObject model = Go("Model", p.transform);
+            GameObject model = Go(p.name + "Model", p.transform);
             Animator anim = Add<Animator>(model);
             anim.AddClipEvent("IsFallDown", 0.5f, "OnFallDown");
             anim.AddClipEvent("IsFallDown", 0.1f, "Scream");
@@ -371,6 +372,7 @@ namespace Host
             pc.walkSpeed = 5f;
             pc.thisAnimator = anim;
             pc.climbController = Add<ClimbAnimationControl>(model);
+            PieceOutfits(pc.clothesRef, p.transform);
             Add<StairFloor>(p);
         }
 

@@ -1,4 +1,4 @@
-// Start of the game on .NET: dotnet run --project host -- [--menu 3d|ugui|ngui | --online appwarp [--invite]] --players N --names A B ... [--max-frames F] [--log]
+// Start of the game on .NET: dotnet run --project host -- [--menu 3d|ugui|ngui | --online appwarp [--invite] | --online photon] --players N --names A B ... [--max-frames F] [--log]
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,14 +7,13 @@ namespace Host
 {
     static class Program
     {
-        const string Usage = "usage: [--menu 3d|ugui|ngui | --online appwarp [--invite] (2-4 players)] --players N (1-4, 1 plays the BOT) --names A B ... [--max-frames F] [--log]";
+        const string Usage = "usage: [--menu 3d|ugui|ngui | --online appwarp [--invite] | --online photon] --players N (1-4, 1 plays the BOT; online 2-4) --names A B ... [--max-frames F] [--log]";
 
         static int Main(string[] args)
         {
             int players = 2, maxFrames = 200000;
             bool log = false, invite = false;
-            string online = null;
-            string menu = "3d";
+            string menu = "3d", online = null;
             List<string> names = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
@@ -33,7 +32,7 @@ namespace Host
                     case "--menu" when i + 1 < args.Length && (args[i + 1] == "3d" || args[i + 1] == "ugui" || args[i + 1] == "ngui"):
                         menu = args[++i];
                         break;
-                    case "--online" when i + 1 < args.Length && args[i + 1] == "appwarp":
+                    case "--online" when i + 1 < args.Length && (args[i + 1] == "appwarp" || args[i + 1] == "photon"):
                         online = args[++i];
                         break;
                     case "--invite":
@@ -47,7 +46,7 @@ namespace Host
                         return 2;
                 }
             }
-            if (players < 1 || players > 4 || (online != null && players < 2))
+            if (players < (online == null ? 1 : 2) || players > 4)
             {
                 Console.Error.WriteLine(Usage);
                 return 2;
@@ -56,7 +55,10 @@ namespace Host
             Debug.LogToConsole = log;
             Player player = new Player(Console.WriteLine);
             if (online != null)
-                StartAppWarp(player, players, names, invite);
+                if (online == "appwarp")
+                    StartAppWarp(player, players, names, invite);
+                else
+                    StartPhoton(player, players, names);
             else
             {
                 SceneSetup.Register(menu);
@@ -79,6 +81,15 @@ namespace Host
             SceneSetup.Register("ngui");
             player.StartAppWarp(players, names, invite);
             Console.WriteLine($"AppWarp room {Network.roomId}" + (invite ? " (invited)" : "") + ": " + string.Join(", ", GameManager.Instance.Players.ConvertAll(p => p.name)));
+        }
+
+        // The game's client is the first name, through the uGUI menu; the other names are the host's scripted users.
+        static void StartPhoton(Player player, int players, List<string> names)
+        {
+            SceneSetup.Register("ugui");
+            player.StartPhoton(players, names);
+            Console.WriteLine($"Photon room {PhotonManager.Instance.GameInstance.CurrentRoom.Name}, players in turn order: "
+                + string.Join(", ", GameManager.Instance.Players.ConvertAll(p => p.name)));
         }
 
         static string Name(int i) => UIManager2.instance.gamePlayPanel.totalPlayers[i].playerName.text;

@@ -21,6 +21,7 @@ static class GameFixture
         com.shephertz.app42.gaming.multiplayer.client.WarpClient.Reset();
         Debug.LogToConsole = false;
         UnityEngine.Random.InitState(7);
+        ExitGames.Client.Photon.LoadBalancing.LoadBalancingServer.Reset();
         SceneSetup.Register(menu);
     }
 

@@ -29,10 +29,12 @@ namespace Host
         }
 
         // Placeholder outfits of a piece (or of a character shown in a menu), all off until it wears one.
-        static void PieceOutfits(System.Collections.Generic.List<GameObject> clothes, Transform piece)
+        static GameObject[] PieceOutfits(Transform piece)
         {
+            GameObject[] clothes = new GameObject[Outfits];
             for (int i = 0; i < Outfits; i++)
-                clothes.Add(Go("Outfit" + (i + 1), piece, false));
+                clothes[i] = Go("Outfit" + (i + 1), piece, false);
+            return clothes;
         }
 
         // ---------- 3D menu: the character and pet carousels, the three-slot dice carousel ----------
@@ -42,13 +44,7 @@ namespace Host
             CharacterSelectionScreen s = Add<CharacterSelectionScreen>(screen);
             s.charactersList = Carousel("Character", screen.transform, -500, 8, out s.topCharacterPoint, out s.selectedCharacterPoint, out s.bottomCharacterPoint);
             for (int i = 0; i < 8; i++)
-            {
-                GameObject c = s.charactersList.GetChild(i).gameObject;
-                Add<Animator>(c);
-                UICharacterConfig config = Add<UICharacterConfig>(c);
-                config.characterName = "Character" + (i + 1);
-                config.characterID = i;
-            }
+                UICharacter(s.charactersList.GetChild(i).gameObject, i);
             s.petList = Carousel("Pet", screen.transform, 500, 4, out s.topPetPoint, out s.selectedPetPoint, out s.bottomPetPoint);
             for (int i = 0; i < 4; i++)
                 Add<UIPetConfig>(s.petList.GetChild(i).gameObject).petName = "Pet" + (i + 1);
@@ -91,9 +87,7 @@ namespace Host
             {
                 s.DicePoints[p] = Go("DicePoint" + (p + 1), screen.transform).transform;
                 s.DicePoints[p].localPosition = new Vector3(3 * (p - 1), 0, 0);
-                DiceConfig die = Add<DiceConfig>(Go(DiceNames[atPoint[p]] + " die", s.DicePoints[p]));
-                die.diceNAme = DiceNames[atPoint[p]];
-                die.diceID = atPoint[p];
+                DieConfig(Go(DiceNames[atPoint[p]] + " die", s.DicePoints[p]), atPoint[p]);
             }
             return screen;
         }
@@ -111,9 +105,7 @@ namespace Host
             cloth.clothParent = Go("ClothLabels", cloth.transform).transform;
             cloth.averageXPositionForMove = -300;
             cloth.totalNumberOfClothes = Outfits;
-            cloth.characterClothes = new GameObject[Outfits];
-            for (int i = 0; i < Outfits; i++)
-                cloth.characterClothes[i] = Go("Outfit" + (i + 1), cloth.transform, false);
+            cloth.characterClothes = PieceOutfits(cloth.transform);
 
             DiceSelectionView dice = Add<DiceSelectionView>(Ui("DiceSelectionView", canvas, null, false));
             ui2.diceSelectionPanel = dice;
@@ -148,7 +140,7 @@ namespace Host
                 c.nameCharacter = "Character" + (i + 1);
                 c.thisCharacter = pm.inGameCharacters[i];
                 c.characterIndex = i;
-                PieceOutfits(c.clothes, c.transform);
+                c.clothes.AddRange(PieceOutfits(c.transform));
             }
             panel.characterSelectionPrefab = LabelPrefab("CharacterLabel");
             panel.clothSelectionPrefab = LabelPrefab("ClothLabel");
@@ -205,12 +197,9 @@ namespace Host
             for (int i = 0; i < 8; i++)
             {
                 GameObject c = ui.characterListParent.GetChild(i).gameObject;
-                Add<Animator>(c);
+                UICharacter(c, i);
                 Add<AnimationHelper>(c);
                 Add<SwipeCharacterMotion>(c).enabled = false;
-                UICharacterConfig config = Add<UICharacterConfig>(c);
-                config.characterName = "Character" + (i + 1);
-                config.characterID = i;
             }
             characters.currentSelectedCharacter = ui.currentCharacter = ui.characterListParent.GetChild(0);
 
@@ -218,17 +207,21 @@ namespace Host
             DiceSelectionSubScreen dice = Add<DiceSelectionSubScreen>(panel.diceSelectionSubScreen);
             dice.diceList = ui.diceListParent = Row("ShowcaseDice", stage, DiceNames.Length, new Vector3(0, 0, -3));
             for (int k = 0; k < DiceNames.Length; k++)
-            {
-                DiceConfig die = Add<DiceConfig>(ui.diceListParent.GetChild(k).gameObject);
-                die.diceNAme = DiceNames[k];
-                die.diceID = k;
-            }
+                DieConfig(ui.diceListParent.GetChild(k).gameObject, k);
             dice.currentSelectedDice = ui.currentDice = ui.diceListParent.GetChild(0);
 
             panel.stairsSelctionSubScreen = Ui("StairsSelectionSubScreen", panel.transform, null, false);
             TowerSelectionSubScreen towers = Add<TowerSelectionSubScreen>(panel.stairsSelctionSubScreen);
             towers.towerList = ui.towerListParent = Row("ShowcaseTower", stage, 3, new Vector3(-336, 0, 0));
             towers.currentSelectedTower = ui.currentTower = ui.towerListParent.GetChild(0);
+        }
+
+        // A die as the 3D menus show it: its name, and its number in DataManagaer.currentDice order.
+        static void DieConfig(GameObject go, int k)
+        {
+            DiceConfig die = Add<DiceConfig>(go);
+            die.diceNAme = DiceNames[k];
+            die.diceID = k;
         }
 
         static Transform Point(string name, Transform parent, Vector3 position, float pitch)

@@ -52,10 +52,7 @@ namespace Host
         {
             Engine.Step();
             UIManager2 ui = UIManager2.instance;
-            ui.homePanel.OnPlay();
-            ui.modeSelectionPanel.OnMultiPlayer();
-            ui.modeSelectionPanel.OnPlayerSelect(players);
-            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 1000), "the name panel did not open");
+            OpenUguiNamePanel(false, players);
             for (int i = 0; i < players && i < names.Count; i++)
                 ui.userNamePanel.playerName[i].text = names[i];
             ui.userNamePanel.OnOk();
@@ -73,26 +70,50 @@ namespace Host
             for (int i = 1; i < players; i++)
                 PhotonUser.Join(i < names.Count ? names[i] : "Player" + (i + 1), players);
             UIManager2 ui = UIManager2.instance;
-            ui.homePanel.OnPlay();
-            ui.modeSelectionPanel.OnNetworkMultiPlayer();
-            ui.modeSelectionPanel.OnNetworkPlayerSelect(players);
-            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 1000), "the name panel did not open");
+            OpenUguiNamePanel(true, players);
             ui.userNamePanel.playerName[0].text = names.Count > 0 ? names[0] : "";
             ui.userNamePanel.OnOk();
             Expect(Engine.RunUntil(() => ui.gamePlayPanel.gameObject.activeSelf, 2000), "the online game did not start");
         }
 
-        /// <summary>NGUI menu (over the game scene): Play, the number of players, the names typed in, OK.</summary>
-        public void StartNgui(int players, IList<string> names)
+        // uGUI menu up to the name panel: Play, local or online multiplayer, the number of players, the loading bar.
+        static void OpenUguiNamePanel(bool online, int players)
+        {
+            UIManager2 ui = UIManager2.instance;
+            ui.homePanel.OnPlay();
+            if (online)
+            {
+                ui.modeSelectionPanel.OnNetworkMultiPlayer();
+                ui.modeSelectionPanel.OnNetworkPlayerSelect(players);
+            }
+            else
+            {
+                ui.modeSelectionPanel.OnMultiPlayer();
+                ui.modeSelectionPanel.OnPlayerSelect(players);
+            }
+            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 1000), "the name panel did not open");
+        }
+
+        // NGUI menu (over the game scene) up to the name panel: Play, then the local or online game for that many players.
+        static void OpenNguiNamePanel(bool online, int players)
         {
             Engine.Step();
             UIManager ui = UIManager.Instance;
             ui.mainView.OnPlay();
             Expect(Engine.RunUntil(() => ui.gameSelection.gameObject.activeInHierarchy, 300), "the game selection did not open");
             GameSelectionView selection = ui.gameSelection;
-            Action[] choices = { selection.SinglePlayerSelection, selection.MultiPlayerTwo, selection.MultiPlayerThree, selection.MultiPlayerFour };
+            Action[] choices = online
+                ? new Action[] { null, selection.NWMultiPlayerTwo, selection.NWMultiPlayerThree, selection.NWMultiPlayerFour }
+                : new Action[] { selection.SinglePlayerSelection, selection.MultiPlayerTwo, selection.MultiPlayerThree, selection.MultiPlayerFour };
             choices[players - 1]();
             Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 300), "the name panel did not open");
+        }
+
+        /// <summary>NGUI menu (over the game scene): Play, the number of players, the names typed in, OK.</summary>
+        public void StartNgui(int players, IList<string> names)
+        {
+            OpenNguiNamePanel(false, players);
+            UIManager ui = UIManager.Instance;
             for (int i = 0; i < players && i < names.Count; i++)
                 ui.userNamePanel.playerName[i].value = names[i];
             ui.userNamePanel.OnClickOk();
@@ -106,14 +127,8 @@ namespace Host
         /// </summary>
         public WarpUsers StartAppWarp(int players, IList<string> names, bool invite)
         {
-            Engine.Step();
+            OpenNguiNamePanel(true, players);
             UIManager ui = UIManager.Instance;
-            ui.mainView.OnPlay();
-            Expect(Engine.RunUntil(() => ui.gameSelection.gameObject.activeInHierarchy, 300), "the game selection did not open");
-            GameSelectionView selection = ui.gameSelection;
-            Action[] choices = { selection.NWMultiPlayerTwo, selection.NWMultiPlayerThree, selection.NWMultiPlayerFour };
-            choices[players - 2]();
-            Expect(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 300), "the name panel did not open");
             List<string> all = new List<string>(names);
             for (int i = all.Count; i < players; i++)
                 all.Add("Player" + (i + 1));

@@ -60,7 +60,8 @@ namespace Host
             sound.cameraAudioObject = Add<AudioObject>(Go("CameraAudioObject", sound.transform));
             Add<AudioSource>(sound.cameraAudioObject.gameObject);
             Add<DataManagaer>(Go("DataManagaer", root.transform));
-            Add<AchievementsManager>(Go("AchievementsManager", root.transform)).defaultJSONValues =
+            AchievementsManager achievements = Add<AchievementsManager>(Go("AchievementsManager", root.transform));
+            achievements.defaultJSONValues =
                 new TextAsset(File.ReadAllText(Path.Combine(DataDir, "achievements.json")));
 
             PlayerManager pm = Add<PlayerManager>(Go("PlayerManager", root.transform));
@@ -125,7 +126,7 @@ namespace Host
             MenuPanels(canvas.transform, ui, ui2);
             AppWarpPanels(canvas.transform, ui);
             PhotonParts(ui2);
-            AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), root.transform.FindChild("AchievementsManager").GetComponent<AchievementsManager>());
+            AchievementsPanel(main.mainScreen.GetComponent<MainScreenUIManager>(), achievements);
             BuildChoices(root, canvas, main, pm, ui, ui2);
 
             FillAll();
@@ -381,19 +382,25 @@ namespace Host
             pc.walkSpeed = 5f;
             pc.thisAnimator = anim;
             pc.climbController = Add<ClimbAnimationControl>(model);
-            PieceOutfits(pc.clothesRef, p.transform);
+            pc.clothesRef.AddRange(PieceOutfits(p.transform));
             Add<StairFloor>(p);
         }
 
         static GameObject UICharacterPrefab(int i)
         {
             GameObject p = Engine.CreatePrefab("UICharacter" + (i + 1));
-            Add<Animator>(p);
-            UICharacterConfig c = Add<UICharacterConfig>(p);
-            c.characterName = "Character" + (i + 1);
-            c.characterID = i;
+            UICharacter(p, i);
             FillAll();
             return p;
+        }
+
+        // A character as the menus show it: its Animator and the config that names it and gives its id.
+        static void UICharacter(GameObject go, int i)
+        {
+            Add<Animator>(go);
+            UICharacterConfig c = Add<UICharacterConfig>(go);
+            c.characterName = "Character" + (i + 1);
+            c.characterID = i;
         }
 
         static GameObject DicePrefab(string name)

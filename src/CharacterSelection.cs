@@ -39,12 +39,13 @@ public class CharacterSelection : MonoBehaviour
         SwitchCloth();
     }
     /// <summary>
-    /// Each opening starts again at the first character and outfit. On first activation this runs
-    /// before Start, while the spring panels are still null.
+    /// Each opening starts again at the first character, its outfit labels and its first outfit. On
+    /// first activation this runs before Start, while the spring panels are still null.
     /// </summary>
     void OnEnable()
     {
         currentSelectedCharacter = 0;
+        SwitchSelectedCharacterCloth();
         currentSelectedCloth = 0;
 
         SetCharactersAtPositions();
@@ -54,7 +55,8 @@ public class CharacterSelection : MonoBehaviour
 
     public void SlideRight()
     {
-        if (!isPanelRunning)
+        // The slots are known once every character has slid in, which takes 0.7 s after opening.
+        if (!isPanelRunning && objectPrevPositions.Count >= uiCharacters.Count)
         {
             if (currentSelectedCharacter >= uiCharacters.Count - 1)
             {
@@ -74,7 +76,7 @@ public class CharacterSelection : MonoBehaviour
 
     public void SlideLeft()
     {
-        if (!isPanelRunning)
+        if (!isPanelRunning && objectPrevPositions.Count >= uiCharacters.Count)
         {
             if (currentSelectedCharacter <= 0)
             {
@@ -158,6 +160,7 @@ public class CharacterSelection : MonoBehaviour
         {
             GameObject newselectionPanel = Instantiate(clothSelectionPrefab, clothSelectionPanelParent.position, Quaternion.identity) as GameObject;
             newselectionPanel.transform.parent = clothSelectionPanelParent;
+            newselectionPanel.name = "" + i;
             newselectionPanel.GetComponent<UILabel>().text = newSelectedCharacter.clothes[i].name;
             newselectionPanel.transform.localScale = Vector3.one;
             newselectionPanel.transform.localPosition = Vector3.zero;

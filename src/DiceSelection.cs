@@ -1,6 +1,6 @@
 /// <summary>
-/// Shows the dice styles as a carousel of child transforms; the die whose local z is exactly -1500
-/// counts as the selected one.
+/// Shows the dice styles as a carousel of child transforms; the die nearest the front slot (local z
+/// -1500) counts as the selected one.
 /// </summary>
 public class DiceSelection : UnityEngine.MonoBehaviour {
     public UnityEngine.Transform diceParent;
@@ -48,8 +48,8 @@ public class DiceSelection : UnityEngine.MonoBehaviour {
     public void SlideRight()
     {
         // A slide is ignored while another is running, because both would write the same positions
-        // and rebuild objectPrevPositions.
-        if (!this.isPanelRunning)
+        // and rebuild objectPrevPositions, and until the intro slides have filled the slot list.
+        if (!this.isPanelRunning && this.objectPrevPositions.Count >= this.uiDice.Count)
         {
             base.StartCoroutine(this.SlidePanel(1f, true));
         }
@@ -57,7 +57,7 @@ public class DiceSelection : UnityEngine.MonoBehaviour {
 
     public void SlideLeft()
     {
-        if (!this.isPanelRunning)
+        if (!this.isPanelRunning && this.objectPrevPositions.Count >= this.uiDice.Count)
         {
             base.StartCoroutine(this.SlidePanel(1f, false));
         }
@@ -65,18 +65,16 @@ public class DiceSelection : UnityEngine.MonoBehaviour {
 
     public void SelectDice()
     {
-        // The front die is found by an exact float compare with -1500; it only matches once a
-        // slide has ended exactly on that slot.
+        // The front die is the one nearest the front slot at z -1500, the smallest z, also while a
+        // slide is running.
         UnityEngine.Transform transform = null;
         for (int i = 0; i < this.uiDice.Count; i++)
         {
-            if (this.uiDice[i].localPosition.z == -1500f)
+            if (transform == null || this.uiDice[i].localPosition.z < transform.localPosition.z)
             {
                 transform = this.uiDice[i];
-                break;
             }
         }
-        // If no die sits at z = -1500, transform stays null and GetComponent throws.
         switch (transform.GetComponent<RandomRotation>().typeOfDice)
         {
             case DiceType.regularDice:

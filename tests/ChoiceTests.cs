@@ -37,6 +37,29 @@ public class ChoiceTests
         Assert.Equal("Character" + (PlayerManager.instance.playerCharacters[0] + 1) + "Model", Piece(0).thisAnimator.name);
     }
 
+    [Fact]
+    public void TheNguiCharacterPanelSlidesOnceItsCharactersAreInAndReopensAtTheFirstWithItsOutfits()
+    {
+        Boot(menu: "ngui");
+        CharacterSelection panel = UIManager.Instance.characterSelectionPanel;
+        Engine.Step(30);
+        panel.uiCharacters[1].GetComponent<CharacterConfig>().clothes[0].name = "Cape";
+        panel.SlideRight();
+        Assert.True(Engine.RunUntil(() => !panel.isPanelRunning, 100));
+        panel.OnBackButton();
+        Assert.True(Engine.RunUntil(() => !panel.gameObject.activeSelf, 200));
+
+        panel.gameObject.SetActive(true);
+        Engine.Step();
+        for (int i = 0; i < panel.clothSelectionPanelParent.childCount; i++)
+            Assert.Equal("Outfit" + (i + 1), panel.clothSelectionPanelParent.GetChild(i).GetComponent<UILabel>().text);
+        panel.SlideRight(); // while the characters slide in
+        Engine.Step(30);
+        panel.SlideRight();
+        Assert.True(Engine.RunUntil(() => !panel.isPanelRunning, 100));
+        Assert.Equal(1, panel.currentSelectedCharacter);
+    }
+
     [Theory]
     [InlineData("ugui")]
     [InlineData("ngui")]
@@ -123,6 +146,23 @@ public class ChoiceTests
 
         Assert.NotNull(GameObject.Find(DicePrefabs[die] + "(Clone)"));
         Assert.All(Rolls(gm, 4), r => Assert.InRange(r, 1, Faces[die]));
+    }
+
+    [Fact]
+    public void TheNguiDicePanelSlidesOnceItsDiceAreInAndSelectsTheFrontDieMidSlide()
+    {
+        Boot(menu: "ngui");
+        DiceSelection panel = UIManager.Instance.diceSelectionPanel;
+        panel.gameObject.SetActive(true);
+        panel.SlideRight(); // while the dice slide in
+        Engine.Step(30);
+        panel.SlideRight();
+        Assert.True(Engine.RunUntil(() => !panel.isPanelRunning, 100));
+        panel.SlideRight();
+        Engine.Step(); // the octagonal die starts to leave the front
+        panel.SelectDice();
+        Assert.True(Engine.RunUntil(() => !UIManager.Instance.alphaView.gameObject.activeSelf, 200));
+        Assert.Equal(1, Singleton<DataManagaer>.Instance.currentDice);
     }
 
     [Fact]

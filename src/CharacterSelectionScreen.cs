@@ -96,12 +96,13 @@ public class CharacterSelectionScreen : MonoBehaviour, IScreenTransition
 
 
     /// <summary>
-    /// Runs each time the screen is shown, rebuilding the preview of whichever character sits on
-    /// the selected point.
+    /// Runs each time the screen is shown, rebuilding the previews of whichever character and pet
+    /// sit on the selected points.
     /// </summary>
     void OnEnable()
     {
         CheckCharacterPoints();
+        CheckPetPoints();
     }
 
 
@@ -166,7 +167,7 @@ public class CharacterSelectionScreen : MonoBehaviour, IScreenTransition
     void SetPlayerSelectedSettingsOnDisable()
     {
         PlayerManager.instance.playerCharacters[PlayerManager.instance.currentPlayer] = currentSelectedCharacter.GetComponent<UICharacterConfig>().characterID;
-        PlayerManager.instance.playerpets[PlayerManager.instance.currentPlayer] = currentSelectedCharacter.GetComponent<UICharacterConfig>().characterID; 
+        PlayerManager.instance.playerpets[PlayerManager.instance.currentPlayer] = currentPetSelected.GetSiblingIndex(); 
 		Debug.Log(currentSelectedCharacter.GetComponent<UICharacterConfig>().characterID); 
     }
 
@@ -177,8 +178,8 @@ public class CharacterSelectionScreen : MonoBehaviour, IScreenTransition
     /// </summary>
     void HandleOpenAnimation(float animationTime)
     {//Characters and Pets.
-        StartCoroutine(PerformAnimation(topPanel, initialTopPanelPosition - new Vector2(0, 300), initialTopPanelPosition, animationTime));
-        StartCoroutine(PerformAnimation(bottomPanel, initialBottomPanelPosition - new Vector2(0, -300), initialBottomPanelPosition, animationTime));
+        StartCoroutine(PerformAnimation(topPanel, initialTopPanelPosition - new Vector2(0, -300), initialTopPanelPosition, animationTime));
+        StartCoroutine(PerformAnimation(bottomPanel, initialBottomPanelPosition - new Vector2(0, 300), initialBottomPanelPosition, animationTime));
         StartCoroutine(PerformAnimation(middleLeftPanel, initialMiddleLeftPanelPosition - new Vector2(600, 0), initialMiddleLeftPanelPosition, animationTime));
         StartCoroutine(PerformAnimation(middleRightPanel, initialMiddleRightPanelPosition - new Vector2(-600, 0), initialMiddleRightPanelPosition, animationTime));
     }

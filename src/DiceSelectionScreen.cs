@@ -102,8 +102,8 @@ public class DiceSelectionScreen : MonoBehaviour, IScreenTransition
 
     void HandleOpenAnimation(float animationTime)
     {
-        StartCoroutine(PerformPositionAnimation(topPanel, initialTopPanelPosition - new Vector2(0, 300), initialTopPanelPosition, animationTime));
-        StartCoroutine(PerformPositionAnimation(bottomPanel, initialBottomPanelPosition - new Vector2(0, -300), initialBottomPanelPosition, animationTime));        
+        StartCoroutine(PerformPositionAnimation(topPanel, initialTopPanelPosition - new Vector2(0, -300), initialTopPanelPosition, animationTime));
+        StartCoroutine(PerformPositionAnimation(bottomPanel, initialBottomPanelPosition - new Vector2(0, 300), initialBottomPanelPosition, animationTime));        
     }
 
 
@@ -117,10 +117,12 @@ public class DiceSelectionScreen : MonoBehaviour, IScreenTransition
 
    
     /// <summary>
-    /// Reads the middle slot only; it must contain a dice with DiceConfig. That die becomes the current die.
+    /// Reads the middle slot only; it must contain a dice with DiceConfig. That die becomes the current die
+    /// and the one GetCurrentDice returns.
     /// </summary>
     void SetCurrentSelectedDice()
     {
+        currentSelectedDice = DicePoints[1].GetChild(0);
         diceName.text = DicePoints[1].GetChild(0).GetComponent<DiceConfig>().diceNAme;
         Singleton<DataManagaer>.Instance.currentDice = DicePoints[1].GetChild(0).GetComponent<DiceConfig>().diceID;
     }

@@ -34,11 +34,11 @@ public class PlayerManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes slot 0 whatever playerNumber is given.
+	/// Writes the slot of the given player (0-based, as currentPlayer).
 	/// </summary>
 	public void SetCharacterAndPetOfPlayer(int playerNumber, int characterNumber, int petNumber){
-		playerCharacters [0] = characterNumber;
-		playerpets [0] = petNumber;
+		playerCharacters [playerNumber] = characterNumber;
+		playerpets [playerNumber] = petNumber;
 	}
 
 	public void SetCurrentPlayer(int currentPlayer){

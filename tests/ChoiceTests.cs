@@ -28,13 +28,24 @@ public class ChoiceTests
         Assert.True(Engine.RunUntil(() => screen.petButtons[0].enabled, 100));
         Assert.Equal("Character7", screen.characterName.text);
         Assert.Equal("Pet4", screen.petName.text);
+        // Shown again, the screen previews the chosen pet too.
+        main.OpenMainScreen();
+        Assert.True(Engine.RunUntil(() => !main.characterSelectionScreen.activeSelf, 100));
+        main.OpenCharacterSelectionScreen();
+        Assert.True(Engine.RunUntil(() => main.characterSelectionScreen.activeSelf, 100));
+        Assert.Equal(1, screen.petSetPoint.childCount);
+        // A third player's character set by number.
+        int first = PlayerManager.instance.playerCharacters[0];
+        PlayerManager.instance.SetCharacterAndPetOfPlayer(2, 4, 1);
 
         // Back to the name screen, names, start.
-        Play(2, "Ann", "Bob");
+        Play(3, "Ann", "Bob", "Cy");
 
         Assert.Equal(6, PlayerManager.instance.playerCharacters[1]);
+        Assert.Equal(3, PlayerManager.instance.playerpets[1]);
         Assert.Equal("Character7Model", Piece(1).thisAnimator.name);
-        Assert.Equal("Character" + (PlayerManager.instance.playerCharacters[0] + 1) + "Model", Piece(0).thisAnimator.name);
+        Assert.Equal("Character5Model", Piece(2).thisAnimator.name);
+        Assert.Equal("Character" + (first + 1) + "Model", Piece(0).thisAnimator.name);
     }
 
     [Fact]
@@ -112,7 +123,9 @@ public class ChoiceTests
             MainUIManager main = MainUIManager.instance;
             main.OpenDiceSelectionScreen();
             Assert.True(Engine.RunUntil(() => main.diceSelectionScreen.activeSelf, 100));
-            main.diceSelectionScreen.GetComponent<DiceSelectionScreen>().OnDiceLeftButtonPressed();
+            DiceSelectionScreen screen = main.diceSelectionScreen.GetComponent<DiceSelectionScreen>();
+            screen.OnDiceLeftButtonPressed();
+            Assert.Same(screen.DicePoints[1].GetChild(0), screen.GetCurrentDice());
             main.OpenMainScreen();
         }
         else if (menu == "ngui")

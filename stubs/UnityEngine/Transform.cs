@@ -86,6 +86,7 @@ namespace UnityEngine
 
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
+		public int GetSiblingIndex() => par == null ? 0 : par.children.IndexOf(this);
 
 		public Transform FindChild(string n)
 		{

@@ -94,8 +94,7 @@ public class MainScreenUIManager : MonoBehaviour,IScreenTransition {
 		inititalPositionOfScalingImage = scalingImage.position;
 		initialPositionOfButtonsPanel = mainScreenButtonPanel.anchoredPosition;
 		inititalPositionOfPlayerSelectionPanel = playerSelectionPanel.anchoredPosition;
-		// The upgrade panel's start is never stored, so its slides use the zero default of
-		// inititalPositionOfUpgradePanel.
+		inititalPositionOfUpgradePanel = upgradeSelectionPanel.anchoredPosition;
 		inititalPositionOfSettingsPanel = settingsSelectionPanel.anchoredPosition;
 		// The pulse starts here, before any open animation; OnDisable stops it and only
 		// OpenMainScreenAnimation restarts it.

@@ -35,8 +35,7 @@ public class PlayerNameScreen : MonoBehaviour, IScreenTransition {
 	void Awake(){
 		initialTopPanelPosition = topPanel.anchoredPosition;
 		initialBottomPanelPosition = bottomPanel.anchoredPosition; 
-		// Stores the scale as the start, yet the animations move this panel's position from it.
-		initialMiddlePanelPosition = middlePanel.localScale;
+		initialMiddlePanelPosition = middlePanel.anchoredPosition;
 	}
 	void OnEnable(){
 		SetupCharactersOnEnable ();
@@ -83,10 +82,10 @@ public class PlayerNameScreen : MonoBehaviour, IScreenTransition {
 	}
 
 	void HandleOpenAnimation(float animationTime){
-		StartCoroutine (PerformPositionAnimation (topPanel, initialTopPanelPosition - new Vector2 (0, 300), initialTopPanelPosition, animationTime));
-		// Subtracting (0,-300) starts the bottom panel 300 below its rest; the top one starts 300
-		// above.
-		StartCoroutine (PerformPositionAnimation (bottomPanel, initialBottomPanelPosition - new Vector2 (0, -300), initialBottomPanelPosition, animationTime));
+		StartCoroutine (PerformPositionAnimation (topPanel, initialTopPanelPosition - new Vector2 (0, -300), initialTopPanelPosition, animationTime));
+		// Subtracting (0,300) starts the bottom panel 300 below its rest; the top one starts 300
+		// above, where the close slides them.
+		StartCoroutine (PerformPositionAnimation (bottomPanel, initialBottomPanelPosition - new Vector2 (0, 300), initialBottomPanelPosition, animationTime));
 		StartCoroutine (PerformPositionAnimation (middlePanel, initialMiddlePanelPosition - new Vector2 (0, -300), initialMiddlePanelPosition, animationTime));
 	}
 

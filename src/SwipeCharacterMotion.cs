@@ -35,7 +35,7 @@ public class SwipeCharacterMotion : MonoBehaviour {
 				startPos = t.position;
 				break;
 			case TouchPhase.Moved:
-				float speed = t.deltaPosition.y * 5;			
+				float speed = t.deltaPosition.x * 5;			
 				transform.Rotate (axis, -speed);
 				break;
 			case TouchPhase.Ended:

@@ -111,7 +111,9 @@ public class UIController : MonoBehaviour {
 	}
 
 	public void CloseTowerSelectionView(){
-		// The orbiter is disabled first so it cannot move the camera during the return glide.
+		// The orbiter is disabled first so it cannot move the camera during the return glide; a
+		// pending StartRotatingAroundStairsAfter is stopped so it cannot enable it again.
+		StopAllCoroutines ();
 		cameraTransform.GetComponent<ShowcaseCamera> ().enabled = false;
 		stairsSelectionAnimationHelper.AnimateOut ();
 		currentTower = TowerSelectionSubScreen.instance.GetCurrentTower ();

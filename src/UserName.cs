@@ -105,9 +105,7 @@ public class UserName : UnityEngine.MonoBehaviour
 			if (this.playerName[i].value != string.Empty)
 			{
 				this.names.Add(this.playerName[i].value);
-				// A typed name shown on the tag gets the player number added, but the names list
-				// stores it without the number.
-				UIManager.Instance.inGameView.playerTag[i].text = this.playerName[i].value + (i + 1);
+				UIManager.Instance.inGameView.playerTag[i].text = this.playerName[i].value;
 			}
 			else
 			{

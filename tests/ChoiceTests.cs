@@ -242,6 +242,16 @@ public class ChoiceTests
         Engine.Step(12);
         Assert.False(menu.upgradeSelectionPanel.gameObject.activeSelf);
         Assert.Equal(buttons, menu.mainScreenButtonPanel.anchoredPosition);
+        // A menu whose upgrades panel is laid out off the origin slides it to and from its own place.
+        menu.upgradeSelectionPanel.anchoredPosition = new Vector2(0, 120);
+        MainScreenUIManager laid = Object.Instantiate(menu.gameObject).GetComponent<MainScreenUIManager>();
+        laid.OpenUpgradesPanel();
+        Engine.Step(12);
+        Assert.Equal(new Vector2(0, 120), laid.upgradeSelectionPanel.anchoredPosition);
+        laid.CloseUpgradePanel();
+        Engine.Step(12);
+        Assert.Equal(new Vector2(0, -880), laid.upgradeSelectionPanel.anchoredPosition);
+        Object.Destroy(laid.gameObject);
 
         UIManager2 ui2 = UIManager2.instance;
         UpgradesView shop = ui2.shopPanel;

@@ -51,6 +51,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheNameScreensMiddlePanelSlidesInToItsPlace()
+    {
+        Boot();
+        Engine.Step();
+        MainUIManager main = MainUIManager.instance;
+        PlayerNameScreen screen = main.playerEditingScreen.GetComponent<PlayerNameScreen>();
+        Vector2 laid = screen.middlePanel.anchoredPosition;
+        main.OpenPlayerEditingScreen();
+        Engine.Step(60);
+        Assert.Equal(laid, screen.middlePanel.anchoredPosition);
+    }
+
+    [Fact]
     public void OnePlayerGameFromTheMenuPlaysTheBot()
     {
         GameManager gm = Start(1, "Ann");

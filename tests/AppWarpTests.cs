@@ -29,6 +29,8 @@ public class AppWarpTests
         GameFixture.Swipe();
         Assert.True(Engine.RunUntil(() => TurnShown(1), 3000), "Ann's move did not end");
         Assert.Equal("Bob", bob.turn);
+        // A move Ann sends out of turn fails; Bob's move still counts on her client.
+        Network.Instance.sendMove("3");
         int ann = GameFixture.Piece(0).currentStairPosition;
         Assert.True(ann > 0);
         Assert.Equal(0, GameFixture.Piece(1).currentStairPosition);

@@ -329,9 +329,9 @@ namespace AssemblyCSharp
             DiceSwipeControl.Instance.isDiceThrowable = false;
            
             int receivedDiceCount;
-            // A move counts only if the last send succeeded and its data is a non-negative
-            // integer. Otherwise the turn still continues with a dice count of 0.
-            if (isMoveProper && int.TryParse(moveEvent.getMoveData(), out receivedDiceCount) && receivedDiceCount >= 0)
+            // A move counts only if its data is a non-negative integer and, for this client's own
+            // move, its send succeeded. Otherwise the turn still continues with a dice count of 0.
+            if ((isMoveProper || moveEvent.getSender() != Network.Instance.username) && int.TryParse(moveEvent.getMoveData(), out receivedDiceCount) && receivedDiceCount >= 0)
                 diceCount = receivedDiceCount;
             else
             {

@@ -85,8 +85,9 @@ public class PhotonManager : MonoBehaviour {
 
             case ClientState.Joined:
                 GUILayout.Label("Room Joined With Name  : "+GameInstance.CurrentRoom.Name);
-                // When the room is full, the turn order is built once: each player at offset i
-                // from the local player. The turn starts with whoever sits at index 0.
+                // When the room is full, the turn order is built once (CheckForGameStarted builds it
+                // again as it starts the game): each player at offset i from the local player. The
+                // turn starts with whoever sits at index 0.
                 if(GameInstance.CurrentRoom.Name != null && GameInstance.CurrentRoom.MaxPlayers == GameInstance.CurrentRoom.PlayerCount)
                 {
                     if (!isGameStarted)
@@ -247,9 +248,12 @@ public class PhotonManager : MonoBehaviour {
 
         if (GameInstance.CurrentRoom.Name != null && GameInstance.CurrentRoom.MaxPlayers == GameInstance.CurrentRoom.PlayerCount)
         {
-            if (!isGameStarted)
+            // The debug GUI may have set the flag and the turn order without starting the game;
+            // then the game is started here all the same, its turn order built afresh.
+            if (!isGameStarted || GameManager.Instance.Players.Count == 0)
             {
                 isGameStarted = true;
+                playerIDs.Clear();
                 Debug.Log("Game Started");
                 // Turn order and display names are taken relative to the local player, so every
                 // client builds its own ordering.

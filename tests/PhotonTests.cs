@@ -84,6 +84,32 @@ public class PhotonTests
         Assert.Equal(new[] { "Cid", ann, "Bob", "Cid" }.Select(n => n + "'s Turn"), turnTexts);
     }
 
+    // The game's client alone through the uGUI menu for two players, its PhotonManager in debug mode or not; true once it is in a room.
+    static bool WaitAlone(bool debug)
+    {
+        Engine.Step();
+        UIManager2 ui = UIManager2.instance;
+        ui.homePanel.OnPlay();
+        ui.modeSelectionPanel.OnNetworkMultiPlayer();
+        ui.modeSelectionPanel.OnNetworkPlayerSelect(2);
+        Assert.True(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 1000));
+        ui.photonManagerPrefab.GetComponent<PhotonManager>().isDebugMode = debug;
+        ui.userNamePanel.playerName[0].text = "Ann";
+        ui.userNamePanel.OnOk();
+        return Engine.RunUntil(() => PhotonManager.Instance?.GameInstance.State == ClientState.Joined, 1000);
+    }
+
+    [Fact]
+    public void AClientWaitingInItsRoomStartsTheGameWhenTheLastUserJoinsInDebugModeToo()
+    {
+        Boot(menu: "ugui");
+        Assert.True(WaitAlone(true));
+        PhotonUser.Join("Bob", 2);
+        Assert.True(Engine.RunUntil(() => UIManager2.instance.gamePlayPanel.gameObject.activeSelf, 2000), "the online game did not start");
+        Assert.Equal(new[] { "Ann", "Bob" }, GameManager.Instance.Players.ConvertAll(p => p.name[..3]));
+        Assert.True(Play(() => User("Bob").Rolls.Count == 2));
+    }
+
     [Fact]
     public void AWinnerOnSquare100EndsTheOnlineGame()
     {

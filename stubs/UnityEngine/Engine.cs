@@ -42,6 +42,8 @@ namespace UnityEngine
 				}
 			foreach (var b in behaviours.ToArray())
 				if (b.on && b.started && !b.destroyed) Send(b, "LateUpdate", false, null);
+			foreach (var b in behaviours.ToArray())
+				if (b.on && b.started && !b.destroyed) Send(b, "OnGUI", false, null);
 			inEndOfFrame = true;
 			Coroutines.Resume(true);
 			inEndOfFrame = false;

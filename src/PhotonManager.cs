@@ -149,8 +149,8 @@ public class PhotonManager : MonoBehaviour {
     }
     public void CreateRoom()
     {
-        // Looks for a room sized for the same player count. If rooms exist but none match, nothing
-        // is joined or created.
+        // Looks for a room sized for the same player count. If none matches, a new room is
+        // created.
         int totalRooms = GameInstance.RoomInfoList.Values.Count;
         List<RoomInfo> leastPlayerExistingRoom = new List<RoomInfo>();
         if(totalRooms > 0)
@@ -162,11 +162,11 @@ public class PhotonManager : MonoBehaviour {
                     leastPlayerExistingRoom.Add(room);
                 }
             }
+        }
 
-            if (leastPlayerExistingRoom.Count > 0)
-            {
-                CreateOrJoinRoomWithName(leastPlayerExistingRoom[Random.Range(0, leastPlayerExistingRoom.Count)].Name);
-            }
+        if (leastPlayerExistingRoom.Count > 0)
+        {
+            CreateOrJoinRoomWithName(leastPlayerExistingRoom[Random.Range(0, leastPlayerExistingRoom.Count)].Name);
         }
         else
         {

@@ -111,6 +111,18 @@ public class PhotonTests
     }
 
     [Fact]
+    public void AClientThatFindsNoRoomForItsPlayerCountMakesOne()
+    {
+        Boot(menu: "ugui");
+        PhotonUser.Join("Zed", 3);
+        Assert.True(Engine.RunUntil(() => User("Zed").Client.State == ClientState.Joined, 300));
+        Assert.True(WaitAlone(false), "no room was joined or created");
+        Assert.Equal(2, PhotonManager.Instance.GameInstance.CurrentRoom.MaxPlayers);
+        PhotonUser.Join("Bob", 2);
+        Assert.True(Engine.RunUntil(() => UIManager2.instance.gamePlayPanel.gameObject.activeSelf, 2000), "the online game did not start");
+    }
+
+    [Fact]
     public void AWinnerOnSquare100EndsTheOnlineGame()
     {
         PhotonManager game = StartOnline("Ann", "Bob");

@@ -215,12 +215,14 @@ public class PhotonManager : MonoBehaviour {
     {
         Debug.Log("Total Players  : " + GameInstance.CurrentRoom.PlayerCount);
         // If the leaving player holds the turn, the turn is passed first. The index then steps
-        // back because removing the player shifts the list left, and it is kept at zero or above.
+        // back when the leaving player sits before it, because removing the player shifts the
+        // list left, and it is kept at zero or above.
         if (playerIDs[turnCounter] == playerIdToRemove)
         {
             GetNextTurn();
         }
-        turnCounter--;
+        if (playerIDs.IndexOf(playerIdToRemove) < turnCounter)
+            turnCounter--;
 
         if (turnCounter < 0)
             turnCounter = 0;

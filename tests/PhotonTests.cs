@@ -123,6 +123,18 @@ public class PhotonTests
     }
 
     [Fact]
+    public void APlayerLeavingAfterTheTurnHolderLeavesTheTurnWithIt()
+    {
+        PhotonManager game = StartOnline("Ann", "Bob", "Cid", "Dan");
+        Assert.True(Play(() => game.turnCounter == 1));
+        int cid = User("Cid").Client.LocalPlayer.ID, dan = User("Dan").Client.LocalPlayer.ID;
+        game.UpdatePlayerIDList(dan);
+        Assert.DoesNotContain(dan, game.playerIDs);
+        Assert.Equal(cid, game.playerIDs[game.turnCounter]);
+        Assert.False(game.isMyTurn);
+    }
+
+    [Fact]
     public void AWinnerOnSquare100EndsTheOnlineGame()
     {
         PhotonManager game = StartOnline("Ann", "Bob");

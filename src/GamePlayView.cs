@@ -173,11 +173,11 @@ public class GamePlayView : MonoBehaviour
     }
 
     /// <summary>
-    /// Entries are only appended. Each OnEnable adds another full set unless the list is cleared
-    /// somewhere else.
+    /// The list is filled afresh on each OnEnable.
     /// </summary>
     void SortPlayerIds()
     {
+        sortedPlayerIDs.Clear();
         if (UIManager.Instance.isMultiplayerSelected)
         {
 

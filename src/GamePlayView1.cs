@@ -36,8 +36,8 @@ public class GamePlayView1 : MonoBehaviour
     private int currentPlayerId;
 
     /// <summary>
-    /// UI panel order: entry k holds the 1-based player id shown in panel k. It is only ever
-    /// appended to, so each SortPlayerIds call adds another full set of ids after the old ones.
+    /// UI panel order: entry k holds the 1-based player id shown in panel k. Each SortPlayerIds
+    /// call fills it afresh.
     /// </summary>
     public List<int> sortedPlayerIDs;
 
@@ -145,9 +145,8 @@ public class GamePlayView1 : MonoBehaviour
     {
         if ( currentTurn >= 0 )
         {
-            // currentTurn is used directly as a panel index here, not mapped through
-            // sortedPlayerIDs, so it must already be in panel order.
-            informationText.text = totalPlayers[currentTurn].playerName.text + "'s Turn";
+            // currentTurn is mapped through sortedPlayerIDs to its panel index.
+            informationText.text = totalPlayers[GetCurrentPlayerId( currentTurn )].playerName.text + "'s Turn";
         }
         else
         {
@@ -254,6 +253,7 @@ public class GamePlayView1 : MonoBehaviour
     /// </summary>
     void SortPlayerIds()
     {
+        sortedPlayerIDs.Clear();
         if ( UIManager.Instance.isMultiplayerSelected )
         {
             // The loop bound is the names count, but it indexes PhotonManager.playerIDs, so both

@@ -34,9 +34,9 @@ public class PhotonManager : MonoBehaviour {
         // Service() must run every frame to send and dispatch Photon traffic and callbacks.
         GameInstance.Service();
 
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space) && GameInstance.CurrentRoom != null)
         {
-            // CurrentRoom is null outside a room, so this key press needs a joined room.
+            // CurrentRoom is null outside a room, so this key press shows the counts only in a room.
             Debug.Log("Max Players  : " + GameInstance.CurrentRoom.MaxPlayers + "\t\tPlayer Count  : " + GameInstance.CurrentRoom.PlayerCount);
         }
     }

@@ -56,6 +56,7 @@ public class PrivateRoomView : Singleton<PrivateRoomView>
 		// The coroutine waits for the download, then puts the texture on a new list entry.
 		yield return loader;
 		UnityEngine.Texture2D texture = loader.texture;
+		loader.Dispose();
 		UnityEngine.GameObject clone = UnityEngine.Object.Instantiate(this.friendListTemplate, this.templateParent.position, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
 		clone.transform.parent = this.templateParent;
 		clone.transform.FindChild("Sprite - ImageFriend").GetComponent<UITexture>().mainTexture = texture;

@@ -106,11 +106,12 @@ namespace UnityEngine
 		public string text { get; }
 	}
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		Texture2D tex;
 		public WWW(string url) { }
 		public Texture2D texture => tex ??= new Texture2D { name = "WWW" };
+		public void Dispose() { }
 	}
 
 	public class Camera : Behaviour

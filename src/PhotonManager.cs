@@ -34,9 +34,9 @@ public class PhotonManager : MonoBehaviour {
         // Service() must run every frame to send and dispatch Photon traffic and callbacks.
         GameInstance.Service();
 
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space) && GameInstance.CurrentRoom != null)
         {
-            // CurrentRoom is null outside a room, so this key press needs a joined room.
+            // CurrentRoom is null outside a room, so this key press shows the counts only in a room.
             Debug.Log("Max Players  : " + GameInstance.CurrentRoom.MaxPlayers + "\t\tPlayer Count  : " + GameInstance.CurrentRoom.PlayerCount);
         }
     }
@@ -85,8 +85,9 @@ public class PhotonManager : MonoBehaviour {
 
             case ClientState.Joined:
                 GUILayout.Label("Room Joined With Name  : "+GameInstance.CurrentRoom.Name);
-                // When the room is full, the turn order is built once: each player at offset i
-                // from the local player. The turn starts with whoever sits at index 0.
+                // When the room is full, the turn order is built once (CheckForGameStarted builds it
+                // again as it starts the game): each player at offset i from the local player. The
+                // turn starts with whoever sits at index 0.
                 if(GameInstance.CurrentRoom.Name != null && GameInstance.CurrentRoom.MaxPlayers == GameInstance.CurrentRoom.PlayerCount)
                 {
                     if (!isGameStarted)
@@ -148,8 +149,8 @@ public class PhotonManager : MonoBehaviour {
     }
     public void CreateRoom()
     {
-        // Looks for a room sized for the same player count. If rooms exist but none match, nothing
-        // is joined or created.
+        // Looks for a room sized for the same player count. If none matches, a new room is
+        // created.
         int totalRooms = GameInstance.RoomInfoList.Values.Count;
         List<RoomInfo> leastPlayerExistingRoom = new List<RoomInfo>();
         if(totalRooms > 0)
@@ -161,11 +162,11 @@ public class PhotonManager : MonoBehaviour {
                     leastPlayerExistingRoom.Add(room);
                 }
             }
+        }
 
-            if (leastPlayerExistingRoom.Count > 0)
-            {
-                CreateOrJoinRoomWithName(leastPlayerExistingRoom[Random.Range(0, leastPlayerExistingRoom.Count)].Name);
-            }
+        if (leastPlayerExistingRoom.Count > 0)
+        {
+            CreateOrJoinRoomWithName(leastPlayerExistingRoom[Random.Range(0, leastPlayerExistingRoom.Count)].Name);
         }
         else
         {
@@ -214,12 +215,14 @@ public class PhotonManager : MonoBehaviour {
     {
         Debug.Log("Total Players  : " + GameInstance.CurrentRoom.PlayerCount);
         // If the leaving player holds the turn, the turn is passed first. The index then steps
-        // back because removing the player shifts the list left, and it is kept at zero or above.
+        // back when the leaving player sits before it, because removing the player shifts the
+        // list left, and it is kept at zero or above.
         if (playerIDs[turnCounter] == playerIdToRemove)
         {
             GetNextTurn();
         }
-        turnCounter--;
+        if (playerIDs.IndexOf(playerIdToRemove) < turnCounter)
+            turnCounter--;
 
         if (turnCounter < 0)
             turnCounter = 0;
@@ -247,9 +250,12 @@ public class PhotonManager : MonoBehaviour {
 
         if (GameInstance.CurrentRoom.Name != null && GameInstance.CurrentRoom.MaxPlayers == GameInstance.CurrentRoom.PlayerCount)
         {
-            if (!isGameStarted)
+            // The debug GUI may have set the flag and the turn order without starting the game;
+            // then the game is started here all the same, its turn order built afresh.
+            if (!isGameStarted || GameManager.Instance.Players.Count == 0)
             {
                 isGameStarted = true;
+                playerIDs.Clear();
                 Debug.Log("Game Started");
                 // Turn order and display names are taken relative to the local player, so every
                 // client builds its own ordering.

@@ -48,10 +48,10 @@ public class Utility : MonoBehaviour {
                     usedArray.Add(eachRandomNum);
                 }
                 else {
-                    // Rejects a second value not below the first and retries; if the first draw is
-                    // min, no lower value exists and this never ends.
-                    i--;
-                    continue;
+                    // A second value above the first goes in front, so the pair still falls and a
+                    // first draw with no lower unused value cannot stall the loop.
+                    tempArray.Insert(0, eachRandomNum);
+                    usedArray.Add(eachRandomNum);
                 }
             }
             else {
@@ -83,10 +83,10 @@ public class Utility : MonoBehaviour {
                     usedArray.Add(eachRandomNum);
                 }
                 else {
-                    // If the first draw is max - 1, no higher value exists and the loop never
-                    // ends.
-                    i--;
-                    continue;
+                    // A second value below the first goes in front, so the pair still rises and a
+                    // first draw with no higher unused value cannot stall the loop.
+                    tempArray.Insert(0, eachRandomNum);
+                    usedArray.Add(eachRandomNum);
                 }
             }
             else {

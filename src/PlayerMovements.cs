@@ -188,13 +188,16 @@ public class PlayerMovements : PlayerAnimator
 
             thisTransform.position = reachTarget;
 
-            // Runs every frame during the last 5%, so the impact sound and the dust repeat each
-            // frame in that window.
+            // Runs every frame during the last 5%; the impact sound and the dust only in the frame
+            // that enters it.
             if (i > 0.95f)
             {
                 SetSmoothLook(snlTargetPosition + 1);
-                SoundManager.soundInstance.FallImpact();
-                climbController.PlayDust();
+                if (i - rate * Time.deltaTime <= 0.95f)
+                {
+                    SoundManager.soundInstance.FallImpact();
+                    climbController.PlayDust();
+                }
             }
 
 			yield return 0;
@@ -217,7 +220,7 @@ public class PlayerMovements : PlayerAnimator
             i += rate * 2 * Time.deltaTime;
 
             SetSmoothLook(snlTargetPosition + 1);
-
+            yield return 0;
         }
 
         // Restores the model's local offset saved before the fall, which the fall animation may

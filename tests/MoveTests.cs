@@ -34,7 +34,7 @@ public class MoveTests
     }
 
     [Fact]
-    public void ASnakeThrowsThePieceToItsTailPassesTheTurnAndThePanelShowsTheFall()
+    public void ASnakeThrowsThePieceToItsTailWhereItTurnsSmoothlyPassesTheTurnAndThePanelShowsTheFall()
     {
         GameManager gm = Start(2, "Ann", "Bob");
         Place(0, 8);
@@ -48,6 +48,19 @@ public class MoveTests
         Assert.Equal("-7", Panel(0).incrementDecrementText.text);
         Assert.True(Panel(0).decrementArrow.activeSelf);
         Assert.False(Panel(0).incrementArrow.activeSelf);
+
+        // Thrown, the piece turns up the stairs over several frames, not in one.
+        Transform piece = Piece(0).transform;
+        float yaw = piece.eulerAngles.y, turned = 0f, most = 0f;
+        for (int f = 0; f < 200; f++)
+        {
+            Engine.Step();
+            float step = Mathf.Abs(Mathf.DeltaAngle(yaw, piece.eulerAngles.y));
+            turned += step;
+            most = Mathf.Max(most, step);
+            yaw = piece.eulerAngles.y;
+        }
+        Assert.True(turned > 30f && most < turned / 3f, $"turned {turned} degrees, {most} in one frame");
     }
 
     [Fact]

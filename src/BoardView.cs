@@ -66,8 +66,8 @@ public class BoardView : MonoBehaviour
 			return;
 		}
 		character.position = wayPoints [wayPos].position;
-
-		LookPosition (wayPos);
+		// Faces the next square; the last square has none, so it faces itself.
+		LookPosition (Mathf.Min (wayPos + 1, wayPoints.Count - 1));
 	}
 
 	void LookPosition (int wayPosition)
@@ -99,7 +99,7 @@ public class BoardView : MonoBehaviour
 						}
 						tempPos = positions[j];
 					}
-					Vector3 point = DiceSwipeControl.Instance.dicePlayCam.WorldToScreenPoint(wayPoints[pc.currentStairPosition].position + Vector3.up * offSet + Vector3.forward * forwardOffSet);
+					Vector3 point = DiceSwipeControl.Instance.dicePlayCam.WorldToScreenPoint((pc.currentStairPosition > 0 ? wayPoints[pc.currentStairPosition - 1] : startPos).position + Vector3.up * offSet + Vector3.forward * forwardOffSet);
 					point.z = 0;
 					ScreenPoints.Add(point);
 				}

@@ -575,11 +575,11 @@ public class CameraScenematic : MonoBehaviour {
     {
 		float smootheness = Time.deltaTime * timeCounter;
         Vector3 posToGo = Dice.Instance.transform.position + Vector3.up * 15f;
-        Quaternion lookatForDice = Quaternion.LookRotation(Vector3.down);
+        Quaternion lookatForDice = Quaternion.LookRotation(Vector3.down, Vector3.back);
 		// Needs a parent transform. The factor grows by 0.05 each frame, so the move to 15 above
 		// the dice starts slow and speeds up; timeCounter is not reset here.
 		thisTransform.localPosition = Vector3.Slerp (thisTransform.localPosition, thisTransform.parent.InverseTransformPoint (posToGo), smootheness);
-        thisTransform.rotation = Quaternion.Lerp(thisTransform.rotation, Quaternion.LookRotation(posToGo, Vector3.back), smootheness * 0.8f);
+        thisTransform.rotation = Quaternion.Lerp(thisTransform.rotation, lookatForDice, smootheness * 0.8f);
         timeCounter += 0.05f;
     }
 
@@ -642,10 +642,10 @@ public class CameraScenematic : MonoBehaviour {
 	private Vector3 GetPosition()
 	{
 		// Integer Random.Range excludes its maximum. One time in five the strike goes sideways:
-		// Range(-1, 1) yields only -1 or 0, so the side offset is -500 or 0, with a forward offset
+		// Range(0, 2) picks the side, so the side offset is -500 or 500, with a forward offset
 		// of -450..449. Otherwise Range(-1, 5) > 0 holds for 4 of 6 values, so the strike is 550
 		// ahead twice as often as 550 behind, with a side offset of -450..449.
-		return (Random.Range (0, 5) == 0 ? thisTransform.right * (Random.Range (-1, 1)) * 500f + thisTransform.forward * (Random.Range (-450, 450)) : thisTransform.forward * (Random.Range (-1, 5) > 0 ? 550 : -550) + thisTransform.right * (Random.Range (-450, 450)));
+		return (Random.Range (0, 5) == 0 ? thisTransform.right * (Random.Range (0, 2) == 0 ? -500f : 500f) + thisTransform.forward * (Random.Range (-450, 450)) : thisTransform.forward * (Random.Range (-1, 5) > 0 ? 550 : -550) + thisTransform.right * (Random.Range (-450, 450)));
 	}
 
     private void EndTowerCinematicsThread(float defaultDistance)

@@ -27,9 +27,13 @@ public class DarkSpell : BaseSnake, ISnake
 	// Update is called once per frame
 	void Update ()
 	{
+		// S replays the last teleport and ends the turn again: an editor test key, kept out of the
+		// game, where no trap may have run yet.
+#if UNITY_EDITOR
 		if (Input.GetKeyDown (KeyCode.S)) {
 			StartCoroutine (Test ());
 		}
+#endif
 	}
 
 	public void InitializeSnake (object prop = null)

@@ -11,6 +11,9 @@ public class ParticleController : MonoBehaviour {
     }
     void LateUpdate()
     {
+        // Paused (timeScale 0): nothing moves, and the multiplier below would divide by zero.
+        if (Time.timeScale == 0f)
+            return;
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[partSys.particleCount];
         int count = partSys.GetParticles(particles);
         

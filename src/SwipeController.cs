@@ -33,6 +33,7 @@ public class SwipeController : MonoBehaviour {
 
 		if (Input.GetMouseButtonUp (0)) {
 			secondPressPos = new Vector2(Input.mousePosition.x,Input.mousePosition.y);
+			timeDifference = Time.time - startTime;
 
 			currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
 
@@ -40,14 +41,13 @@ public class SwipeController : MonoBehaviour {
 
 			if(currentSwipe.x < 0 && currentSwipe.y > -0.5f && currentSwipe.y < 0.5f){
 				if(OnSwipeLeft != null){
-					// The event is passed the time counted since this component started, not the
-					// length of the swipe.
-					OnSwipeLeft(Vector2.Distance(firstPressPos, currentSwipe), timeCount);
+					// The event is passed the swipe's length and how long it took.
+					OnSwipeLeft(Vector2.Distance(firstPressPos, secondPressPos), timeDifference);
 				}
 			}
 			if(currentSwipe.x > 0 && currentSwipe.y > -0.5f && currentSwipe.y < 0.5f){
 				if(OnSwipeRight != null){
-					OnSwipeRight(Vector2.Distance(firstPressPos, currentSwipe), timeCount);
+					OnSwipeRight(Vector2.Distance(firstPressPos, secondPressPos), timeDifference);
 				}
 			}
 		}

@@ -427,6 +427,7 @@ public class CharacterControl : MonoBehaviour {
             {
                 yield return 0;
             }
+            yield return 0;
         }
         // Control returns only after the climb controller reports the fall has ended.
         while (!playerClimbController.IsFallen)
@@ -494,7 +495,7 @@ public class CharacterControl : MonoBehaviour {
         // is moved onto the ladder's top slot so both are carried along. Then they are unparented
         // and the slot is put back from tempParent.
         int oldCurrentPos = currentPos;
-        tempParent.position = (WayPoints[oldCurrentPos].GetChild(0).GetChild(GameManager.Instance.turnCounter).position) + new Vector3(0, 4, 0);
+        tempParent.position = (WayPoints[oldCurrentPos].GetChild(0).GetChild(GameManager.Instance.turnCounter).position);
         tempParent.rotation = (WayPoints[oldCurrentPos].GetChild(0).GetChild(GameManager.Instance.turnCounter).rotation);
 
         AnimationController.instance.ladder.transform.parent = (WayPoints[currentPos].GetChild(0).GetChild(GameManager.Instance.turnCounter));

@@ -118,8 +118,8 @@ public class HelicopterLadder : BaseLadder, ILadder
 
 	private void CreateHelicopterPath1()
 	{
-		// wayPoints is never cleared, so a second climb on this same component would add to the
-		// earlier path.
+		// The points of an earlier climb on this same component are dropped first.
+		wayPoints.Clear ();
 		currentWaypoint = 1;
 		int playerindex = GameManager.Instance.turnCounter;
 		// One point per square from current to target. The start and end use this player's own

@@ -85,6 +85,8 @@ public class MagicCarpetLadder : BaseLadder, ILadder
 
 	private void CreateMagicCarpetPath()
 	{
+		// The points of an earlier flight on this same component are dropped first.
+		wayPoints.Clear ();
 		currentWaypoint = 1;
 		int playerindex = GameManager.Instance.turnCounter;
 		// The loop adds 1 and line 580 adds 8, so points are 9 squares apart. For example, going
@@ -98,7 +100,7 @@ public class MagicCarpetLadder : BaseLadder, ILadder
 			else if (round == GameManager.Instance.currentPlayer.snlTargetPosition)
 			{
 				// This branch runs only when the target is exactly a multiple of 9 squares ahead;
-				// line 583 adds the target again in that case, giving a zero-length last segment.
+				// the check below then leaves the target out, so it is not added twice.
 				wayPoints.Add (GameManager.Instance.currentPlayer.wayPoints[round].differentStairPosParent[playerindex].position + Vector3.up * 2f);
 			}
 			else
@@ -108,8 +110,8 @@ public class MagicCarpetLadder : BaseLadder, ILadder
 			}
 			round += 8;
 			// Once the step passes the target, the last point is always the target square, 2 units
-			// up.
-			if (round > GameManager.Instance.currentPlayer.snlTargetPosition)
+			// up, unless this round just added it.
+			if (round > GameManager.Instance.currentPlayer.snlTargetPosition && round - 8 != GameManager.Instance.currentPlayer.snlTargetPosition)
 			{
 				wayPoints.Add (GameManager.Instance.currentPlayer.wayPoints[GameManager.Instance.currentPlayer.snlTargetPosition].differentStairPosParent[playerindex].position + Vector3.up * 2f);
 			}

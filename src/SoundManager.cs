@@ -48,15 +48,18 @@ public class SoundManager : MonoBehaviour
     public void PlayThunderBoltStrike(Transform position)
     {
         // Thunder, warp and rumble sounds all share thunderParent. It is moved to the target's
-        // position before playing, so two overlapping calls end up in the same spot.
+        // position before playing, then the sound is let go of it, so the next call does not drag
+        // it along.
         thunderParent.position = position.position;
         AudioObject g = AudioController.Play("ThunderStrike", thunderParent);
+        if (g != null) g.transform.SetParent(null);
     }
 
     public void PlayThunderRumble(Transform position)
     {
         thunderParent.position = position.position;
         AudioObject g = AudioController.Play("ThundeRumble", thunderParent);
+        if (g != null) g.transform.SetParent(null);
     }
 
     public void PlayEchoes()
@@ -115,7 +118,8 @@ public class SoundManager : MonoBehaviour
     public void PlaySciFiWrap(Transform position)
     {
         thunderParent.position = position.position;
-        AudioController.Play("SciFiWarp", thunderParent);
+        AudioObject g = AudioController.Play("SciFiWarp", thunderParent);
+        if (g != null) g.transform.SetParent(null);
     }
 
     public void SnakeHiss(Transform snakeTransform)

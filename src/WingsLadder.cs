@@ -72,7 +72,8 @@ public class WingsLadder : BaseLadder, ILadder
 
     void CreateWingsPath()
     {
-
+        // The points of an earlier flight are dropped first.
+        wayPoints.Clear();
 
         // Starts at 1 because wayPoints[0] is the start point the helper is placed on, not a
         // target to fly to.

@@ -77,7 +77,7 @@ namespace Host
         }
 
         // uGUI menu up to the name panel: Play, local or online multiplayer, the number of players, the loading bar.
-        static void OpenUguiNamePanel(bool online, int players)
+        public static void OpenUguiNamePanel(bool online, int players)
         {
             UIManager2 ui = UIManager2.instance;
             ui.homePanel.OnPlay();

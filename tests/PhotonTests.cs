@@ -89,10 +89,7 @@ public class PhotonTests
     {
         Engine.Step();
         UIManager2 ui = UIManager2.instance;
-        ui.homePanel.OnPlay();
-        ui.modeSelectionPanel.OnNetworkMultiPlayer();
-        ui.modeSelectionPanel.OnNetworkPlayerSelect(2);
-        Assert.True(Engine.RunUntil(() => ui.userNamePanel.gameObject.activeInHierarchy, 1000));
+        Host.Player.OpenUguiNamePanel(true, 2);
         ui.photonManagerPrefab.GetComponent<PhotonManager>().isDebugMode = debug;
         ui.userNamePanel.playerName[0].text = "Ann";
         ui.userNamePanel.OnOk();

@@ -183,9 +183,9 @@ public class AnimationController : MonoBehaviour
     {
         Vector3 pos = GameManager.Instance.currentPlayer.thisTransform.position + Vector3.up * 1;
 
-        broomStickCloneReference = (Instantiate(broomStick, pos, Quaternion.identity) as GameObject).GetComponent<BroomEffector>();
+        broomStickCloneReference = Instantiate(broomStick, pos, Quaternion.identity).GetComponent<BroomEffector>();
 
-        CameraScenematic.instance.broomStickCameraTarget = broomStickCloneReference.thisTransform.GetChild(0); ;
+        CameraScenematic.instance.broomStickCameraTarget = broomStickCloneReference.thisTransform.GetChild(0);
     }
 
    void AfterMoveToStair()

@@ -43,7 +43,7 @@ public class DarkSpell : BaseSnake, ISnake
 			template = (DarkSpellTemplate)prop;
 		}
 
-		setupObject = (GameObject)GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);	
+		setupObject = GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);	
 		cameraViewVector = new GameObject ("DarkSpellCameraHelper").transform;
 	}
 

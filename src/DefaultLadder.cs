@@ -28,7 +28,7 @@ public class DefaultLadder : BaseLadder, ILadder
 	{
 		// Spawned at the world origin; SetLadderPosition moves the ladder child onto the player
 		// before each climb.
-		setupObject = (GameObject)GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
+		setupObject = GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
 
 		InitializeLadderFixtures ();
 	}

@@ -15,7 +15,7 @@ public class DefaultSnake : BaseSnake, ISnake
 
 	public void InitializeSnake (object param = null)
 	{
-		setupObject = (GameObject)GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
+		setupObject = GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
 	}
 
 	public void GrabPlayer ()

@@ -52,7 +52,7 @@ public class HelicopterLadder : BaseLadder, ILadder
 
 	public void InitializeLadder ()
 	{
-		setupObject = (GameObject)GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
+		setupObject = GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
 		// A helper transform that swings around the vertical axis through the world origin; the
 		// player is placed along its forward direction.
 		ladderAnimationHelper = new GameObject ("HelicopterLadderHelper").transform;

@@ -51,7 +51,7 @@ public class MagicCarpetLadder : BaseLadder, ILadder
 
 	public void InitializeLadder ()
 	{
-		setupObject = (GameObject)GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
+		setupObject = GameObject.Instantiate (setupPrefab, Vector3.zero, Quaternion.identity);
 		ladderAnimationHelper = new GameObject ("MagicCarpetHelper").transform;
 	}
 

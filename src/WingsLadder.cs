@@ -43,7 +43,7 @@ public class WingsLadder : BaseLadder, ILadder
 
     public void InitializeLadder()
     {
-        setupObject = Instantiate(setupPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        setupObject = Instantiate(setupPrefab, Vector3.zero, Quaternion.identity);
 
         ladderAnimationHelper = new GameObject("WingsLadderHelper").transform;        
     }

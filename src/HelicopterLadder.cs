@@ -31,7 +31,7 @@ public class HelicopterLadder : BaseLadder, ILadder
 		}
 	}
 
-	public Transform TargetStairsIndex 
+	public Transform TargetStairsPosition 
 	{
 		get 
 		{

@@ -29,7 +29,7 @@ public class MagicCarpetLadder : BaseLadder, ILadder
 		}
 	}
 
-	public Transform TargetStairsIndex 
+	public Transform TargetStairsPosition 
 	{
 		get 
 		{

@@ -28,7 +28,7 @@ public class WingsLadder : BaseLadder, ILadder
         }
     }
 
-    public Transform TargetStairsIndex
+    public Transform TargetStairsPosition
     {
         get
         {

@@ -89,7 +89,7 @@ public class MagicCarpetLadder : BaseLadder, ILadder
 		wayPoints.Clear ();
 		currentWaypoint = 1;
 		int playerindex = GameManager.Instance.turnCounter;
-		// The loop adds 1 and line 580 adds 8, so points are 9 squares apart. For example, going
+		// The loop adds 1 and `round += 8` adds 8, so points are 9 squares apart. For example, going
 		// from 10 to 30 visits 10, 19 and 28, and then the target is added.
 		for (int round = GameManager.Instance.currentPlayer.currentStairPosition; round <= GameManager.Instance.currentPlayer.snlTargetPosition; round++)
 		{

@@ -59,7 +59,7 @@ public class GameManager : MonoBehaviour {
 	/// Set in Awake so other scripts can use Instance from their own Start; if several GameManagers
 	/// exist, the last one to wake wins.
 	/// </summary>
-	void Awake () { Instance = this as GameManager; 
+	void Awake () { Instance = this; 
 
 	}
 	// Use this for initialization
@@ -218,7 +218,7 @@ public class GameManager : MonoBehaviour {
 			
 			// Each player is offset 3 units along negative x, so player 2 stands 6 units left of
 			// the prefab.
-			GameObject go = Instantiate(Boy, this.Boy.transform.position + new Vector3(-i * 3.0f, 0.0f, 0.0f), this.Boy.transform.rotation) as GameObject;
+			GameObject go = Instantiate(Boy, this.Boy.transform.position + new Vector3(-i * 3.0f, 0.0f, 0.0f), this.Boy.transform.rotation);
 			Debug.Log ("player created..." + number);
 			
 			go.SetActive (true);		
@@ -251,7 +251,7 @@ public class GameManager : MonoBehaviour {
 		for (int i = 0; i < playerCount; i++)
 		{
 			GameObject tmpBoy = UIManager.Instance.characterSelectionPanel.uiCharacters[PlayerCharcter[i]].GetComponent<CharacterConfig>().thisCharacter;
-			GameObject go = Instantiate(tmpBoy, tmpBoy.transform.position + new Vector3(-i * 3.0f, 0.0f, 0.0f), tmpBoy.transform.rotation) as GameObject;
+			GameObject go = Instantiate(tmpBoy, tmpBoy.transform.position + new Vector3(-i * 3.0f, 0.0f, 0.0f), tmpBoy.transform.rotation);
 			Debug.Log ("player created..." + playerCount);
 			
 			go.SetActive (true);		
@@ -281,9 +281,9 @@ public class GameManager : MonoBehaviour {
             
             if (i == 0)
             {
-                Boy = PlayerManager.instance.inGameCharacters[PlayerManager.instance.playerCharacters[i]]; ;
+                Boy = PlayerManager.instance.inGameCharacters[PlayerManager.instance.playerCharacters[i]];
 				
-				GameObject go = Instantiate (Boy, this.Boy.transform.position + new Vector3 (-i * 3.0f, 0.0f, 0.0f), this.Boy.transform.rotation) as GameObject;
+				GameObject go = Instantiate (Boy, this.Boy.transform.position + new Vector3 (-i * 3.0f, 0.0f, 0.0f), this.Boy.transform.rotation);
 				
 				go.SetActive (true);		
 				go.name = UIManager2.instance.gamePlayPanel.totalPlayers [i].playerName.text.ToString ();
@@ -302,9 +302,9 @@ public class GameManager : MonoBehaviour {
             {
                 // Random.Range with ints excludes the upper bound, so this picks 0 to 7.
                 // inGameCharacters needs at least 8 entries.
-                Boy = PlayerManager.instance.inGameCharacters[UnityEngine.Random.Range(0, 8)]; ;
+                Boy = PlayerManager.instance.inGameCharacters[UnityEngine.Random.Range(0, 8)];
 
-                GameObject go = Instantiate(Boy, this.Boy.transform.position + new Vector3(-i * 3.0f, 0.0f, 0.0f), this.Boy.transform.rotation) as GameObject;
+                GameObject go = Instantiate(Boy, this.Boy.transform.position + new Vector3(-i * 3.0f, 0.0f, 0.0f), this.Boy.transform.rotation);
 
                 go.SetActive(true);
                 go.name = "BOT";

@@ -89,15 +89,15 @@ public class BoardView : MonoBehaviour
 					positions.Add(pc.currentStairPosition);
 					float offSet = 2.5f;
 					float forwardOffSet = 0f;
-					int tempPos = 0;
+					int previousPos = 0;
 					// Each player whose position is within 2 of the previous one raises the tag by
 					// 0.5 and pulls it back by 0.5, so nearby tags do not overlap.
 					for(int j = 0; j < positions.Count;j++){
-						if(positions[j] - tempPos <= 2){
+						if(positions[j] - previousPos <= 2){
 							offSet = offSet + 0.5f;
 							forwardOffSet = forwardOffSet - 0.5f;
 						}
-						tempPos = positions[j];
+						previousPos = positions[j];
 					}
 					Vector3 point = DiceSwipeControl.Instance.dicePlayCam.WorldToScreenPoint((pc.currentStairPosition > 0 ? wayPoints[pc.currentStairPosition - 1] : startPos).position + Vector3.up * offSet + Vector3.forward * forwardOffSet);
 					point.z = 0;
@@ -127,27 +127,27 @@ public class BoardView : MonoBehaviour
 			// Only pieces whose [0] entry lies ahead of the player are drawn. The upper bound of
 			// +100 never filters on a 100-square board.
 			if(snake.Value[0] < GameManager.Instance.currentPlayer.currentStairPosition + 100 && snake.Value[0] > GameManager.Instance.currentPlayer.currentStairPosition){
-				GameObject temp = Instantiate (snakeObject, wayPoints [snake.Value [1] - 1].position, Quaternion.identity) as GameObject;
-				temp.transform.LookAt (wayPoints [snake.Value [0] - 1].transform.position);
-				temp.transform.parent = snakeAndLadderPlacements;
+				GameObject piece = Instantiate (snakeObject, wayPoints [snake.Value [1] - 1].position, Quaternion.identity);
+				piece.transform.LookAt (wayPoints [snake.Value [0] - 1].transform.position);
+				piece.transform.parent = snakeAndLadderPlacements;
 				float dis = Vector3.Distance (wayPoints [snake.Value [1] - 1].position, wayPoints [snake.Value [0] - 1].position);
 				// The piece is stretched along z to the distance between its two waypoints, and
 				// its width grows with length but stays between 1 and 2.
-				temp.transform.localScale = new Vector3(Mathf.Clamp(dis * 0.1f,1f,2f),1,dis);
-				temp.transform.position += Vector3.up * 0.2f;
+				piece.transform.localScale = new Vector3(Mathf.Clamp(dis * 0.1f,1f,2f),1,dis);
+				piece.transform.position += Vector3.up * 0.2f;
 			}
 		}
 		foreach (KeyValuePair<string, int[]> ladder in selectedPattern.laderData) {
 			if(ladder.Value[0] < GameManager.Instance.currentPlayer.currentStairPosition + 100 && ladder.Value[0] > GameManager.Instance.currentPlayer.currentStairPosition){
-				GameObject temp = Instantiate (ladderObject, wayPoints [ladder.Value [1] - 1].position, Quaternion.identity) as GameObject;
-				temp.transform.LookAt (wayPoints [ladder.Value [0] - 1].transform.position);
-				temp.transform.parent = snakeAndLadderPlacements;
+				GameObject piece = Instantiate (ladderObject, wayPoints [ladder.Value [1] - 1].position, Quaternion.identity);
+				piece.transform.LookAt (wayPoints [ladder.Value [0] - 1].transform.position);
+				piece.transform.parent = snakeAndLadderPlacements;
 				float dis = Vector3.Distance (wayPoints [ladder.Value [1] - 1].position, wayPoints [ladder.Value [0] - 1].position);
-				temp.transform.localScale = new Vector3(1,1,dis);
+				piece.transform.localScale = new Vector3(1,1,dis);
 				// Texture tiling follows the length, so the rungs keep their spacing. A length of
 				// 10 gives a tiling of 2.
-				temp.transform.GetChild(0).renderer.material.SetTextureScale("_MainTex",new Vector2(1, 0.2f * dis));
-				temp.transform.position += Vector3.up * 0.2f;
+				piece.transform.GetChild(0).renderer.material.SetTextureScale("_MainTex",new Vector2(1, 0.2f * dis));
+				piece.transform.position += Vector3.up * 0.2f;
 			}
 		}
 	}
@@ -155,14 +155,14 @@ public class BoardView : MonoBehaviour
 	void GenerateInitialMarkers()
 	{
 		generatedMarkers = new List<SNLMarkers>();
-		GameObject temp;
+		GameObject marker;
 		// Six markers are enough because at most six squares ahead are checked per turn.
 		for(int i=0;i<6;i++)
 		{
-			temp = (GameObject)Instantiate(snakesAndLaddersMarkerPrefab);
-			temp.GetComponent<Transform>().SetParent(this.transform);
-			temp.GetComponent<Transform>().localPosition = Vector3.zero;
-			generatedMarkers.Add(temp.GetComponent<SNLMarkers>());
+			marker = Instantiate(snakesAndLaddersMarkerPrefab);
+			marker.GetComponent<Transform>().SetParent(this.transform);
+			marker.GetComponent<Transform>().localPosition = Vector3.zero;
+			generatedMarkers.Add(marker.GetComponent<SNLMarkers>());
 			//Disable them initially
 			generatedMarkers[generatedMarkers.Count-1].Disable();
 		}

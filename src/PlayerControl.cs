@@ -211,7 +211,7 @@ public class PlayerControl : PlayerMovements
 		CheckForSnakeOrLadder (currentStairPosition);
 		// The turn ends here only with no snake or ladder and no active power; otherwise
 		// myTurnOver is not raised here.
-		if (snlTargetPosition == 0 && ((int)Singleton<PowerManager>.Instance.currentPower==0)) {
+		if (snlTargetPosition == 0 && (Singleton<PowerManager>.Instance.currentPower==PowerManager.PowerUps.None)) {
 			
 			if (myTurnOver != null) {
 				myTurnOver ();

@@ -50,7 +50,7 @@ public class DiceSwipeControl : MonoBehaviour {
 	public void GenerateDice () {
 		if (orignalDice == null)
 			GameManager.Instance.InstantiateDice ();
-		currentDice = Instantiate (orignalDice, orignalDice.transform.position, orignalDice.transform.rotation) as GameObject;
+		currentDice = Instantiate (orignalDice, orignalDice.transform.position, orignalDice.transform.rotation);
 		currentDice.SetActive (true);
 	}
 

@@ -21,7 +21,7 @@ public class RandomRotation : DiceRotate {
 		if (timeInterval < Time.time) {
 			// The integer overload excludes the max, giving whole degrees 0 to 359, applied
 			// equally to all three axes.
-			float x = (float) Random.Range(0,360);
+			float x = Random.Range(0,360);
 			randomRotation = new Vector3(x, x, x);
 			timeInterval = Time.time + randomTimeInterval;
 		}

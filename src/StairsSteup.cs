@@ -15,10 +15,10 @@ public class StairsSteup : MonoBehaviour {
         List<GameObject> stairList = new List<GameObject>(99);
         for (int i = 2; i <= 99; i++)
         {
-			GameObject obj = Instantiate(Stair, transform.position + new Vector3(0f, i * 1.525999f, 0f),
-            Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y - 10.59f * i, transform.eulerAngles.z)) as GameObject;
-            obj.name = "Stair" + i;
-            stairList.Add(obj);
+			GameObject newStair = Instantiate(Stair, transform.position + new Vector3(0f, i * 1.525999f, 0f),
+            Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y - 10.59f * i, transform.eulerAngles.z));
+            newStair.name = "Stair" + i;
+            stairList.Add(newStair);
             // tempIndex tracks the object just added, so this parents each new stair as it is
             // created.
             stairList[tempIndex].transform.parent = parent.transform;

@@ -22,14 +22,14 @@ public class SoundManager : MonoBehaviour
     public void PlayAsBackGroundMusic()
     {
         AudioController.Stop("DarkAmbient");
-        AudioObject g = AudioController.PlayMusic("MenuMusic");
-        g.transform.SetParent(this.transform);
+        AudioObject music = AudioController.PlayMusic("MenuMusic");
+        music.transform.SetParent(this.transform);
     }
 
     public void PlayGamePlayMusic()
     {
-        AudioObject g = AudioController.PlayMusic("GameplayMusic");
-        g.transform.SetParent(this.transform);
+        AudioObject music = AudioController.PlayMusic("GameplayMusic");
+        music.transform.SetParent(this.transform);
         // The ambient loop plays alongside the gameplay music. It is parented here so it follows
         // this object.
         AudioController.Play("DarkAmbient",this.transform); 
@@ -51,15 +51,15 @@ public class SoundManager : MonoBehaviour
         // position before playing, then the sound is let go of it, so the next call does not drag
         // it along.
         thunderParent.position = position.position;
-        AudioObject g = AudioController.Play("ThunderStrike", thunderParent);
-        if (g != null) g.transform.SetParent(null);
+        AudioObject sound = AudioController.Play("ThunderStrike", thunderParent);
+        if (sound != null) sound.transform.SetParent(null);
     }
 
     public void PlayThunderRumble(Transform position)
     {
         thunderParent.position = position.position;
-        AudioObject g = AudioController.Play("ThundeRumble", thunderParent);
-        if (g != null) g.transform.SetParent(null);
+        AudioObject sound = AudioController.Play("ThundeRumble", thunderParent);
+        if (sound != null) sound.transform.SetParent(null);
     }
 
     public void PlayEchoes()
@@ -118,8 +118,8 @@ public class SoundManager : MonoBehaviour
     public void PlaySciFiWrap(Transform position)
     {
         thunderParent.position = position.position;
-        AudioObject g = AudioController.Play("SciFiWarp", thunderParent);
-        if (g != null) g.transform.SetParent(null);
+        AudioObject sound = AudioController.Play("SciFiWarp", thunderParent);
+        if (sound != null) sound.transform.SetParent(null);
     }
 
     public void SnakeHiss(Transform snakeTransform)

@@ -20,7 +20,7 @@ namespace AssemblyCSharp
         public int totalJoinedPlayerCount;
         private int diceCount;
         private int turnCounter;
-        private int count = 0;
+        private int receivedChatCount = 0;
         private int tempPlayerCount = 0;
         private bool isDebuging  = false;
         public string debug = string.Empty;
@@ -249,7 +249,7 @@ namespace AssemblyCSharp
 
         public void onUpdatePropertyDone(LiveRoomInfoEvent eventObj)
         {
-            if ((int)eventObj.getResult() == 0)
+            if (eventObj.getResult() == 0)
             {
                 this.Log("UpdateProperty event received with success status");
             }
@@ -421,13 +421,13 @@ namespace AssemblyCSharp
             int receivedPattern;
             // Only the first chat message sets the board pattern. The count goes up on every
             // message, so if the first one is not an integer, the pattern is never applied.
-            if (count == 0 && eventObj.getMessage() != null && int.TryParse(eventObj.getMessage().ToString(), out receivedPattern))
+            if (receivedChatCount == 0 && eventObj.getMessage() != null && int.TryParse(eventObj.getMessage().ToString(), out receivedPattern))
             {
                 SandLGenration.Instance.parttenNo = receivedPattern;
                 SandLGenration.Instance.SetRandomPattren();
                 Log("Snake And Ladder Setup is Done");
             }
-            count++;
+            receivedChatCount++;
 
         }
         public void onDeleteRoomDone(RoomEvent eventObj)
@@ -437,13 +437,13 @@ namespace AssemblyCSharp
         {
             // Custom data is positional, "name character cloth", split on single spaces, matching
             // the string written in onConnectDone. A field that fails to parse becomes 0.
-            string[] temp = eventObj.getCustomData().Split(' ');
-            Players.Add(temp[0]);
+            string[] userData = eventObj.getCustomData().Split(' ');
+            Players.Add(userData[0]);
             int playerChar;
-            int.TryParse(temp[1], out playerChar);
+            int.TryParse(userData[1], out playerChar);
             PlayerCharcter.Add(playerChar);
             int playerClth;
-            int.TryParse(temp[2], out playerClth);
+            int.TryParse(userData[2], out playerClth);
             PlayerCloth.Add(playerClth);
             // Network players are built only once the collected entries reach
             // totalJoinedPlayerCount, which is set at the end of OnAllJoinUsers.
@@ -490,13 +490,12 @@ namespace AssemblyCSharp
 			if(sender != Network.Instance.username)
 			{
 			// Invitations arrive as "inviter|roomId". Messages sent by this user are ignored.
-			string[] temp= new string[message.Length];
-				temp= message.Split('|');
+			string[] invitation= message.Split('|');
 				// The room id is stored so that onSubscribeRoomDone joins it once the invitation
 				// is accepted.
-				Log(temp[0] + "Has Invidetd To play to room  " + temp[1]);
-                UIManager.Instance.popUps.setTextToAcceptRequstPanel(temp[0] + "has invited to Play");
-                Network.privateRoomID = temp[1];
+				Log(invitation[0] + "Has Invidetd To play to room  " + invitation[1]);
+                UIManager.Instance.popUps.setTextToAcceptRequstPanel(invitation[0] + "has invited to Play");
+                Network.privateRoomID = invitation[1];
                 UIManager.Instance.popUps.activeAcceptRequst();
 				
 			}

@@ -152,21 +152,21 @@ public class PhotonManager : MonoBehaviour {
         // Looks for a room sized for the same player count. If none matches, a new room is
         // created.
         int totalRooms = GameInstance.RoomInfoList.Values.Count;
-        List<RoomInfo> leastPlayerExistingRoom = new List<RoomInfo>();
+        List<RoomInfo> matchingRooms = new List<RoomInfo>();
         if(totalRooms > 0)
         {
             foreach(RoomInfo room in GameInstance.RoomInfoList.Values)
             {
                 if(UIManager.Instance.playerCount == room.MaxPlayers)
                 {
-                    leastPlayerExistingRoom.Add(room);
+                    matchingRooms.Add(room);
                 }
             }
         }
 
-        if (leastPlayerExistingRoom.Count > 0)
+        if (matchingRooms.Count > 0)
         {
-            CreateOrJoinRoomWithName(leastPlayerExistingRoom[Random.Range(0, leastPlayerExistingRoom.Count)].Name);
+            CreateOrJoinRoomWithName(matchingRooms[Random.Range(0, matchingRooms.Count)].Name);
         }
         else
         {
@@ -315,9 +315,9 @@ public class PhotonManager : MonoBehaviour {
         // A custom event code. Receivers must match 177 to read the dice payload.
         byte opCode = 177;
 
-        ExitGames.Client.Photon.Hashtable dictionary = new ExitGames.Client.Photon.Hashtable();
-        dictionary.Add("data", diceNum);
-        dictionary.Add("playerId", GameInstance.LocalPlayer.ID);
+        ExitGames.Client.Photon.Hashtable eventContent = new ExitGames.Client.Photon.Hashtable();
+        eventContent.Add("data", diceNum);
+        eventContent.Add("playerId", GameInstance.LocalPlayer.ID);
 
         bool reliable = true;
 
@@ -326,7 +326,7 @@ public class PhotonManager : MonoBehaviour {
         // Targets every id in the turn list, including the sender's own.
         ropts.TargetActors = GetPlayerIDsArray();
 
-        GameInstance.OpRaiseEvent(opCode, dictionary, reliable, ropts);
+        GameInstance.OpRaiseEvent(opCode, eventContent, reliable, ropts);
     }
 
     // Every client, the sender too, moves the player whose turn it is by the roll that came.

@@ -269,11 +269,11 @@ public class PredictionManager : MonoBehaviour
     {
         // True when another player is 1 to 6 stairs ahead, a distance one die roll can cover; the
         // current player itself gives 0 and never counts.
-        int newNum = GameManager.Instance.currentPlayer.currentStairPosition;
+        int ownStairPosition = GameManager.Instance.currentPlayer.currentStairPosition;
         for(int i = 0; i < GameManager.Instance.Players.Count; i++)
         {
-            int num = GameManager.Instance.Players[i].GetComponent<PlayerControl>().currentStairPosition - newNum;
-            if (num > 0 && num < 7)
+            int stairsAhead = GameManager.Instance.Players[i].GetComponent<PlayerControl>().currentStairPosition - ownStairPosition;
+            if (stairsAhead > 0 && stairsAhead < 7)
             {
                 return true;
             }

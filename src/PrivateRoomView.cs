@@ -38,11 +38,11 @@ public class PrivateRoomView : Singleton<PrivateRoomView>
 	public void OnInviteFriend()
 	{
 		UnityEngine.Transform parent = UIButton.current.transform.parent;
-		string text = parent.FindChild("Label - Name").GetComponent<UILabel>().text;
-		string text2 = parent.FindChild("Label - FBID").GetComponent<UILabel>().text;
+		string friendName = parent.FindChild("Label - Name").GetComponent<UILabel>().text;
+		string friendFacebookId = parent.FindChild("Label - FBID").GetComponent<UILabel>().text;
 		UnityEngine.Debug.Log(Network.roomId);
 		// The message is "name|roomId", so a name with '|' in it splits in the wrong place.
-		Network.Instance.sendPrivateChat(text2, Network.myFacebookName + "|" + Network.roomId);
+		Network.Instance.sendPrivateChat(friendFacebookId, Network.myFacebookName + "|" + Network.roomId);
 	}
 
 	public void Tmp()
@@ -57,7 +57,7 @@ public class PrivateRoomView : Singleton<PrivateRoomView>
 		yield return loader;
 		UnityEngine.Texture2D texture = loader.texture;
 		loader.Dispose();
-		UnityEngine.GameObject clone = UnityEngine.Object.Instantiate(this.friendListTemplate, this.templateParent.position, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+		UnityEngine.GameObject clone = UnityEngine.Object.Instantiate(this.friendListTemplate, this.templateParent.position, UnityEngine.Quaternion.identity);
 		clone.transform.parent = this.templateParent;
 		clone.transform.FindChild("Sprite - ImageFriend").GetComponent<UITexture>().mainTexture = texture;
 		yield break;

@@ -124,7 +124,7 @@ public class InGame : UnityEngine.MonoBehaviour {
         this.numberObjects = new System.Collections.Generic.List<UnityEngine.GameObject>();
         for (int i = 0; i < 100; i++)
         {
-            UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(this.numberPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+            UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(this.numberPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
             gameObject.transform.parent = this.grid;
             gameObject.transform.localScale = UnityEngine.Vector3.one;
             gameObject.transform.GetChild(0).GetComponent<UILabel>().text = string.Empty + (i + 1);

@@ -69,12 +69,12 @@ public class InGame : UnityEngine.MonoBehaviour {
         // plane.
         for (int i = 0; i < GameManager.Instance.Players.Count; i++)
         {
-            UnityEngine.Vector3 b = DiceSwipeControl.Instance.dicePlayCam.WorldToScreenPoint(GameManager.Instance.Players[i].transform.position + UnityEngine.Vector3.up * 2.5f);
-            b.z = 0f;
-            b = UIManager.Instance.scoreEffect.thisUiCamera.ScreenToWorldPoint(b);
+            UnityEngine.Vector3 labelPosition = DiceSwipeControl.Instance.dicePlayCam.WorldToScreenPoint(GameManager.Instance.Players[i].transform.position + UnityEngine.Vector3.up * 2.5f);
+            labelPosition.z = 0f;
+            labelPosition = UIManager.Instance.scoreEffect.thisUiCamera.ScreenToWorldPoint(labelPosition);
             // A factor of deltaTime*15 makes the label trail the token smoothly instead of
             // jumping.
-            this.playerDisplayTag[i].transform.position = UnityEngine.Vector3.Lerp(this.playerDisplayTag[i].transform.position, b, UnityEngine.Time.deltaTime * 15f);
+            this.playerDisplayTag[i].transform.position = UnityEngine.Vector3.Lerp(this.playerDisplayTag[i].transform.position, labelPosition, UnityEngine.Time.deltaTime * 15f);
         }
     }
 
@@ -124,22 +124,22 @@ public class InGame : UnityEngine.MonoBehaviour {
         this.numberObjects = new System.Collections.Generic.List<UnityEngine.GameObject>();
         for (int i = 0; i < 100; i++)
         {
-            UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(this.numberPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
-            gameObject.transform.parent = this.grid;
-            gameObject.transform.localScale = UnityEngine.Vector3.one;
-            gameObject.transform.GetChild(0).GetComponent<UILabel>().text = string.Empty + (i + 1);
+            UnityEngine.GameObject numberObject = UnityEngine.Object.Instantiate(this.numberPrefab, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
+            numberObject.transform.parent = this.grid;
+            numberObject.transform.localScale = UnityEngine.Vector3.one;
+            numberObject.transform.GetChild(0).GetComponent<UILabel>().text = string.Empty + (i + 1);
             // A snake check comes first, so a square flagged as both shows as a snake.
             if (SandLGenration.Instance.CheckForSnakePostion(i + 1) > 0)
             {
-                gameObject.transform.GetChild(1).gameObject.SetActive(true);
-                gameObject.transform.GetChild(0).gameObject.SetActive(false);
+                numberObject.transform.GetChild(1).gameObject.SetActive(true);
+                numberObject.transform.GetChild(0).gameObject.SetActive(false);
             }
             else if (SandLGenration.Instance.CheckForLadderPostion(i + 1) > 0)
             {
-                gameObject.transform.GetChild(2).gameObject.SetActive(true);
-                gameObject.transform.GetChild(0).gameObject.SetActive(false);
+                numberObject.transform.GetChild(2).gameObject.SetActive(true);
+                numberObject.transform.GetChild(0).gameObject.SetActive(false);
             }
-            this.numberObjects.Add(gameObject);
+            this.numberObjects.Add(numberObject);
         }
         // UIGrid lays out the new cells on its next update.
         this.grid.GetComponent<UIGrid>().repositionNow = true;

@@ -65,22 +65,22 @@ public class ScoreEffectsVisualizations : MonoBehaviour
 
     void MaintainValues(float i)
     {
-        float rotationAnimCurveValue;
+        float scaleAndPositionCurveValue;
 
         if (isDiceEffect)
         {
-            rotationAnimCurveValue = animCurve.Evaluate(i);
+            scaleAndPositionCurveValue = animCurve.Evaluate(i);
         }
         else
         {
-            rotationAnimCurveValue = lightningAnimCurve.Evaluate(i);
+            scaleAndPositionCurveValue = lightningAnimCurve.Evaluate(i);
         }
 
         // Rotation always uses animCurve at 1.2 times speed. Its input reaches 1 when i is about
         // 0.83, before scale and position finish.
         diceCountLabel.transform.eulerAngles = Vector3.Lerp(initrotation, Vector3.zero, animCurve.Evaluate(i * 1.2f));
-        diceCountLabel.transform.localScale = Vector3.Lerp(initScale, Vector3.one, rotationAnimCurveValue);
-        diceCountLabel.transform.position = Vector3.Lerp(initPosition, Vector3.zero, rotationAnimCurveValue);
+        diceCountLabel.transform.localScale = Vector3.Lerp(initScale, Vector3.one, scaleAndPositionCurveValue);
+        diceCountLabel.transform.position = Vector3.Lerp(initPosition, Vector3.zero, scaleAndPositionCurveValue);
 
     }
 

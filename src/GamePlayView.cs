@@ -122,15 +122,15 @@ public class GamePlayView : MonoBehaviour
     /// </summary>
     int GetCurrentPlayerId(int currentTurn)
     {
-        int playerID = 0;
-        for (; playerID < sortedPlayerIDs.Count; playerID++)
+        int slot = 0;
+        for (; slot < sortedPlayerIDs.Count; slot++)
         {
-            if (sortedPlayerIDs[playerID] == currentTurn + 1)
+            if (sortedPlayerIDs[slot] == currentTurn + 1)
             {
                 break;
             }
         }
-        return playerID;
+        return slot;
     }
     void SetPlayersUI()
     {

@@ -96,10 +96,10 @@ public class PredictionView : MonoBehaviour
         // Space logs the current selection.
         if ( Input.GetKeyDown( KeyCode.Space ) )
         {
-            List<int> ints = GetSelectNumbers();
-            for ( int i = 0 ; i < ints.Count ; i++ )
+            List<int> selectedNumbers = GetSelectNumbers();
+            for ( int i = 0 ; i < selectedNumbers.Count ; i++ )
             {
-                Debug.Log( ints[i] );
+                Debug.Log( selectedNumbers[i] );
             }
         }
     }

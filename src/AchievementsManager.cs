@@ -135,8 +135,8 @@ public class AchievementsManager : MonoBehaviour
     {
         // Indexes 8 and 9 are the same-game counters. They are written as zero so that the next
         // LoadData starts them fresh. The backing fields keep their current values until then.
-        achievements[9].achievementValue = 0;
-        achievements[8].achievementValue = 0;
+        achievements[SNAKE_BUSTED_SAME_GAME].achievementValue = 0;
+        achievements[CLIMB_LADDER_SAME_GAME].achievementValue = 0;
 
         // LoadData and the B key read back the same "data" key.
         string jsonData = JsonConvert.SerializeObject(achievements);

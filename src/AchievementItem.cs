@@ -96,7 +96,7 @@ public class AchievementItem : MonoBehaviour
             float fillamount = 0;
             if ((target - current) != 0)
             {
-                fillamount = ((float)achievement.achievementValue - current) / (target - current);
+                fillamount = (achievement.achievementValue - current) / (target - current);
             }
             else
             {

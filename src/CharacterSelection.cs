@@ -158,7 +158,7 @@ public class CharacterSelection : MonoBehaviour
 
         for (int i = 0; i < newSelectedCharacter.clothes.Count; i++)
         {
-            GameObject newselectionPanel = Instantiate(clothSelectionPrefab, clothSelectionPanelParent.position, Quaternion.identity) as GameObject;
+            GameObject newselectionPanel = Instantiate(clothSelectionPrefab, clothSelectionPanelParent.position, Quaternion.identity);
             newselectionPanel.transform.parent = clothSelectionPanelParent;
             newselectionPanel.name = "" + i;
             newselectionPanel.GetComponent<UILabel>().text = newSelectedCharacter.clothes[i].name;
@@ -215,7 +215,7 @@ public class CharacterSelection : MonoBehaviour
         for (int i = 0; i < characterParent.childCount; i++)
         {
             uiCharacters.Add(characterParent.GetChild(i));
-            GameObject newselectionPanel = Instantiate(characterSelectionPrefab, characterSelectionPanelParent.position, Quaternion.identity) as GameObject;
+            GameObject newselectionPanel = Instantiate(characterSelectionPrefab, characterSelectionPanelParent.position, Quaternion.identity);
             newselectionPanel.transform.localScale = Vector3.one;
             newselectionPanel.transform.parent = characterSelectionPanelParent;
 

@@ -206,7 +206,7 @@ public class CharacterSelectionScreen : MonoBehaviour, IScreenTransition
         DestroyChild(characterSetPoint);
         // A copy of the list child is shown at the preview point at triple scale; the list child
         // itself stays in the carousel.
-        GameObject go = Instantiate(currentSelectedCharacter.gameObject, characterSetPoint.position, characterSetPoint.rotation) as GameObject;
+        GameObject go = Instantiate(currentSelectedCharacter.gameObject, characterSetPoint.position, characterSetPoint.rotation);
         go.transform.localScale = new Vector3(3, 3, 3);
         go.transform.parent = characterSetPoint;
         characterName.text = currentSelectedCharacter.GetComponent<UICharacterConfig>().characterName;
@@ -218,7 +218,7 @@ public class CharacterSelectionScreen : MonoBehaviour, IScreenTransition
         currentPetSelected = t;
         Debug.Log("YES");
         DestroyChild(petSetPoint);
-        GameObject go = Instantiate(currentPetSelected.gameObject, petSetPoint.position, petSetPoint.rotation) as GameObject;
+        GameObject go = Instantiate(currentPetSelected.gameObject, petSetPoint.position, petSetPoint.rotation);
         go.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
         go.transform.parent = petSetPoint;
         petName.text = currentPetSelected.GetComponent<UIPetConfig>().petName;

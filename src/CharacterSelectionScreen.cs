@@ -243,20 +243,20 @@ public class CharacterSelectionScreen : MonoBehaviour, IScreenTransition
     {
         for (int i = 0; i < charactersList.childCount; i++)
         {
-            Transform temp = charactersList.GetChild(i);
-            if (Vector3.Distance(temp.position, bottomCharacterPoint.position) < 1f)
+            Transform child = charactersList.GetChild(i);
+            if (Vector3.Distance(child.position, bottomCharacterPoint.position) < 1f)
             {
                 // 6000 corresponds to 8 slots of 750, so the list length must match for wrapping
                 // to land on a point.
-                temp.localPosition += new Vector3(0, 6000f, 0);
+                child.localPosition += new Vector3(0, 6000f, 0);
             }
-            if (Vector3.Distance(temp.position, topCharacterPoint.position) < 1f)
+            if (Vector3.Distance(child.position, topCharacterPoint.position) < 1f)
             {
-                temp.localPosition += new Vector3(0, -6000f, 0);
+                child.localPosition += new Vector3(0, -6000f, 0);
             }
-            if (Vector3.Distance(temp.position, selectedCharacterPoint.position) < 1f)
+            if (Vector3.Distance(child.position, selectedCharacterPoint.position) < 1f)
             {
-                SetCurrentSelectedCharacter(temp);
+                SetCurrentSelectedCharacter(child);
             }
         }
     }
@@ -265,19 +265,19 @@ public class CharacterSelectionScreen : MonoBehaviour, IScreenTransition
     {
         for (int i = 0; i < petList.childCount; i++)
         {
-            Transform temp = petList.GetChild(i);
-            if (Vector3.Distance(temp.position, bottomPetPoint.position) < 1f)
+            Transform child = petList.GetChild(i);
+            if (Vector3.Distance(child.position, bottomPetPoint.position) < 1f)
             {
                 // 3000 corresponds to 4 slots of 750 for the pet list.
-                temp.localPosition += new Vector3(0, 3000f, 0);
+                child.localPosition += new Vector3(0, 3000f, 0);
             }
-            if (Vector3.Distance(temp.position, topPetPoint.position) < 1f)
+            if (Vector3.Distance(child.position, topPetPoint.position) < 1f)
             {
-                temp.localPosition += new Vector3(0, -3000f, 0);
+                child.localPosition += new Vector3(0, -3000f, 0);
             }
-            if (Vector3.Distance(temp.position, selectedPetPoint.position) < 1f)
+            if (Vector3.Distance(child.position, selectedPetPoint.position) < 1f)
             {
-                SetCurrentSelectedPet(temp);
+                SetCurrentSelectedPet(child);
             }
         }
     }

@@ -67,15 +67,15 @@ public class DiceSelection : UnityEngine.MonoBehaviour {
     {
         // The front die is the one nearest the front slot at z -1500, the smallest z, also while a
         // slide is running.
-        UnityEngine.Transform transform = null;
+        UnityEngine.Transform frontDice = null;
         for (int i = 0; i < this.uiDice.Count; i++)
         {
-            if (transform == null || this.uiDice[i].localPosition.z < transform.localPosition.z)
+            if (frontDice == null || this.uiDice[i].localPosition.z < frontDice.localPosition.z)
             {
-                transform = this.uiDice[i];
+                frontDice = this.uiDice[i];
             }
         }
-        switch (transform.GetComponent<RandomRotation>().typeOfDice)
+        switch (frontDice.GetComponent<RandomRotation>().typeOfDice)
         {
             case DiceType.regularDice:
                 {

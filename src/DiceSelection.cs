@@ -129,18 +129,18 @@ public class DiceSelection : UnityEngine.MonoBehaviour {
         this.objectPrevPositions.Clear();
         // The first die is placed at z -1500, the front slot, and each later die sits 1000 further
         // back.
-        float num = -1500f;
-        float num2 = 0f;
+        float zpos = -1500f;
+        float xpos = 0f;
         for (int i = 0; i < this.uiDice.Count; i++)
         {
             if (i != 0)
             {
                 // The x offset steps by 350*i - 150*(i-1): 0, -350, -900, -1650 for i = 0..3.
-                num2 -= (float)(350 * i - 150 * (i - 1));
+                xpos -= (float)(350 * i - 150 * (i - 1));
             }
             // Every die starts from (-1100, 0, 1000) and slides to its slot over 0.7 seconds.
-            base.StartCoroutine(this.SlideDice(this.uiDice[i], new UnityEngine.Vector3(-1100f, 0f, 1000f), new UnityEngine.Vector3(num2, 0f, num), 0.7f));
-            num += 1000f;
+            base.StartCoroutine(this.SlideDice(this.uiDice[i], new UnityEngine.Vector3(-1100f, 0f, 1000f), new UnityEngine.Vector3(xpos, 0f, zpos), 0.7f));
+            zpos += 1000f;
         }
     }
 

@@ -136,7 +136,7 @@ public class DiceSelection : UnityEngine.MonoBehaviour {
             if (i != 0)
             {
                 // The x offset steps by 350*i - 150*(i-1): 0, -350, -900, -1650 for i = 0..3.
-                xpos -= (float)(350 * i - 150 * (i - 1));
+                xpos -= 350 * i - 150 * (i - 1);
             }
             // Every die starts from (-1100, 0, 1000) and slides to its slot over 0.7 seconds.
             base.StartCoroutine(this.SlideDice(this.uiDice[i], new UnityEngine.Vector3(-1100f, 0f, 1000f), new UnityEngine.Vector3(xpos, 0f, zpos), 0.7f));

@@ -39,16 +39,16 @@ public class CharacterSelectionView : MonoBehaviour
     IEnumerator RotateAnObject(Transform objectToMove, Vector3 targetRotation, float time = 0.5f)
     {
         float i = 0.0f;
-        Vector3 tempRotation = objectToMove.eulerAngles;
+        Vector3 startRotation = objectToMove.eulerAngles;
         // When the raw Euler gap is over 90, the loop is skipped and no rotation is applied.
-        if(Vector3.Distance(tempRotation, targetRotation)> 90)
+        if(Vector3.Distance(startRotation, targetRotation)> 90)
         {
             i = 1;
         }
         while (i < 1)
         {
             i += Time.deltaTime / time;
-           objectToMove.eulerAngles = Vector3.Lerp(tempRotation, targetRotation,i);
+           objectToMove.eulerAngles = Vector3.Lerp(startRotation, targetRotation,i);
             yield return 0;
         }
     }

@@ -234,35 +234,34 @@ public class MainScreenUIManager : MonoBehaviour,IScreenTransition {
 	}
 
 	/// <summary>
-	/// Same swap for the settings panel; the local names say upgrades but refer to settings
-	/// positions.
+	/// Same swap for the settings panel.
 	/// </summary>
 	IEnumerator OpenSettingsPanelAnimation(float animationTime){
 		float i = 0.0f;
 		float rate = 1.0f / animationTime;
 		Vector2 formPositionOfButtons = initialPositionOfButtonsPanel;
-		Vector2 fromPositionOfUpgradesPanel = inititalPositionOfSettingsPanel + new Vector2 (0, -1000);
+		Vector2 fromPositionOfSettingsPanel = inititalPositionOfSettingsPanel + new Vector2 (0, -1000);
 		Vector2 toPositionOfButtonsPanel = initialPositionOfButtonsPanel + new Vector2 (1000, 0);
-		Vector2 toPositionOfUpgradesPanel = inititalPositionOfSettingsPanel;
+		Vector2 toPositionOfSettingsPanel = inititalPositionOfSettingsPanel;
 		settingsSelectionPanel.gameObject.SetActive (true);
 		while (i < 1.0f) {
 			i += Time.deltaTime * rate;
 			mainScreenButtonPanel.anchoredPosition = Vector2.Lerp (formPositionOfButtons, toPositionOfButtonsPanel,screenAnimationCurve.Evaluate(i));
-			settingsSelectionPanel.anchoredPosition = Vector2.Lerp (fromPositionOfUpgradesPanel, toPositionOfUpgradesPanel,screenAnimationCurve.Evaluate(i));
+			settingsSelectionPanel.anchoredPosition = Vector2.Lerp (fromPositionOfSettingsPanel, toPositionOfSettingsPanel,screenAnimationCurve.Evaluate(i));
 			yield return 0;
 		}
 	}
 	IEnumerator CloseSettingsPanelAnimation(float animationTime){
 		float i = 0.0f;
 		float rate = 1.0f / animationTime;
-		Vector2 fromPositionOfUpgradesPanel = inititalPositionOfSettingsPanel;
+		Vector2 fromPositionOfSettingsPanel = inititalPositionOfSettingsPanel;
 		Vector2 fromPositionOfButtonPanel = initialPositionOfButtonsPanel + new Vector2 (1000, 0);
 		Vector2 toPositionOfButtonsPanel = initialPositionOfButtonsPanel;
-		Vector2 toPositionOfUpgradesSelectionPanel = inititalPositionOfSettingsPanel - new Vector2 (0, 1000);
+		Vector2 toPositionOfSettingsSelectionPanel = inititalPositionOfSettingsPanel - new Vector2 (0, 1000);
 		while (i < 1.0f) {
 			i += Time.deltaTime * rate;
 			mainScreenButtonPanel.anchoredPosition = Vector2.Lerp (fromPositionOfButtonPanel, toPositionOfButtonsPanel,screenAnimationCurve.Evaluate(i));
-			settingsSelectionPanel.anchoredPosition = Vector2.Lerp (fromPositionOfUpgradesPanel, toPositionOfUpgradesSelectionPanel,screenAnimationCurve.Evaluate(i));
+			settingsSelectionPanel.anchoredPosition = Vector2.Lerp (fromPositionOfSettingsPanel, toPositionOfSettingsSelectionPanel,screenAnimationCurve.Evaluate(i));
 			yield return 0;
 		}
 		settingsSelectionPanel.gameObject.SetActive (false);

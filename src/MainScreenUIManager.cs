@@ -104,7 +104,7 @@ public class MainScreenUIManager : MonoBehaviour,IScreenTransition {
 	void OnEnable(){
 		// Each time the screen shows, the pulse restarts from normal size and the button panel is
 		// put back where Awake found it, in case a panel swap left it slid off to the right.
-		scalingImage.localScale = new Vector3 (1, 1, 1);
+		scalingImage.localScale = defaulScale;
 		animationValue = 0;
 		playerSelectionPanel.gameObject.SetActive (false);
 		mainScreenButtonPanel.gameObject.SetActive (true);

@@ -66,10 +66,10 @@ public class PlayerNameScreen : MonoBehaviour, IScreenTransition {
 		for (int i = 0; i < PlayerManager.instance.playerCount; i++) {
 			playerEditSubPanels [i].SetActive (true);
 			playerEditNameSubPanels [i].SetActive (true);
-			GameObject ob = Instantiate (PlayerManager.instance.characterTypes [PlayerManager.instance.playerCharacters[i]], characterPoints[i].position, characterPoints[i].rotation);
-			nameTexts [i].text = ob.GetComponent<UICharacterConfig> ().characterName;
-			ob.transform.localScale = new Vector3 (2, 2, 2);
-			ob.transform.parent = characterPoints [i];
+			GameObject character = Instantiate (PlayerManager.instance.characterTypes [PlayerManager.instance.playerCharacters[i]], characterPoints[i].position, characterPoints[i].rotation);
+			nameTexts [i].text = character.GetComponent<UICharacterConfig> ().characterName;
+			character.transform.localScale = new Vector3 (2, 2, 2);
+			character.transform.parent = characterPoints [i];
 		}
 	}
 	void DestroyCharactersOnDisable(){

@@ -72,8 +72,8 @@ public class MainUIManager : MonoBehaviour {
 		StartCoroutine (SceneLoader (2));
 	}
 
-	IScreenTransition GetScreenTransitionReference(GameObject ob){
-		return ob.GetComponent (typeof(IScreenTransition)) as IScreenTransition;
+	IScreenTransition GetScreenTransitionReference(GameObject screen){
+		return screen.GetComponent (typeof(IScreenTransition)) as IScreenTransition;
 	}
 
 	void CloseOtherPanels(){

@@ -32,16 +32,16 @@ public class UserName : UnityEngine.MonoBehaviour
 		}
 		// Online with Facebook shows no fields, online as guest one, and local play one per
 		// player.
-		int num = 0;
+		int fieldCount = 0;
 		if (!UIManager.Instance.isMultiplayerSelected)
 		{
-			num = UIManager.Instance.playerCount;
+			fieldCount = UIManager.Instance.playerCount;
 		}
 		else if (!UIManager.Instance.isFacebookSelected)
 		{
-			num = 1;
+			fieldCount = 1;
 		}
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < fieldCount; j++)
 		{
 			this.playerName[j].gameObject.SetActive(true);
 			this.playerLabel[j].gameObject.SetActive(true);

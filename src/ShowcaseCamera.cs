@@ -72,9 +72,9 @@ public class ShowcaseCamera : MonoBehaviour {
      
         // The drag length becomes the orbit speed and the normalized direction becomes the axis.
         // Horizontal drag yaws, vertical drag pitches.
-        float borderDist = touchSlide.magnitude;
+        float slideDistance = touchSlide.magnitude;
         touchSlide = touchSlide.normalized;
-        orbitSpeed = borderDist;
+        orbitSpeed = slideDistance;
 
         cameraOrbitAngularVelocity.y = -touchSlide.x;
         cameraOrbitAngularVelocity.x = touchSlide.y;
